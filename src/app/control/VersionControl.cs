@@ -105,6 +105,7 @@ namespace com.quaretra.superstar.app.control
             {SERVER_TYPE.StressTest, "stress-test"},
             {SERVER_TYPE.Formal, "formal"},
             {SERVER_TYPE.Submission, "submission"},
+            {SERVER_TYPE.Stage, "stage"},
         };
 
         /// <summary>
@@ -494,6 +495,7 @@ namespace com.quaretra.superstar.app.control
             StressTest,
             Formal,
             Submission,
+            Stage,
         }
         #endregion 버전 목록
 

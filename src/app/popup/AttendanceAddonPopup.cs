@@ -6,9 +6,6 @@ using UnityEngine;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.manager;
-using SD = com.quaretra.superstar.client.model.ScheduleData;
-using SL = com.quaretra.superstar.client.model.ScheduleLogData;
-using DC = com.quaretra.superstar.app.control.contents.DialogControl;
 
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.client.model.type;

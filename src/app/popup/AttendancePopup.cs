@@ -242,7 +242,7 @@ namespace com.quaretra.superstar.app.popup
 				{
 					LoadingIndicator.Complete();
 					AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-					if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Success)
+					if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 					{
 						this.DealWithRequestError(result);
 					}
@@ -284,7 +284,7 @@ namespace com.quaretra.superstar.app.popup
 			{
 				LoadingIndicator.Complete();
 				AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-				if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Success)
+				if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 				{
 					this.DealWithRequestError(result);
 				}

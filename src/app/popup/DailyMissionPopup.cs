@@ -348,7 +348,7 @@ public class DailyMissionPopup : Popup
         int index = int.Parse(go.name);
         // Only Active, Lock and Clear states react to a click; any other state just plays the
         // sound.
-        if (DailyMissionObjects[index].MissionState == DailyMissionObject.MISSION_STATE.Active)
+        if (DailyMissionObjects[index].MissionState == DailyMissionObject.MISSION_STATE.InProgress)
         {
             // 対象へいく
             Close();

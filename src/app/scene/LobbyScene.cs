@@ -59,15 +59,15 @@ namespace com.quaretra.superstar.app.scene
             MainView = MainViewComponent as LobbyView;
             // Each button routes to a handler. The operator-only buttons are registered further
             // down, only when their menu is visible.
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_INVENTORY, (a, go) => { OnInventory(); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_SHOP, (a, go) => { OnShop(); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_MESSAGE, (a, go) => { OnMessage(); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_FANDOM, (a, go) => { OnFandom(); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_MISSION, (a, go) => { OnMission(); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_NEXT, (a, go) => { OnNext(); });
-            MainView.AddEvent((int)LobbyView.EVENT.GAME_NEWS_CLICK, (a, go) => { OnGameNews(go); });
-            MainView.AddEvent((int)LobbyView.EVENT.RANK_ITEM, (a, go) => { OnRankItem(go); });
-            MainView.AddEvent((int)LobbyView.EVENT.BTN_PROMOTION_EVENT, (a, go) => { OnEvent(go); });
+            MainView.AddEvent((int)LobbyView.EVENT.Inventory, (a, go) => { OnInventory(); });
+            MainView.AddEvent((int)LobbyView.EVENT.Shop, (a, go) => { OnShop(); });
+            MainView.AddEvent((int)LobbyView.EVENT.Message, (a, go) => { OnMessage(); });
+            MainView.AddEvent((int)LobbyView.EVENT.Fandom, (a, go) => { OnFandom(); });
+            MainView.AddEvent((int)LobbyView.EVENT.Mission, (a, go) => { OnMission(); });
+            MainView.AddEvent((int)LobbyView.EVENT.Next, (a, go) => { OnNext(); });
+            MainView.AddEvent((int)LobbyView.EVENT.GameNews, (a, go) => { OnGameNews(go); });
+            MainView.AddEvent((int)LobbyView.EVENT.RankItem, (a, go) => { OnRankItem(go); });
+            MainView.AddEvent((int)LobbyView.EVENT.EventGate, (a, go) => { OnEvent(go); });
 
             MainView.BtnMessageNewMark.gameObject.SetActive(MessageControl.IsNewMark);
             MainView.BtnMissionNewMark.gameObject.SetActive(MissionControl.IsNewMark);
@@ -82,10 +82,10 @@ namespace com.quaretra.superstar.app.scene
             if (AnySdkControl.IsOperator)
             {
                 MainView.OpMenu.SetActive(true);
-                MainView.AddEvent((int)LobbyView.EVENT.BTN_OP_ABOUT, (a, go) => { OnAbout(); });
-                MainView.AddEvent((int)LobbyView.EVENT.BTN_OP_EXIT_GAME, (a, go) => { OnExitGame(); });
-                MainView.AddEvent((int)LobbyView.EVENT.BTN_OP_MORE_GAME, (a, go) => { OnMoreGame(); });
-                MainView.AddEvent((int)LobbyView.EVENT.BTN_OP_HELP, (a, go) => { OnHelp(); });
+                MainView.AddEvent((int)LobbyView.EVENT.About, (a, go) => { OnAbout(); });
+                MainView.AddEvent((int)LobbyView.EVENT.GameExit, (a, go) => { OnExitGame(); });
+                MainView.AddEvent((int)LobbyView.EVENT.MoreGame, (a, go) => { OnMoreGame(); });
+                MainView.AddEvent((int)LobbyView.EVENT.opeHelp, (a, go) => { OnHelp(); });
             }
             else
             {
@@ -403,7 +403,7 @@ namespace com.quaretra.superstar.app.scene
             SetState((int)STATE.League_Weekly_Reward_Result);
             {
                 ArtistControl.Data artist = UserControl.ProfileArtist;
-                TexturePath profilePath = ViewControl.ToProfilePath((artist != null) ? artist.Code : -1);
+                TexturePath profilePath = ViewControl.ToProfilePath((artist != null) ? artist.Code : (short)(-1));
 
                 List<WWWFile.DownloadPath> loadinglist = new List<WWWFile.DownloadPath>();
                 loadinglist.Add(profilePath);
@@ -526,7 +526,7 @@ namespace com.quaretra.superstar.app.scene
             SetState((int)STATE.League_Daily_Reward_Result);
             {
                 ArtistControl.Data artist = UserControl.ProfileArtist;
-                TexturePath profile = ViewControl.ToProfilePath((artist != null) ? artist.Code : -1);
+                TexturePath profile = ViewControl.ToProfilePath((artist != null) ? artist.Code : (short)(-1));
                 // Only ranks below 3 get the result popup. The weekly flow adds 1 to its rank for
                 // display, but this one passes reward.Rank through unchanged.
                 if (reward.Rank < 3)

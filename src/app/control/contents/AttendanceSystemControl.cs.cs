@@ -1,6 +1,6 @@
 using com.quaretra.superstar.client.storage;
 using com.quaretra.superstar.client.command;
-using com.quaretra.superstar.client.Client;
+using static com.quaretra.superstar.client.Client;
 using com.quaretra.superstar.app.control.based;
 
 namespace com.quaretra.superstar.app.control.contents

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using com.quaretra.superstar.client.Client;
+using static com.quaretra.superstar.client.Client;
 using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;

@@ -7,6 +7,7 @@ namespace com.quaretra.superstar.client.model.type {
         FAIL,
         AVAILABLE,
         COMPLETE,
-        ALREADY
+        ALREADY,
+        UNKNOWN
     }
 }

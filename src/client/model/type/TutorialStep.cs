@@ -13,5 +13,7 @@ namespace com.quaretra.superstar.client.model.type
         BOA_CARD_EQUIP,
         BOA_ONLY_ONE_COMPLETE_1,
         CARD_NORMAL_PACK_10,
+        NoSelectedStar = AUTOSYNC_PLAY,
+        LOBBY = PROFILE_SETTING,
     }
 }
