@@ -11,7 +11,6 @@ using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.client;
-using com.quaretra.superstar.app.tutorial;
 
 using com.quaretra.superstar.client.model.type;
 

@@ -2,12 +2,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using com.quaretra.util;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.scene;
 using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.control.based;
-using AssetBundles;
 
 
 namespace com.quaretra.superstar.app.control

@@ -1,5 +1,4 @@
 using com.quaretra.superstar.client.model.type;
-using com.quaretra.superstar.client.util;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

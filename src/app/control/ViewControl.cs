@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using com.quaretra.superstar.client.model.type;
-using com.quaretra.superstar.client.model.vo;
 using com.quaretra.superstar.app.scene;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.popup;

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.view;
-using com.quaretra.superstar.app.manager;
 
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.client.model.type;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.control;
-using com.quaretra.superstar.app.control.support;
 using com.quaretra.superstar.app.view;
 using sdkplugin;
 

@@ -2,7 +2,6 @@ namespace com.quaretra.superstar.app.popup {
     using System;
     using System.Collections.Generic;
     using com.quaretra.superstar.app.control;
-    using com.quaretra.superstar.app.control.config;
     using com.quaretra.superstar.app.control.contents;
     using com.quaretra.superstar.app.view;
     using com.quaretra.superstar.client.model.type;

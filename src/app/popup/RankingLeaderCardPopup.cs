@@ -1,7 +1,6 @@
 namespace com.quaretra.superstar.app.popup {
 	using System.Collections;
 	using com.quaretra.superstar.app.control;
-	using com.quaretra.superstar.app.control.config;
 	using com.quaretra.superstar.app.view;
 	using UnityEngine;
 

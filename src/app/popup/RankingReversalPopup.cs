@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.view;
-using com.quaretra.superstar.app.view.tutorial;
 using sdkplugin;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
-using com.quaretra.superstar.app.model.info.item;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.view.user;
 using System.Collections;

@@ -1,9 +1,7 @@
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.view;
-using com.quaretra.superstar.app.view.tutorial;
 using UnityEngine;
-using com.quaretra.superstar.app.view.textures;
 
 namespace com.quaretra.superstar.app.popup
 {

@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using com.quaretra.superstar.app.control;
-using com.quaretra.superstar.app.control.api;
 using com.quaretra.superstar.app.control.based;
-using com.quaretra.superstar.app.control.consts;
 using com.quaretra.superstar.app.control.contents;
-using com.quaretra.superstar.app.control.exceptions;
 using com.quaretra.superstar.app.control.external;
-using com.quaretra.superstar.app.control.system;
-using com.quaretra.superstar.app.control.util;
 using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.view.main;
 using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
 using com.quaretra.superstar.client.storage;
-using Definites;
 using sdkplugin;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using com.quaretra.superstar.client.view;
 
 namespace com.quaretra.superstar.app.view
 {

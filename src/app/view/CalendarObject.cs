@@ -5,7 +5,6 @@ using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.client.model.type;
-using com.quaretra.superstar.client.view;
 
 namespace com.quaretra.superstar.app.view
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using com.quaretra.superstar.client.view;
 
 namespace com.quaretra.superstar.app.view
 {

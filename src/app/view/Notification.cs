@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using com.quaretra.superstar.app.view;
-using com.quaretra.superstar.client.view;
 
 namespace com.quaretra.superstar.app.view
 {

@@ -7,7 +7,6 @@ using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;
 
 using com.quaretra.superstar.app.control.based;
-using com.quaretra.superstar.app.control.contents.Player;
 
 namespace com.quaretra.superstar.app.control.contents {
 

@@ -1,5 +1,6 @@
 using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.storage;
+using com.quaretra.superstar.client.model.type;
 using System;
 using System.Collections.Generic;
 

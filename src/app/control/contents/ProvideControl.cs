@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using com.quaretra.superstar.app.control.based;
-using com.quaretra.superstar.app.control.contents.ui;
 using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.client;

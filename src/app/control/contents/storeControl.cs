@@ -1,16 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
-using com.quaretra.superstar.client.framework;
-using com.quaretra.superstar.client.framework.facade;
-using com.quaretra.superstar.client.framework.logger;
-using com.quaretra.superstar.client.application;
 using com.quaretra.superstar.client.storage;
 using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
-using com.quaretra.superstar.app.model;
 using com.quaretra.superstar.app.util;
-using com.quaretra.superstar.app.data;
 using System.Collections.Generic;
 
 namespace com.quaretra.superstar.app.control.contents

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.quaretra.superstar.app;
-using com.quaretra.superstar.app.data;
 using com.quaretra.superstar.app.util;
 
 namespace com.quaretra.superstar.app.view.main {

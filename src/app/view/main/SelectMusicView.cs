@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using com.quaretra.superstar.app;
-using com.quaretra.superstar.app.data;
 using com.quaretra.superstar.app.util;
 using com.quaretra.superstar.app.view.selectmusic;
 

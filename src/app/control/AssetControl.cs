@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace com.quaretra.superstar.app.control
+{
+    /// <summary>
+    /// Asset names, download locations and local cache paths, and the download queue.
+    /// </summary>
+    public static class AssetControl
+    {
+        // Sound effects, by SoundFx name.
+        public const string SOUND_SELECT = "se_select";
+        public const string SOUND_DECIDE = "se_decide";
+        public const string SOUND_CANCEL = "se_cancel";
+        public const string SOUND_CLOSE = "se_close";
+        public const string SOUND_BOUNS = "se_bonus";
+        public const string SOUND_STAR = "se_star";
+        public const string SOUND_NEWRECORD = "se_new_record";
+        public const string SOUND_RESULTCHEER = "se_result_cheer";
+        public const string SOUND_RESULTSCORE2S = "se_result_score_2s";
+        public const string SOUND_OPENNORMAL = "se_open_normal";
+        public const string SOUND_OPENPREMIUM = "se_open_premium";
+
+        // Background music, by BgmPlayer name.
+        public const string BGM_MAIN = "bgm_main";
+        public const string BGM_SHOP = "bgm_shop";
+        public const string BGM_RESULT = "bgm_result";
+
+        // Background videos of the out-game scenes.
+        public const string VIDEO_EMPTY = "movie_empty.mp4";
+        public const string VIDEO_MAIN = "movie_main.mp4";
+        public const string VIDEO_EASY = "movie_easy.mp4";
+        public const string VIDEO_NORMAL = "movie_normal.mp4";
+        public const string VIDEO_HARD = "movie_hard.mp4";
+        public const string VIDEO_GEM = "movie_gem.mp4";
+        public const string VIDEO_BUILTIN = "movie_builtin.mp4";
+
+        // News list and its version file on the CDN: {0} CDN address, {1} channel number,
+        // {2} time in ms (defeats caching).
+        public const string PATH_URL_ASSET_NEWS = "{0}/news/{1}/news.json?t={2}";
+        public const string PATH_URL_ASSET_NEWS_VER = "{0}/news/{1}/news.ver?t={2}";
+
+        /// <summary>
+        /// Base address of the CDN, given by the server.
+        /// </summary>
+        public static string CdnAddress { get; private set; }
+
+        /// <summary>
+        /// Local copy of the news list: {0} channel number.
+        /// </summary>
+        public static string PATH_FILE_ASSET_NEWS
+        {
+            get { return Application.persistentDataPath + "/news/{0}/news.json"; }
+        }
+
+        /// <summary>
+        /// Folder of the emblem images; a file name (code + ".i.bytes") is appended.
+        /// </summary>
+        public static string PATH_FOLDER_IMAGE_EMBLEM
+        {
+            get { return Application.persistentDataPath + "/emblem/"; }
+        }
+
+        /// <summary>
+        /// The emblem list (CSV).
+        /// </summary>
+        public static string PATH_FILE_EMBLEM_LOADING
+        {
+            get { return Application.persistentDataPath + "/emblem/emblem.csv"; }
+        }
+
+        // Local cache files of downloaded images, by table code.
+        public static string MakeDiamondStoreImageFilePath(short code) { return MakeImageFilePath("store/diamond", code); }
+        public static string MakeHeadphoneStoreImageFilePath(short code) { return MakeImageFilePath("store/headphone", code); }
+        public static string MakeSubscribeStoreImageFilePath(short code) { return MakeImageFilePath("store/subscribe", code); }
+        public static string MakeSubscribeStoreSmallImageFilePath(short code) { return MakeImageFilePath("store/subscribe_small", code); }
+        public static string MakeBeginnerStoreImageFilePath(short code) { return MakeImageFilePath("store/beginner", code); }
+        public static string MakeBeginnerStoreSmallImageFilePath(short code) { return MakeImageFilePath("store/beginner_small", code); }
+        public static string MakeRecommendStoreImageFilePath(short code) { return MakeImageFilePath("store/recommend", code); }
+        public static string MakeRecommendStoreSmallImageFilePath(short code) { return MakeImageFilePath("store/recommend_small", code); }
+        public static string MakePurchasePopupImageFilePath(short code) { return MakeImageFilePath("purchase_popup", code); }
+        public static string MakeThemeSmallNameImageFilePath(short code) { return MakeImageFilePath("theme/name_small", code); }
+        public static string MakeThemeLargeNameImageFilePath(short code) { return MakeImageFilePath("theme/name_large", code); }
+
+        private static string MakeImageFilePath(string folder, short code)
+        {
+            return string.Format("{0}/{1}/{2}.i.bytes", Application.persistentDataPath, folder, code);
+        }
+
+        /// <summary>
+        /// Queues a file for the asset download.
+        /// </summary>
+        public static void AddDownloadPath(WWWFile.DownloadPath path)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Adds the path to the list unless it is null or empty.
+        /// </summary>
+        public static void AddPathSafe(List<WWWFile.DownloadPath> list, WWWFile.DownloadPath path)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Downloads and loads the textures of the list, then calls done.
+        /// </summary>
+        public static void PreloadTexture(List<WWWFile.DownloadPath> list, Action done)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using com.quaretra.superstar.client.model.account;
+using com.quaretra.superstar.client.model.type;
+
+namespace com.quaretra.superstar.app.control.contents
+{
+    /// <summary>
+    /// The play in progress: what is selected, the result of the last play and the play rules.
+    /// </summary>
+    public static class GameControl
+    {
+        public enum PLAYMODE_TYPE
+        {
+            AutoSync,
+            HiddenGame,
+        }
+
+        public enum COMPLETESTAGE_RESULT
+        {
+            Ok,
+            Except,
+        }
+
+        /// <summary>
+        /// The score of one group member in a play.
+        /// </summary>
+        public class CardScore
+        {
+            private MusicControl.Data music;
+
+            public CardScore(int score, MusicControl.Data music, ArtistControl.Data artistData, InventoryControl.CardItem cardItem)
+            {
+                this.Score = score;
+                this.music = music;
+                this.ArtistData = artistData;
+                this.CardItem = cardItem;
+            }
+
+            public int Score { get; private set; }
+            public ArtistControl.Data ArtistData { get; private set; }
+            /// <summary>
+            /// The member's card; null when not owned.
+            /// </summary>
+            public InventoryControl.CardItem CardItem { get; private set; }
+        }
+
+        /// <summary>
+        /// The player's record of a music.
+        /// </summary>
+        public class Record
+        {
+            public int gemStat;
+        }
+
+        /// <summary>
+        /// The result of a play, written by the play scene and shown by the result scene.
+        /// </summary>
+        public class Results
+        {
+            public Results()
+            {
+                CardScoresWithScore = new List<CardScore>();
+                CardScoresWithExistsCard = new List<CardScore>();
+            }
+
+            public bool IsStageClear { get; set; }
+            public bool IsForceClear { get; set; }
+            public bool IsNewRecord { get; set; }
+
+            public int MissCount { get; set; }
+            public int GoodCount { get; set; }
+            public int PerfectCount { get; set; }
+            public int SPerfectCount { get; set; }
+            public int NoteCount { get; set; }
+            public int NoneCount { get; set; }
+            public int MaxCombo { get; set; }
+            public int LongExceptCount { get; set; }
+
+            public int GemNormal { get; set; }
+            public int GemSpecial { get; set; }
+            public int GemEvent1 { get; set; }
+            public int GemEvent2 { get; set; }
+            public int GemEvent1Code { get; set; }
+            public int GemEvent2Code { get; set; }
+
+            public int IngameScore { get; set; }
+            public int LevelBonusScore { get; set; }
+            public int TotalScore { get; set; }
+            public int GameMoney { get; set; }
+            public int GameMoneyLevelBonus { get; set; }
+            public int StarCount { get; set; }
+            /// <summary>
+            /// The star conditions achieved.
+            /// </summary>
+            public List<StarAchieveType> StarTypes { get; set; }
+            public int AddExp { get; set; }
+            public int AddExpTotal { get; set; }
+            public short LevelNext { get; set; }
+
+            /// <summary>
+            /// Every member's score; sorted best first by the play scene.
+            /// </summary>
+            public List<CardScore> CardScoresWithScore { get; set; }
+            /// <summary>
+            /// The scores of the members whose card is owned; sorted best first.
+            /// </summary>
+            public List<CardScore> CardScoresWithExistsCard { get; set; }
+            public InventoryControl.CardItem LeaderCard { get; set; }
+        }
+
+        public static PLAYMODE_TYPE PlayMode { get; set; }
+
+        public static Difficult SelectedDifficult { get; set; }
+
+        /// <summary>
+        /// -1 when no music is selected.
+        /// </summary>
+        public static short SelectedMusicCode { get; set; }
+
+        public static MusicControl.Data SelectedMusic { get; private set; }
+
+        public static HiddenGameControl.Data SelectedHiddenGame { get; set; }
+
+        public static Results ResultsInstance { get; private set; }
+
+        // Play rules.
+        public static int RPBonus { get; private set; }
+        public static int RPBonusEasy { get; private set; }
+        public static int RPBonusNormal { get; private set; }
+        public static int RPBonusHard { get; private set; }
+        public static int RPBonusRevision { get; private set; }
+        public static int Star1_Exp { get; private set; }
+        public static int Star2_Exp { get; private set; }
+        public static int Star3_Exp { get; private set; }
+        public static int ExpEventRatio { get; private set; }
+
+        /// <summary>
+        /// Starts a new result, which becomes ResultsInstance.
+        /// </summary>
+        public static Results OpenResults()
+        {
+            ResultsInstance = new Results();
+            return ResultsInstance;
+        }
+
+        /// <summary>
+        /// Null when the player has no record of the music.
+        /// </summary>
+        public static Record GetRecord(short musicCode)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Stores a new record on the device; true when it beats the best.
+        /// </summary>
+        public static bool SetRecord_ForClient(short musicCode, int score, long timeMs, ScoreGrade? easy, ScoreGrade? normal, ScoreGrade? hard)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static int GetMusicStarCount(short musicCode, Difficult difficult)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static int CalcMusicStarCount(MusicControl.Data music, Results results, Difficult difficult)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static ScoreGrade? ToScoreGrade(int starCount, Difficult difficult)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// The leader card after a play of the given score; topCard is the best owned card of the
+        /// play or null.
+        /// </summary>
+        public static InventoryControl.CardItem CalcLeaderCard(int totalScore, InventoryControl.CardItem topCard)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static Card ToLeaderCard(Card raw)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Records a failed play of the music.
+        /// </summary>
+        public static void StageFailed(short musicCode, Difficult difficult)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static bool IsAvailableForceClear(short musicCode, Difficult difficult)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Marks the music unlocked on the device after the server unlocked it.
+        /// </summary>
+        public static void SetForceUnlock_Client(short musicCode)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Sends the result of the play to the server and receives the rewards.
+        /// </summary>
+        public static void CompleteStage(Action<COMPLETESTAGE_RESULT, List<ProvideControl.Data>> callback)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

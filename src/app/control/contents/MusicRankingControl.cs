@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.quaretra.superstar.app.control.contents
+{
+    /// <summary>
+    /// The world ranking of each music, cached on the device.
+    /// </summary>
+    public static class MusicRankingControl
+    {
+        /// <summary>
+        /// One row of a music ranking.
+        /// </summary>
+        public class Ranking
+        {
+            /// <summary>
+            /// Zero-based rank.
+            /// </summary>
+            public long Rank { get; set; }
+            /// <summary>
+            /// 0 or less when the user has no record yet.
+            /// </summary>
+            public int Score { get; set; }
+            public bool IsMe { get; set; }
+            public bool IsSuper { get; set; }
+            public string Name { get; set; }
+            public short ProfileArtistCode { get; set; }
+            public short EmblemGroupCode { get; set; }
+            public InventoryControl.CardItem CardItem { get; set; }
+        }
+
+        /// <summary>
+        /// The ranking of one music.
+        /// </summary>
+        public class Data
+        {
+            /// <summary>
+            /// The first of the world; null when not loaded.
+            /// </summary>
+            public Ranking WorldRanker { get; set; }
+
+            /// <summary>
+            /// Puts the player's new record into the cached ranking.
+            /// </summary>
+            public void UpdateMyRecord_ForClient(GameControl.Record record)
+            {
+                throw new NotImplementedException();
+            }
+
+            /// <summary>
+            /// Writes the ranking to the device cache, then calls done.
+            /// </summary>
+            public void SaveCacheAsync(CancellableSignal signal, Action done)
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public static bool IsOpened { get; private set; }
+
+        /// <summary>
+        /// The cached ranking of a music; null when none.
+        /// </summary>
+        public static Data Get(short musicCode)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void LoadRankData(short musicCode, bool force, Action<Data> callback)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

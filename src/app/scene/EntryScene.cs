@@ -1,0 +1,15 @@
+using System;
+
+namespace com.quaretra.superstar.app.scene
+{
+    /// <summary>
+    /// The first scene after Game: it starts the network and goes on to the Title scene.
+    /// </summary>
+    public class EntryScene : Scene
+    {
+        protected override void OnOpen()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

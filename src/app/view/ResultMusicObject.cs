@@ -1,0 +1,20 @@
+using System;
+
+namespace com.quaretra.superstar.app.view
+{
+	/// <summary>
+	/// The played song on the result screen.
+	/// </summary>
+	public class ResultMusicObject : View
+	{
+		public class Params
+		{
+			public MusicObject.Params musicParam;
+		}
+
+		public void Refresh(Params p)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace com.quaretra.superstar.app.view.ingame
+{
+	/// <summary>
+	/// What the loading scene prepares for a play and hands to the in-game view.
+	/// </summary>
+	public class IngameLoadingDatas
+	{
+		public IngameLoadingGemData LoadedGemData;
+
+		public void Clear()
+		{
+			LoadedGemData = null;
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using com.quaretra.superstar.client.model.account;
+using com.quaretra.superstar.client.model.type;
+
+namespace com.quaretra.superstar.client.command
+{
+    /// <summary>
+    /// Game requests. Each sends one request and calls back with its handler and answer.
+    /// </summary>
+    public static class Game
+    {
+        /// <summary>
+        /// Today's daily missions with their progress.
+        /// </summary>
+        public static Client.NetworkHandler getMissionStatus(Action<Client.NetworkHandler, MissionDaliyStatus[]> callback)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Claims the reward of a cleared daily mission.
+        /// </summary>
+        public static Client.NetworkHandler getMissionReward(Action<Client.NetworkHandler, List<RecentProvide>> callback, short missionID)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Marks a tutorial step done; response.result holds the provided items as a JSON array.
+        /// </summary>
+        public static Client.NetworkHandler tutorialStepComplete(Action<Client.NetworkHandler> callback, short step)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Checks the in-app purchase of a stage force clear.
+        /// </summary>
+        public static Client.NetworkHandler stageForceClear(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Unlocks a stage for diamonds.
+        /// </summary>
+        public static Client.NetworkHandler stageForceUnlock(Action<Client.NetworkHandler> callback, string clientVersion, string channelID, int channel, short musicCode)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

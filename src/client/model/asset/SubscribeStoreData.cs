@@ -1,0 +1,25 @@
+using com.quaretra.superstar.client.model.type;
+
+namespace com.quaretra.superstar.client.model.asset
+{
+    /// <summary>
+    /// Subscription store table row. The product names are locale ids, the images URLs and
+    /// targetChannel the channel number the row is sold on.
+    /// </summary>
+    public class SubscribeStoreData
+    {
+        public short code;
+        public int index;
+        public int quantity;
+        public int bonusQuantity;
+        public double price;
+        public string productCode;
+        public int productName;
+        public int productNameForIap1;
+        public int productNameForIap2;
+        public string productImage;
+        public string productSmallImage;
+        public SubscribeType subscribeType;
+        public int targetChannel;
+    }
+}

@@ -1,0 +1,41 @@
+using System.IO;
+
+namespace System
+{
+    /// <summary>
+    /// Helpers on basic types.
+    /// </summary>
+    public static class SystemExtension
+    {
+        /// <summary>
+        /// The time that stands for "no time".
+        /// </summary>
+        public static readonly DateTime DateNone = DateTime.MinValue;
+
+        /// <summary>
+        /// The number zero filled to width digits behind the prefix number, as order ids are.
+        /// </summary>
+        public static string ToZeroFilledString(this long value, int width, long prefix)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static string ToZeroFilledString(this long value, int width, long prefix, bool fillPrefix)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static Stream ToStream(this byte[] bytes)
+        {
+            return new MemoryStream(bytes);
+        }
+
+        /// <summary>
+        /// The URL of the copy of a file that is built into the application.
+        /// </summary>
+        public static string ToBuiltInUrl(this string path)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for NGUI's input parts (UICamera, UIButtonMessage, UIButtonColor, UICheckbox): what a tap reaches.
+using System;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    // The game's additions to NGUI: whether touches and the other events are processed at all.
+    public static bool EnableProcessTouch = true;
+    public static bool EnableProcessOthers = true;
+
+    public bool allowMultiTouch = true;
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+    // The object that receives the message; its own object when null.
+    public GameObject target;
+    public string functionName;
+}
+
+public class UIButtonColor : MonoBehaviour
+{
+}
+
+public class UICheckbox : MonoBehaviour
+{
+    // The game's addition to NGUI: how the change came about, passed to the check-change message.
+    [Flags]
+    public enum FLAG
+    {
+        CLICK_UP = 1,
+        CLICK_STEADY = 2,
+    }
+
+    public bool isChecked { get; set; }
+}

@@ -1,0 +1,105 @@
+// Stand-in for UnityEngine's Time, Debug, Application, Screen and Input: the game clock, console logging and device settings.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        // The game's own clock; the frame loop adds 1/30 s a frame.
+        public static float time;
+        public static float deltaTime = 1f / 30f;
+        public static float realtimeSinceStartup;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.Error.WriteLine("Warning: " + message);
+        }
+
+        public static void LogWarningFormat(string format, params object[] args)
+        {
+            LogWarning(string.Format(format, args));
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+        }
+    }
+
+    public enum SystemLanguage
+    {
+        English = 10,
+    }
+
+    public enum RuntimePlatform
+    {
+        Android = 11,
+    }
+
+    public static class Application
+    {
+        public static int targetFrameRate { get; set; } = -1;
+
+        // The stand-in device speaks English.
+        public static SystemLanguage systemLanguage
+        {
+            get { return SystemLanguage.English; }
+        }
+
+        // The game was built for Android.
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        // GAME_DATA_PATH, else a folder "persistent" beside the program.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(AppContext.BaseDirectory, "persistent");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            // Scene loading belongs to the engine at work.
+            throw new NotImplementedException();
+        }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Screen
+    {
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+        public static bool autorotateToLandscapeRight { get; set; } = true;
+        public static bool autorotateToPortrait { get; set; }
+        public static bool autorotateToPortraitUpsideDown { get; set; }
+    }
+
+    public static class Input
+    {
+        public static bool multiTouchEnabled { get; set; } = true;
+    }
+}

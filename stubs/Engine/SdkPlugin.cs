@@ -1,0 +1,101 @@
+// Stand-in for the channel SDK bridge (namespace sdkplugin): a device with no SIM, no operator and no channel.
+using System;
+using System.Collections.Generic;
+
+namespace sdkplugin
+{
+    public static class PluginBridge
+    {
+        public enum SHARE_TYPE
+        {
+            Chat,
+            Moment,
+            Wechat,
+            PTSHARE_WECHAT,
+            PTSHARE_FRIENDS,
+        }
+
+        public enum SHARE_PAGE
+        {
+            START_CARD,
+            NEW_SCORE,
+            Reversal,
+        }
+
+        public const string EDITON_EGAME = "EDITON_EGAME";
+
+        // No operator edition.
+        public static string getOpType()
+        {
+            return "";
+        }
+
+        // The bundle version.
+        public static string getVersion()
+        {
+            return "1.0.0";
+        }
+
+        // No SIM, so no SIM type.
+        public static string getSIMType()
+        {
+            return "";
+        }
+
+        public static string getChannelId()
+        {
+            return "";
+        }
+
+        // True: there is no SIM.
+        public static bool getSMSIsNull()
+        {
+            return true;
+        }
+
+        // Not an operator build, so sharing is offered.
+        public static bool isOpe()
+        {
+            return false;
+        }
+
+        public static void ToShare(SHARE_TYPE type, SHARE_PAGE page, List<string> values)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void callPhone(string number)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public class PluginUser
+    {
+        private static PluginUser instance;
+
+        public static PluginUser getInstance()
+        {
+            if (instance == null)
+            {
+                instance = new PluginUser();
+            }
+            return instance;
+        }
+
+        public string getChannelId()
+        {
+            return "";
+        }
+
+        public void getMoreGame()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void enterPlatform()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
