@@ -6,9 +6,17 @@ using UnityEngine;
 /// </summary>
 public static class AnimationExtension
 {
+    /// <summary>
+    /// rewind starts the clip again from its beginning; otherwise it goes on where it is.
+    /// </summary>
     public static void ForcePlay(this Animation animation, bool rewind)
     {
-        throw new NotImplementedException();
+        if (rewind)
+        {
+            // Stop rewinds a legacy Animation.
+            animation.Stop();
+        }
+        animation.Play();
     }
 
     /// <summary>

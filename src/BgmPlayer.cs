@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// Plays the background music tracks; the tracks playing are kept in a list (Count, GetAt).
 /// </summary>
 public static class BgmPlayer
 {
+    private static readonly List<string> Names = new List<string>();
+    private static readonly List<MiniAudioCS> Tracks = new List<MiniAudioCS>();
+
     public static int Count
     {
-        get { throw new NotImplementedException(); }
+        get { return Tracks.Count; }
     }
 
     /// <summary>
@@ -15,25 +19,30 @@ public static class BgmPlayer
     /// </summary>
     public static MiniAudioCS Play(string name, bool loop, float volume, bool streaming, bool cached)
     {
-        throw new NotImplementedException();
+        var audio = new MiniAudioCS();
+        audio.Play(volume, 0f, 0f, loop);
+        Names.Add(name);
+        Tracks.Add(audio);
+        return audio;
     }
 
     /// <summary>
-    /// Starts a track in place of all the others.
+    /// Starts a track in place of all the others; music is streamed and kept cached.
     /// </summary>
     public static void PlaySingle(string name, bool loop)
     {
-        throw new NotImplementedException();
+        PlaySingle(name, loop, 1f, true, true);
     }
 
     public static void PlaySingle(string name, bool loop, float volume, bool streaming, bool cached)
     {
-        throw new NotImplementedException();
+        StopAll();
+        Play(name, loop, volume, streaming, cached);
     }
 
     public static MiniAudioCS GetAt(int index)
     {
-        throw new NotImplementedException();
+        return Tracks[index];
     }
 
     /// <summary>
@@ -41,12 +50,17 @@ public static class BgmPlayer
     /// </summary>
     public static int FindIndex(string name)
     {
-        throw new NotImplementedException();
+        return Names.IndexOf(name);
     }
 
     public static void StopAll()
     {
-        throw new NotImplementedException();
+        foreach (var audio in Tracks)
+        {
+            audio.Close();
+        }
+        Names.Clear();
+        Tracks.Clear();
     }
 
     public static void PauseAll()

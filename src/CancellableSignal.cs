@@ -19,8 +19,15 @@ public class CancellableSignal
         this.count = count;
     }
 
+    /// <summary>
+    /// True when the signal's test says so, or its parent's does; no signal is never canceled.
+    /// </summary>
     public static bool IsCanceled(CancellableSignal signal)
     {
-        throw new NotImplementedException();
+        if (signal == null)
+        {
+            return false;
+        }
+        return (signal.isCanceled != null && signal.isCanceled()) || IsCanceled(signal.parent);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -7,13 +6,37 @@ using UnityEngine;
 /// </summary>
 public static class CoroutineTaskManager
 {
+    /// <summary>
+    /// The object that runs the tasks; made on first use and kept across scenes.
+    /// </summary>
+    private class Runner : MonoBehaviour
+    {
+    }
+
+    private static Runner runner;
+
+    private static Runner Instance
+    {
+        get
+        {
+            // Made again when the old one is gone with its world.
+            if (!runner)
+            {
+                var go = new GameObject("CoroutineTaskManager");
+                Object.DontDestroyOnLoad(go);
+                runner = go.AddComponent<Runner>();
+            }
+            return runner;
+        }
+    }
+
     public static Coroutine AddTask(IEnumerator task)
     {
-        throw new NotImplementedException();
+        return Instance.StartCoroutine(task);
     }
 
     public static void RemoveTask(Coroutine task)
     {
-        throw new NotImplementedException();
+        Instance.StopCoroutine(task);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.quaretra.superstar.app.view;
+using com.quaretra.superstar.app.control.based;
 
 /// <summary>
 /// The busy indicator that blocks the screen while something loads. Active and Complete are
@@ -9,14 +10,23 @@ using com.quaretra.superstar.app.view;
 /// </summary>
 public static class LoadingIndicator
 {
+    private static int Count = 0;
+    private static int CountTwo = 0;
+    private static bool IsLocked = false;
+
+    /// <summary>
+    /// True while either indicator is shown. Nothing is drawn; the indicator is the screen lock
+    /// it holds.
+    /// </summary>
     public static bool IsActive
     {
-        get { throw new NotImplementedException(); }
+        get { return 0 < Count || 0 < CountTwo; }
     }
 
     public static void Active()
     {
-        throw new NotImplementedException();
+        Count++;
+        UpdateLock();
     }
 
     /// <summary>
@@ -24,22 +34,43 @@ public static class LoadingIndicator
     /// </summary>
     public static void ActiveWithSmooth()
     {
-        throw new NotImplementedException();
+        Active();
     }
 
+    /// <summary>
+    /// A Complete without an Active is ignored.
+    /// </summary>
     public static void Complete()
     {
-        throw new NotImplementedException();
+        if (0 < Count)
+        {
+            Count--;
+        }
+        UpdateLock();
     }
 
     public static void ActiveTwo()
     {
-        throw new NotImplementedException();
+        CountTwo++;
+        UpdateLock();
     }
 
     public static void CompleteTwo()
     {
-        throw new NotImplementedException();
+        if (0 < CountTwo)
+        {
+            CountTwo--;
+        }
+        UpdateLock();
+    }
+
+    private static void UpdateLock()
+    {
+        if (IsLocked != IsActive)
+        {
+            IsLocked = IsActive;
+            BroadcastTunnel<int, bool>.Notify(BroadcastEvent.SCREEN_LOCKED_LOADING_INDICATOR, IsLocked);
+        }
     }
 
     /// <summary>

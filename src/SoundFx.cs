@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Plays the short UI sound effects by name.
 /// </summary>
@@ -7,11 +5,11 @@ public static class SoundFx
 {
     public static void Play(string name)
     {
-        throw new NotImplementedException();
+        Play(name, 1f);
     }
 
     public static void Play(string name, float volume)
     {
-        throw new NotImplementedException();
+        new MiniAudioCS().Play(volume, 0f, 0f, false);
     }
 }

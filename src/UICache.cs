@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -30,14 +29,22 @@ public class UICache : MonoBehaviour
     /// </summary>
     public void ChangeAnimByClip(AnimationClip clip)
     {
-        throw new NotImplementedException();
+        animation.clip = clip;
     }
 
     /// <summary>
-    /// Shows the object and plays (or stops) its animation.
+    /// Shows (or hides) the object and plays (or stops) its animation.
     /// </summary>
     public void AnimationPlayAndShow(bool play, bool show)
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(show);
+        if (play)
+        {
+            animation.ForcePlay(true);
+        }
+        else
+        {
+            animation.Stop();
+        }
     }
 }

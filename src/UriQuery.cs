@@ -11,7 +11,8 @@ public static class UriQuery
     /// </summary>
     public static string ExtractQueryText(string url)
     {
-        throw new NotImplementedException();
+        int index = url.IndexOf('?');
+        return (index < 0) ? string.Empty : url.Substring(index + 1);
     }
 
     /// <summary>

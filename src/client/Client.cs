@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace com.quaretra.superstar.client
 {
@@ -38,11 +43,21 @@ namespace com.quaretra.superstar.client
         public bool isPaused { get; private set; }
 
         /// <summary>
-        /// Cancels every queued and running request.
+        /// Requests not finished yet, in the order they were made; the first one is sent.
+        /// </summary>
+        private readonly List<NetworkHandler> queue = new List<NetworkHandler>();
+
+        /// <summary>
+        /// Cancels every queued and running request; their callbacks are not called.
         /// </summary>
         public void stopAll()
         {
-            throw new NotImplementedException();
+            foreach (var handler in queue)
+            {
+                CoroutineTaskManager.RemoveTask(handler.task);
+                handler.cancel();
+            }
+            queue.Clear();
         }
 
         /// <summary>
@@ -50,7 +65,37 @@ namespace com.quaretra.superstar.client
         /// </summary>
         public void pause(bool paused)
         {
-            throw new NotImplementedException();
+            isPaused = paused;
+        }
+
+        /// <summary>
+        /// Queues the command ("Command/method"): a JSON POST to endpoint/Command/method of
+        /// {"apiVersion", "assetVersion", "userObjectID", "accessToken", "params"}, where params
+        /// are the fields of parameters. The answer is {"code", "result"}: code 0 succeeds, a
+        /// negative code is an API error. callback runs once the request has finished.
+        /// </summary>
+        public NetworkHandler send(string command, object parameters, Action<NetworkHandler> callback)
+        {
+            var handler = new NetworkHandler(command, parameters, callback);
+            queue.Add(handler);
+            handler.task = CoroutineTaskManager.AddTask(run(handler));
+            return handler;
+        }
+
+        private IEnumerator run(NetworkHandler handler)
+        {
+            // A frame first, so the caller can set the timer of the handler it was given.
+            do
+            {
+                yield return null;
+            }
+            while (isPaused || queue[0] != handler);
+
+            var steps = handler.run();
+            while (steps.MoveNext())
+                yield return steps.Current;
+            queue.Remove(handler);
+            handler.callback(handler);
         }
 
         /// <summary>
@@ -68,17 +113,38 @@ namespace com.quaretra.superstar.client
             /// </summary>
             public static int lastErrorCode { get; private set; }
 
+            private static readonly List<NetworkHandler> finished = new List<NetworkHandler>();
+
             /// <summary>
             /// Called once a frame: releases the handlers whose request has finished.
             /// </summary>
             public static void updateDispose()
             {
-                throw new NotImplementedException();
+                if (!updateDisposeEnabled)
+                    return;
+                foreach (var handler in finished)
+                    handler.www.Dispose();
+                finished.Clear();
             }
 
-            public bool isSucceed { get; private set; }
-            public bool isCanceled { get; private set; }
-            public bool isFailed { get; private set; }
+            internal NetworkHandler(string command, object parameters, Action<NetworkHandler> callback)
+            {
+                this.command = command;
+                this.parameters = parameters;
+                this.callback = callback;
+            }
+
+            private readonly string command;
+            private readonly object parameters;
+            internal readonly Action<NetworkHandler> callback;
+            internal Coroutine task;
+            private WWW www;
+            private float timeoutSeconds = 10f;
+            private int retryCount = 0;
+
+            public bool isSucceed { get { return status == STATUS.Succeeded; } }
+            public bool isCanceled { get { return status == STATUS.Canceled; } }
+            public bool isFailed { get { return status >= STATUS.FailedHttp; } }
 
             /// <summary>
             /// Server result code; negative on a server error.
@@ -92,17 +158,109 @@ namespace com.quaretra.superstar.client
             public Response response { get; private set; }
 
             /// <summary>
-            /// Sets the timeout in seconds and the retry count of the request.
+            /// Sets the timeout in seconds and how often a timed-out request is sent again
+            /// (negative: without limit).
             /// </summary>
             public NetworkHandler setTimer(int timeoutSeconds, int retryCount)
             {
-                throw new NotImplementedException();
+                this.timeoutSeconds = timeoutSeconds;
+                this.retryCount = retryCount;
+                return this;
             }
 
+            /// <summary>
+            /// response.result read as T; default when the request did not succeed.
+            /// </summary>
+            public T result<T>()
+            {
+                return isSucceed && response.result != null ? response.result.ToObject<T>() : default(T);
+            }
+
+            internal void cancel()
+            {
+                status = STATUS.Canceled;
+                if (www != null)
+                    www.Dispose();
+            }
+
+            internal IEnumerator run()
+            {
+                // The body is made when sent, so it carries the session as it is then.
+                var body = new JObject
+                {
+                    { "apiVersion", apiVersion },
+                    { "assetVersion", assetVersion },
+                    { "userObjectID", userObjectID },
+                    { "accessToken", accessToken },
+                    { "params", parameters == null ? new JObject() : JObject.FromObject(parameters) },
+                };
+                var headers = new Dictionary<string, string> { { "Content-Type", "application/json" } };
+                for (int tries = 0; ; tries++)
+                {
+                    www = new WWW(endpoint + "/" + command, Encoding.UTF8.GetBytes(body.ToString(Formatting.None)), headers);
+                    float start = Time.realtimeSinceStartup;
+                    while (!www.isDone && Time.realtimeSinceStartup - start < timeoutSeconds)
+                        yield return null;
+                    if (www.isDone)
+                        break;
+                    www.Dispose();
+                    if (0 <= retryCount && retryCount <= tries)
+                    {
+                        fail(STATUS.FailedTimeout, 0);
+                        yield break;
+                    }
+                }
+                finished.Add(this);
+
+                JObject answer = null;
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    try
+                    {
+                        answer = JObject.Parse(www.text);
+                    }
+                    catch (JsonException)
+                    {
+                    }
+                }
+                if (answer == null)
+                {
+                    httpErrorStatus = string.IsNullOrEmpty(www.error) ? "invalid answer" : www.error;
+                    fail(STATUS.FailedHttp, 0);
+                    yield break;
+                }
+
+                response = new Response { result = answer["result"] };
+                code = (int)answer["code"];
+                if (code < 0)
+                    fail(STATUS.FailedApi, code);
+                else
+                    status = STATUS.Succeeded;
+            }
+
+            private void fail(STATUS status, int code)
+            {
+                this.status = status;
+                this.code = code;
+                lastErrorCode = code;
+            }
+
+            public override string ToString()
+            {
+                return string.Format("{0} {1} code:{2} {3}", command, status, code, httpErrorStatus);
+            }
+
+            /// <summary>
+            /// The failures come last (isFailed).
+            /// </summary>
             public enum STATUS
             {
+                None,
+                Succeeded,
+                Canceled,
                 FailedHttp,
                 FailedTimeout,
+                FailedApi,
             }
 
             /// <summary>

@@ -7,6 +7,9 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
+        // The default clip.
+        public AnimationClip clip { get; set; }
+
         // Clips are empty, so nothing is ever left playing.
         public bool isPlaying
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources, TextAsset and Texture: text read from the Resources folder beside the program; art is blank.
+// Stand-in for UnityEngine's Resources, TextAsset and Texture: views and text read from the Resources folder beside the program; art is blank.
 using System;
 using System.IO;
 using System.Text;
@@ -31,20 +31,33 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // A prefab; building one belongs to the engine at work.
+        // A prefab is Resources/<path>.prefab, built as a template: not in the scene, no messages; Instantiate makes live copies.
         public static Object Load(string path)
         {
-            throw new NotImplementedException();
+            return Load<Object>(path);
         }
 
-        // A TextAsset is Resources/<path>.<any extension but prefab>, null when there is none.
+        // A TextAsset is Resources/<path>.<any extension but prefab>, null when there is none; art is a blank placeholder.
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) != typeof(TextAsset))
-            {
-                throw new NotImplementedException();
-            }
             string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(Object))
+            {
+                if (File.Exists(full + ".prefab"))
+                {
+                    return (T)(Object)ViewFile.Read(full + ".prefab")[0];
+                }
+                if (typeof(T) == typeof(GameObject))
+                {
+                    return null;
+                }
+            }
+            else if (typeof(T) != typeof(TextAsset))
+            {
+                T art = (T)Activator.CreateInstance(typeof(T), true);
+                art.name = Path.GetFileName(path);
+                return art;
+            }
             string dir = Path.GetDirectoryName(full);
             string fileName = Path.GetFileName(full);
             if (!Directory.Exists(dir))

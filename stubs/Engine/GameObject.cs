@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject: a named node with an active flag, a Transform and a list of components.
+// Stand-in for UnityEngine.GameObject: a named node with an active flag, a Transform and a list of components; in the scene it sends its components their messages.
 using System;
 using System.Collections.Generic;
 
@@ -6,19 +6,33 @@ namespace UnityEngine
 {
     public sealed class GameObject : Object
     {
-        // Every live object without a parent, in creation order.
+        // Every object in the scene without a parent, in creation order.
         internal static readonly List<GameObject> roots = new List<GameObject>();
 
         internal readonly List<Component> components = new List<Component>();
-        private bool activeSelf_ = true;
+        internal bool activeSelf_ = true;
 
-        public GameObject(string name)
+        // In the scene; a template loaded from Resources is not, and gets no messages.
+        internal bool live;
+
+        // Kept across scene loads (DontDestroyOnLoad).
+        internal bool kept;
+
+        public GameObject(string name) : this(name, true)
+        {
+        }
+
+        internal GameObject(string name, bool live)
         {
             this.name = name;
+            this.live = live;
             transform = new Transform();
             transform.gameObject = this;
             components.Add(transform);
-            roots.Add(this);
+            if (live)
+            {
+                roots.Add(this);
+            }
         }
 
         public Transform transform { get; private set; }
@@ -39,7 +53,67 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (activeSelf_ == value)
+            {
+                return;
+            }
+            bool was = activeInHierarchy;
             activeSelf_ = value;
+            Changed(was);
+        }
+
+        // Sends Awake/OnEnable or OnDisable down the tree when a change of state or parent made it active or inactive.
+        internal void Changed(bool wasActive)
+        {
+            if (live && !destroyed && wasActive != activeInHierarchy)
+            {
+                if (wasActive)
+                {
+                    Sleep();
+                }
+                else
+                {
+                    Wake();
+                }
+            }
+        }
+
+        internal void Wake()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                MonoBehaviour behaviour = c as MonoBehaviour;
+                if (behaviour != null && activeInHierarchy)
+                {
+                    behaviour.Wake();
+                }
+            }
+            foreach (Transform child in transform.children.ToArray())
+            {
+                if (child.gameObject.activeSelf_ && activeInHierarchy)
+                {
+                    child.gameObject.Wake();
+                }
+            }
+        }
+
+        private void Sleep()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                MonoBehaviour behaviour = c as MonoBehaviour;
+                if (behaviour != null)
+                {
+                    behaviour.Sleep();
+                }
+            }
+            foreach (Transform child in transform.children.ToArray())
+            {
+                if (child.gameObject.activeSelf_)
+                {
+                    child.gameObject.Sleep();
+                }
+            }
         }
 
         public T GetComponent<T>()
@@ -54,42 +128,99 @@ namespace UnityEngine
             return default(T);
         }
 
-        // Components of this object and its descendants, skipping inactive objects.
-        public T[] GetComponentsInChildren<T>()
+        public Component GetComponent(Type type)
         {
-            List<T> list = new List<T>();
-            if (activeInHierarchy)
+            foreach (Component c in components)
             {
-                Collect(this, list);
+                if (!c.destroyed && type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
             }
-            return list.ToArray();
+            return null;
         }
 
-        private static void Collect<T>(GameObject go, List<T> list)
+        public T[] GetComponents<T>()
         {
-            if (!go.activeSelf_)
-            {
-                return;
-            }
-            foreach (Component c in go.components)
+            List<T> list = new List<T>();
+            foreach (Component c in components)
             {
                 if (!c.destroyed && c is T)
                 {
                     list.Add((T)(object)c);
                 }
             }
-            foreach (Transform child in go.transform.children)
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            T[] found = GetComponentsInChildren<T>();
+            return found.Length > 0 ? found[0] : default(T);
+        }
+
+        // Components of this object and its descendants, skipping inactive objects.
+        public T[] GetComponentsInChildren<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (GameObject go in Host.ActiveTree(this))
             {
-                Collect(child.gameObject, list);
+                list.AddRange(go.GetComponents<T>());
             }
+            return list.ToArray();
         }
 
         public T AddComponent<T>() where T : Component
         {
-            T c = (T)Activator.CreateInstance(typeof(T), true);
+            T c = (T)Add(typeof(T));
+            MonoBehaviour behaviour = c as MonoBehaviour;
+            if (behaviour != null && live && activeInHierarchy)
+            {
+                behaviour.Wake();
+            }
+            return c;
+        }
+
+        // Attaches a new component without sending it anything.
+        internal Component Add(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
             return c;
+        }
+
+        // Calls the method so named on every component of this object.
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        // Calls the method so named on every component of this object and its active descendants.
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool received = false;
+            foreach (GameObject go in Host.ActiveTree(this))
+            {
+                received |= go.Send(methodName, value);
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        private bool Send(string methodName, object value)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+            {
+                received |= Messages.Send(c, methodName, value);
+            }
+            return received;
         }
 
         // Finds an active object by name, or by a path of names ("A/B/C"; a leading "/" starts at a root).
@@ -143,18 +274,37 @@ namespace UnityEngine
             return null;
         }
 
-        internal override void OnDestroyed()
+        // Destruction: OnDisable down the tree if it was active, OnDestroy, then out of its parent.
+        internal override void DestroyNow()
         {
+            if (destroyed)
+            {
+                return;
+            }
+            if (live && activeInHierarchy)
+            {
+                Sleep();
+            }
+            Release();
+            transform.Detach();
+        }
+
+        private void Release()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (!(c is Transform))
+                {
+                    c.Release();
+                }
+            }
             foreach (Transform child in transform.children.ToArray())
             {
-                Destroy(child.gameObject);
+                child.gameObject.Release();
             }
-            foreach (Component c in components)
-            {
-                c.destroyed = true;
-            }
-            transform.Detach();
-            roots.Remove(this);
+            // The transform goes last: OnDestroy may still use it.
+            transform.Release();
+            destroyed = true;
         }
     }
 }

@@ -9,6 +9,15 @@ public class UICamera : MonoBehaviour
     public static bool EnableProcessOthers = true;
 
     public bool allowMultiTouch = true;
+
+    // What a touch does to the object under it: the message goes to the object's components.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go && go.activeInHierarchy)
+        {
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+        }
+    }
 }
 
 public class UIButtonMessage : MonoBehaviour
@@ -16,6 +25,20 @@ public class UIButtonMessage : MonoBehaviour
     // The object that receives the message; its own object when null.
     public GameObject target;
     public string functionName;
+
+    // On a click the target gets functionName with the tapped object.
+    void OnClick()
+    {
+        if (!enabled || string.IsNullOrEmpty(functionName))
+        {
+            return;
+        }
+        if (target == null)
+        {
+            target = gameObject;
+        }
+        target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
 }
 
 public class UIButtonColor : MonoBehaviour
@@ -33,4 +56,12 @@ public class UICheckbox : MonoBehaviour
     }
 
     public bool isChecked { get; set; }
+
+    void OnClick()
+    {
+        if (enabled)
+        {
+            isChecked = !isChecked;
+        }
+    }
 }

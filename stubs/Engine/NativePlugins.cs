@@ -2,59 +2,86 @@
 using System;
 using UnityEngine;
 
+// A silent sound handle: it lives from its creation until Close or Reset; a sound that does not
+// loop ends at once, since every clip is blank.
 public class MiniAudioCS
 {
+    private static readonly System.Collections.Generic.Dictionary<int, MiniAudioCS> Live = new System.Collections.Generic.Dictionary<int, MiniAudioCS>();
+    private static int lastHandle;
+
     public int Handle;
     public int UniqueKey;
+    private float volume;
+
+    public MiniAudioCS()
+    {
+        Handle = ++lastHandle;
+        UniqueKey = Handle;
+        Live[Handle] = this;
+    }
 
     // 0 when the handle still names a live sound.
     public static int mina_is_valid(int handle, int uniqueKey)
     {
-        throw new NotImplementedException();
+        MiniAudioCS audio;
+        return Live.TryGetValue(handle, out audio) && audio.UniqueKey == uniqueKey ? 0 : -1;
     }
 
     public static float GetVolume(int handle)
     {
-        throw new NotImplementedException();
+        return Live[handle].volume;
     }
 
     public static void SetVolume(int handle, float volume)
     {
-        throw new NotImplementedException();
+        Live[handle].volume = volume;
     }
 
     // Stops and frees every sound.
     public static void Reset()
     {
-        throw new NotImplementedException();
+        Live.Clear();
     }
 
     public void Play(float volume, float pan, float delay, bool loop)
     {
-        throw new NotImplementedException();
+        this.volume = volume;
+        if (!loop)
+        {
+            Live.Remove(Handle);
+        }
     }
 
     public void Close()
     {
-        throw new NotImplementedException();
+        Live.Remove(Handle);
     }
 }
 
+// The video decoder: it keeps whether it is open and how far it was advanced; nothing is decoded
+// or drawn.
 public static class VideoTexCS
 {
+    public static bool IsOpened { get; private set; }
+    public static double PlayTime { get; private set; }
+
     public static void Open(int id)
     {
-        throw new NotImplementedException();
+        IsOpened = true;
+        PlayTime = 0;
     }
 
     public static void Update(double deltaTime)
     {
-        throw new NotImplementedException();
+        if (IsOpened)
+        {
+            PlayTime += deltaTime;
+        }
     }
 
     public static void Close()
     {
-        throw new NotImplementedException();
+        IsOpened = false;
     }
 }
 

@@ -49,6 +49,12 @@ namespace UnityEngine
             }
         }
 
+        // Drops the cache, so the file is read again.
+        internal static void Reset()
+        {
+            values = null;
+        }
+
         public static void SetInt(string key, int value)
         {
             Values[key] = value;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Time, Debug, Application, Screen and Input: the game clock, console logging and device settings.
+// Stand-in for UnityEngine's Time, Debug, Application, Screen and Input: the game clock, console logging, scene loads and device settings.
 using System;
 using System.IO;
 
@@ -6,10 +6,21 @@ namespace UnityEngine
 {
     public static class Time
     {
-        // The game's own clock; the frame loop adds 1/30 s a frame.
-        public static float time;
-        public static float deltaTime = 1f / 30f;
-        public static float realtimeSinceStartup;
+        // The game's own clock: each frame adds 1/30 s; real time follows it.
+        public static float time
+        {
+            get { return Host.frame / 30f; }
+        }
+
+        public static float deltaTime
+        {
+            get { return 1f / 30f; }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return time; }
+        }
     }
 
     public static class Debug
@@ -76,10 +87,24 @@ namespace UnityEngine
             }
         }
 
+        // The scene Resources/Scenes/<name>.prefab replaces every object not kept by DontDestroyOnLoad on the next frame.
         public static AsyncOperation LoadLevelAsync(string name)
         {
-            // Scene loading belongs to the engine at work.
-            throw new NotImplementedException();
+            AsyncOperation operation = new AsyncOperation();
+            operation.scene = name;
+            Host.loads.Add(operation);
+            return operation;
+        }
+
+        public static void LoadLevel(string name)
+        {
+            LoadLevelAsync(name);
+        }
+
+        // The host ends the program when it sees this.
+        public static void Quit()
+        {
+            Host.HasQuit = true;
         }
     }
 
@@ -98,8 +123,19 @@ namespace UnityEngine
         public static bool autorotateToPortraitUpsideDown { get; set; }
     }
 
+    public enum KeyCode
+    {
+        Escape = 27,
+    }
+
+    // No touch or key reaches the game but the back key that the host sends.
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return key == KeyCode.Escape && Host.escape;
+        }
     }
 }

@@ -27,17 +27,27 @@ namespace UnityEngine
                 {
                     return;
                 }
+                bool was = gameObject.activeInHierarchy;
                 Detach();
-                parent_ = value;
-                if ((object)value == null)
+                Attach(value);
+                gameObject.Changed(was);
+            }
+        }
+
+        // Links this transform under the parent (or among the roots when null) without sending anything.
+        internal void Attach(Transform parent)
+        {
+            parent_ = parent;
+            if ((object)parent == null)
+            {
+                if (gameObject.live)
                 {
                     GameObject.roots.Add(gameObject);
                 }
-                else
-                {
-                    GameObject.roots.Remove(gameObject);
-                    value.children.Add(this);
-                }
+            }
+            else
+            {
+                parent.children.Add(this);
             }
         }
 

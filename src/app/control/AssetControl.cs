@@ -41,6 +41,9 @@ namespace com.quaretra.superstar.app.control
         public const string PATH_URL_ASSET_NEWS = "{0}/news/{1}/news.json?t={2}";
         public const string PATH_URL_ASSET_NEWS_VER = "{0}/news/{1}/news.ver?t={2}";
 
+        // Reward icon image on the CDN: {0} CDN address, {1} icon type, {2} icon.
+        public const string PATH_URL_IMAGE_ICON = "{0}/images/icon/{1}_{2}.png";
+
         /// <summary>
         /// Base address of the CDN, given by the server.
         /// </summary>
@@ -82,6 +85,19 @@ namespace com.quaretra.superstar.app.control
         public static string MakePurchasePopupImageFilePath(short code) { return MakeImageFilePath("purchase_popup", code); }
         public static string MakeThemeSmallNameImageFilePath(short code) { return MakeImageFilePath("theme/name_small", code); }
         public static string MakeThemeLargeNameImageFilePath(short code) { return MakeImageFilePath("theme/name_large", code); }
+        public static string MakeRhythmPointStoreImageFilePath(short code) { return MakeImageFilePath("store/rhythm_point", code); }
+        public static string MakeCardStoreImageFilePath(short code) { return MakeImageFilePath("store/card", code); }
+        public static string MakeCardInvenExpandStoreImageFilePath(short code) { return MakeImageFilePath("store/inven_expand", code); }
+        public static string MakeCardInvenExpandStoreSmallImageFilePath(short code) { return MakeImageFilePath("store/inven_expand_small", code); }
+        public static string MakeForceClearImageFilePath(short code) { return MakeImageFilePath("store/force_clear", code); }
+        public static string MakeCardSmallImageFilePath(short code) { return MakeImageFilePath("card/small", code); }
+        public static string MakeCardLargeImageFilePath(short code) { return MakeImageFilePath("card/large", code); }
+        public static string MakeArtistProfileImageFilePath(short code) { return MakeImageFilePath("artist/profile", code); }
+        public static string MakeArtistNameImageFilePath(short code) { return MakeImageFilePath("artist/name", code); }
+        public static string MakeArtistSmallEmptyImageFilePath(short code) { return MakeImageFilePath("artist/empty_small", code); }
+        public static string MakeArtistLargeEmptyImageFilePath(short code) { return MakeImageFilePath("artist/empty_large", code); }
+        public static string MakeMusicAlbumImageFilePath(short code) { return MakeImageFilePath("music/album", code); }
+        public static string MakeIconImageFilePath(short iconType, short icon) { return MakeImageFilePath("icon/" + iconType, icon); }
 
         private static string MakeImageFilePath(string folder, short code)
         {

@@ -1,9 +1,12 @@
-using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using UnityEngine;
 
 namespace com.quaretra.superstar.app.control
 {
     /// <summary>
-    /// Localized texts by locale id, read from the locale table.
+    /// Localized texts by locale id, read from the locale table (Data/locale: a JSON object of
+    /// id, or LOCALE_CODE name, to text) on first use.
     /// </summary>
     public static class LocaleControl
     {
@@ -49,18 +52,43 @@ namespace com.quaretra.superstar.app.control
 
         /// <summary>
         /// Language of the loaded table, compared with the language codes of notices and
-        /// promotions.
+        /// promotions: the build language, the one table there is.
         /// </summary>
-        public static short LanguageCode { get; private set; }
+        public static short LanguageCode
+        {
+            get { return (short)VersionControl.BuildLanguage; }
+        }
+
+        private static Dictionary<string, string> table;
 
         public static string GetString(int code)
         {
-            throw new NotImplementedException();
+            return Get(code.ToString());
         }
 
         public static string GetString(LOCALE_CODE code)
         {
-            throw new NotImplementedException();
+            return Get(code.ToString());
+        }
+
+        /// <summary>
+        /// A missing id is logged and shown as "#id".
+        /// </summary>
+        private static string Get(string id)
+        {
+            if (table == null)
+            {
+                TextAsset asset = Resources.Load<TextAsset>("Data/locale");
+                table = (asset != null) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(asset.text) : new Dictionary<string, string>();
+            }
+
+            string text;
+            if (table.TryGetValue(id, out text))
+            {
+                return text;
+            }
+            Debug.LogWarning("LocaleControl: no text for " + id);
+            return "#" + id;
         }
     }
 }

@@ -1,4 +1,5 @@
-using System;
+using UnityEngine;
+using com.quaretra.superstar.app.popup;
 
 namespace com.quaretra.superstar.app.control
 {
@@ -9,15 +10,16 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static void Quit()
         {
-            throw new NotImplementedException();
+            Application.Quit();
         }
 
         /// <summary>
-        /// Restarts the client at the title screen.
+        /// Restarts the client at the title screen: the popups go, and the Title scene opens again.
         /// </summary>
         public static void Reset()
         {
-            throw new NotImplementedException();
+            Popup.Purge();
+            SceneControl.OpenScene(SceneControl.SCENE_TYPE.Title);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using UnityEngine;
 using com.quaretra.superstar.client;
+using com.quaretra.superstar.client.command;
 
 namespace com.quaretra.superstar.app.control
 {
@@ -11,19 +13,49 @@ namespace com.quaretra.superstar.app.control
     {
         public static bool IsOpened { get; private set; }
 
-        public static void Open(Action<Client.NetworkHandler> callback)
+        // Server time of the last sync, and the real time and system time it was taken at. Until
+        // a sync the system time stands in for the server's.
+        static long syncMs = DateTime.UtcNow.DateTimeToUnixTimeMs();
+        static float syncRealtime = Time.realtimeSinceStartup;
+        static DateTime syncSystem = DateTime.UtcNow;
+
+        static void Sync(long serverMs)
         {
-            throw new NotImplementedException();
+            syncMs = serverMs;
+            syncRealtime = Time.realtimeSinceStartup;
+            syncSystem = DateTime.UtcNow;
         }
 
+        public static void Open(Action<Client.NetworkHandler> callback)
+        {
+            Refresh((handle) =>
+            {
+                IsOpened = handle.isSucceed;
+                callback(handle);
+            }, false);
+        }
+
+        /// <summary>
+        /// Takes the server time again; useIndicator shows the loading indicator meanwhile.
+        /// </summary>
         public static void Refresh(Action<Client.NetworkHandler> callback, bool useIndicator)
         {
-            throw new NotImplementedException();
+            if (useIndicator)
+                LoadingIndicator.Active();
+            Game.getServerTime((handle, serverMs) =>
+            {
+                if (useIndicator)
+                    LoadingIndicator.Complete();
+                if (handle.isSucceed)
+                    Sync(serverMs);
+                callback(handle);
+            });
         }
 
         public static void Close()
         {
-            throw new NotImplementedException();
+            IsOpened = false;
+            Sync(DateTime.UtcNow.DateTimeToUnixTimeMs());
         }
 
         /// <summary>
@@ -31,12 +63,12 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static DateTime CurrentTime
         {
-            get { throw new NotImplementedException(); }
+            get { return RealTime; }
         }
 
         public static long CurrentTimeMs
         {
-            get { throw new NotImplementedException(); }
+            get { return RealTimeMs; }
         }
 
         public static int CurrentDayOfMonth
@@ -49,7 +81,7 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static long CurrentDay
         {
-            get { throw new NotImplementedException(); }
+            get { return (long)(CurrentTime.Date - new DateTime(1970, 1, 1)).TotalDays; }
         }
 
         /// <summary>
@@ -57,7 +89,7 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static DateTime RealTime
         {
-            get { throw new NotImplementedException(); }
+            get { return RealTimeMs.MsToDateTime(); }
         }
 
         /// <summary>
@@ -66,12 +98,12 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static DateTime RealTimeBySystem
         {
-            get { throw new NotImplementedException(); }
+            get { return syncMs.MsToDateTime() + (DateTime.UtcNow - syncSystem); }
         }
 
         public static long RealTimeMs
         {
-            get { throw new NotImplementedException(); }
+            get { return syncMs + (long)((Time.realtimeSinceStartup - syncRealtime) * 1000); }
         }
     }
 }

@@ -465,6 +465,7 @@ namespace com.quaretra.superstar.app.control
                 InventoryControl.UnloadTextures();
                 LeagueWeeklyControl.UnloadTextures();
 
+                ObserverMap.Unregist((int)ObserverClass.Event.UPDATE_PROFILE_ALL, OnUpdateUserInfo);
                 ObserverMap.Unregist((int)ObserverClass.Event.UPDATE_DIAMONDS, OnUpdateDiamonds);
                 ObserverMap.Unregist((int)ObserverClass.Event.UPDATE_RHYTHM_POINTS, OnUpdateRhythmPoint);
                 ObserverMap.Unregist((int)ObserverClass.Event.UPDATE_HEADPHONE, OnUpdateHeadphone);

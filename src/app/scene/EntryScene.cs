@@ -1,4 +1,4 @@
-using System;
+using com.quaretra.superstar.app.control;
 
 namespace com.quaretra.superstar.app.scene
 {
@@ -9,7 +9,7 @@ namespace com.quaretra.superstar.app.scene
     {
         protected override void OnOpen()
         {
-            throw new NotImplementedException();
+            SetStateOpenScene(SceneControl.SCENE_TYPE.Title);
         }
     }
 }

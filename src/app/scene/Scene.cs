@@ -26,44 +26,65 @@ namespace com.quaretra.superstar.app.scene
         /// </summary>
         public long State { get; private set; }
 
+        /// <summary>
+        /// The state while the scene waits to be replaced; the scenes' own states count from 0.
+        /// </summary>
+        private const long STATE_OPEN_SCENE = -1;
+
+        /// <summary>
+        /// The tasks of the current state; SetState starts a new list.
+        /// </summary>
+        private List<Action> stateTasks = new List<Action>();
+
         public void Open(MainView view)
         {
-            throw new NotImplementedException();
+            MainViewComponent = view;
+            // The view's back button reaches the scene as the back key does.
+            view.AddEvent((int)View.EVENT.BACK, (evt, go) => { Back(); });
+            OnOpen();
         }
 
         public void Close()
         {
-            throw new NotImplementedException();
+            stateTasks = new List<Action>();
+            OnClose();
         }
 
         public void Update()
         {
-            throw new NotImplementedException();
+            // A task that changes the state ends the round: the old state's tasks stop at once.
+            List<Action> tasks = stateTasks;
+            for (int i = 0; i < tasks.Count && tasks == stateTasks; i++)
+            {
+                tasks[i]();
+            }
+            OnUpdate();
         }
 
         public void Back()
         {
-            throw new NotImplementedException();
+            OnBack();
         }
 
         public void AppSuspend()
         {
-            throw new NotImplementedException();
+            OnAppSuspend();
         }
 
         public void AppResume()
         {
-            throw new NotImplementedException();
+            OnAppResume();
         }
 
         public void SetState(long state)
         {
-            throw new NotImplementedException();
+            State = state;
+            stateTasks = new List<Action>();
         }
 
         public void SetState(Enum state)
         {
-            throw new NotImplementedException();
+            SetState(Convert.ToInt64(state));
         }
 
         /// <summary>
@@ -71,7 +92,7 @@ namespace com.quaretra.superstar.app.scene
         /// </summary>
         public void StateTask(Action task)
         {
-            throw new NotImplementedException();
+            stateTasks.Add(task);
         }
 
         /// <summary>
@@ -79,7 +100,8 @@ namespace com.quaretra.superstar.app.scene
         /// </summary>
         public void SetStateOpenScene(SceneControl.SCENE_TYPE sceneId, SceneControl.OnOpenChanging changing = null, SceneControl.OnOpenComplete callback = null)
         {
-            throw new NotImplementedException();
+            SetState(STATE_OPEN_SCENE);
+            SceneControl.OpenScene(sceneId, callback, changing);
         }
 
         protected virtual void OnOpen()

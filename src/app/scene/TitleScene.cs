@@ -1,4 +1,5 @@
-using System;
+using com.quaretra.superstar.app.control;
+using com.quaretra.superstar.app.view.main;
 
 namespace com.quaretra.superstar.app.scene
 {
@@ -7,9 +8,33 @@ namespace com.quaretra.superstar.app.scene
     /// </summary>
     public class TitleScene : Scene
     {
+        public enum STATE
+        {
+            Intro,
+        }
+
+        private TitleView MainView;
+
         protected override void OnOpen()
         {
-            throw new NotImplementedException();
+            MainView = MainViewComponent as TitleView;
+
+            SetStateIntro();
+        }
+
+        private void SetStateIntro()
+        {
+            SetState(STATE.Intro);
+            {
+                // The emblems are not loaded yet at this point.
+                MainView.ShowTitleIntro(false);
+                MainView.ShowVersion(VersionControl.VersionStringDevelopment);
+            }
+        }
+
+        protected override void OnBack()
+        {
+            ViewControl.OpenExitPopup();
         }
     }
 }

@@ -7,6 +7,17 @@ namespace com.quaretra.superstar.app.util
     /// </summary>
     public class Term
     {
+        public Term()
+        {
+        }
+
+        public Term(DateTime startAt, DateTime endAt)
+        {
+            StartAt = startAt;
+            EndAt = endAt;
+            IsValid = true;
+        }
+
         public DateTime StartAt { get; private set; }
 
         public DateTime EndAt { get; private set; }
@@ -16,9 +27,12 @@ namespace com.quaretra.superstar.app.util
         /// </summary>
         public bool IsValid { get; private set; }
 
+        /// <summary>
+        /// Always true for an invalid term: a record without a period is always shown.
+        /// </summary>
         public bool Contains(DateTime time)
         {
-            throw new NotImplementedException();
+            return !IsValid || (StartAt <= time && time < EndAt);
         }
     }
 }

@@ -1,13 +1,13 @@
-using System;
-
 namespace com.quaretra.superstar.app.view {
 	/// <summary>
 	/// A button with a caption.
 	/// </summary>
 	public class CommonButton : SimpleButton {
 
+		public UILabel Label;
+
 		public string Text {
-			set { throw new NotImplementedException(); }
+			set { Label.text = value; }
 		}
 	}
 }

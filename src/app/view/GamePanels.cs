@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace com.quaretra.superstar.app.view {
@@ -16,15 +15,27 @@ namespace com.quaretra.superstar.app.view {
 		public CKTutorialMask tutorialMask;
 		public UIPanel FrontPanel;
 
+		void Awake() {
+			Instance = this;
+		}
+
 		public static void DestroyAll() {
-			throw new NotImplementedException();
+			if (Instance) {
+				Destroy(Instance.gameObject);
+			}
+			Instance = null;
 		}
 
 		/// <summary>
-		/// Hides every panel; the scene layout turns on what it needs afterwards.
+		/// Hides every panel; the scene layout turns on what it needs afterwards. The front panel,
+		/// which only the play hides, comes back.
 		/// </summary>
 		public void ResetAll() {
-			throw new NotImplementedException();
+			User.gameObject.SetActive(false);
+			Noti.gameObject.SetActive(false);
+			tutorialMask.gameObject.SetActive(false);
+			Movie.gameObject.SetActive(false);
+			FrontPanel.gameObject.SetActive(true);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace com.quaretra.superstar.app.view {
@@ -7,8 +6,11 @@ namespace com.quaretra.superstar.app.view {
 	/// </summary>
 	public class SimpleButton : MonoBehaviour {
 
+		/// <summary>
+		/// A disabled button takes no taps: as in NGUI, its collider is off.
+		/// </summary>
 		public bool IsEnable {
-			set { throw new NotImplementedException(); }
+			set { GetComponent<Collider>().enabled = value; }
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -8,10 +6,16 @@ namespace com.quaretra.superstar.app.view
 	public class Tip : View
 	{
 		public UICache TipBase;
+		public UILabel TipLabel;
 
+		/// <summary>
+		/// Shows the tip, or hides it for an empty text; returns the text shown.
+		/// </summary>
 		public string SetText(string text)
 		{
-			throw new NotImplementedException();
+			TipLabel.text = text;
+			TipBase.gameObject.SetActive(!string.IsNullOrEmpty(text));
+			return text;
 		}
 	}
 }

@@ -29,39 +29,63 @@ namespace com.quaretra.superstar.app.view {
 			public TexturePath emblemTexturePath;
 		}
 
+		public UILabel NameLabel;
+		public UITexture Face;
+		public UISprite Mark;
+		public UITexture Emblem;
+		public UITexture League;
+		public UILabel LeagueLabel;
+		public UILabel LevelLabel;
+		public UIFilledSprite ExpGauge;
+		public UILabel RhythmPointLabel;
+		public UILabel DiamondLabel;
+		public UILabel HeadphoneLabel;
+		public UILabel HeadphoneTimeLabel;
+		public SimpleButton BtnProfile;
+
 		public void UpdateProfileAll(Param param) {
-			throw new NotImplementedException();
+			UpdateName(param.nickname);
+			UpdateFace(param.faceTexturePath);
+			UpdateMark(param.isMark);
+			UpdateEmblem(param.emblemTexturePath);
+			League.mainTexture = param.leagueTexture;
+			UpdateLevel(param.level);
+			UpdateExp(param.exp);
+			UpdateRhythmPoint(param.rhythmPoint);
+			UpdateDiamond(param.diamond);
+			UpdateHeadphone(param.headphone, param.isRemaining);
 		}
 
 		public void UpdateName(string nickname) {
-			throw new NotImplementedException();
+			NameLabel.text = nickname;
 		}
 
 		public void UpdateFace(TexturePath path) {
-			throw new NotImplementedException();
+			Face.SetTexture(path);
 		}
 
 		public void UpdateMark(bool isMark) {
-			throw new NotImplementedException();
+			Mark.gameObject.SetActive(isMark);
 		}
 
 		public void UpdateEmblem(TexturePath path) {
-			throw new NotImplementedException();
+			Emblem.SetTexture(path);
 		}
 
 		public void UpdateLeague(Texture trophy, string className) {
-			throw new NotImplementedException();
+			League.mainTexture = trophy;
+			LeagueLabel.text = className;
 		}
 
 		public void UpdateLevel(int level) {
-			throw new NotImplementedException();
+			LevelLabel.text = level.ToString();
 		}
 
 		/// <summary>
 		/// Progress toward the next level, 0 to 1.
 		/// </summary>
 		public void UpdateExp(float exp) {
-			throw new NotImplementedException();
+			ExpGauge.fillAmount = exp;
 		}
 
 		public void PlayLevelup(int level) {
@@ -69,26 +93,50 @@ namespace com.quaretra.superstar.app.view {
 		}
 
 		public void UpdateRhythmPoint(int rhythmPoint) {
-			throw new NotImplementedException();
+			RhythmPointLabel.text = rhythmPoint.ToCommaSeparatedString();
 		}
 
 		public void UpdateDiamond(int diamond) {
-			throw new NotImplementedException();
+			DiamondLabel.text = diamond.ToCommaSeparatedString();
 		}
 
 		/// <summary>
 		/// isRemaining shows the recharge time while headphones are below the rechargeable maximum.
 		/// </summary>
 		public void UpdateHeadphone(int headphone, bool isRemaining) {
-			throw new NotImplementedException();
+			HeadphoneLabel.text = headphone.ToCommaSeparatedString();
+			HeadphoneTimeLabel.gameObject.SetActive(isRemaining);
 		}
 
+		/// <summary>
+		/// Minutes and seconds, e.g. "07:05".
+		/// </summary>
 		public void UpdateTicketRemainingTime(TimeSpan remainingTime) {
-			throw new NotImplementedException();
+			HeadphoneTimeLabel.text = string.Format("{0:00}:{1:00}", (int)remainingTime.TotalMinutes, remainingTime.Seconds);
 		}
 
+		/// <summary>
+		/// Whether the profile button opens the profile.
+		/// </summary>
 		public void InfoEnable(bool enable) {
-			throw new NotImplementedException();
+			BtnProfile.IsEnable = enable;
+		}
+
+		// Button messages of the bar.
+		void OnProfile(GameObject go) {
+			DoEvent((int)Event.ON_BUTTON_PROFILE, go);
+		}
+
+		void OnCash(GameObject go) {
+			DoEvent((int)Event.ON_BUTTON_CASH, go);
+		}
+
+		void OnGold(GameObject go) {
+			DoEvent((int)Event.ON_BUTTON_GOLD, go);
+		}
+
+		void OnTicket(GameObject go) {
+			DoEvent((int)Event.ON_BUTTON_TICKET, go);
 		}
 	}
 }

@@ -11,6 +11,14 @@ namespace com.quaretra.superstar.client.command
     public static class Game
     {
         /// <summary>
+        /// Server time in Unix milliseconds; needs no login, so it doubles as the status check.
+        /// </summary>
+        public static Client.NetworkHandler getServerTime(Action<Client.NetworkHandler, long> callback)
+        {
+            return Client.instance.send("Game/getServerTime", null, handle => callback(handle, handle.result<long>()));
+        }
+
+        /// <summary>
         /// Today's daily missions with their progress.
         /// </summary>
         public static Client.NetworkHandler getMissionStatus(Action<Client.NetworkHandler, MissionDaliyStatus[]> callback)

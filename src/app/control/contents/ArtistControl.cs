@@ -1,10 +1,11 @@
-using System;
+using System.Collections.Generic;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The artist table.
+    /// The artist table; its Data are the rows of the table.
     /// </summary>
     public static class ArtistControl
     {
@@ -16,15 +17,77 @@ namespace com.quaretra.superstar.app.control.contents
             /// Position in the group; null when the artist has none.
             /// </summary>
             public PositionType? Position { get; set; }
-            public WWWFile.DownloadPath ProfileImageDownloadPath { get; set; }
-            public WWWFile.DownloadPath NameImageDownloadPath { get; set; }
-            public WWWFile.DownloadPath SmallEmptyImageDownloadPath { get; set; }
-            public WWWFile.DownloadPath LargeEmptyImageDownloadPath { get; set; }
+
+            // Image URLs.
+            public string ProfileImage { get; set; }
+            public string NameImage { get; set; }
+            public string SmallEmptyImage { get; set; }
+            public string LargeEmptyImage { get; set; }
+
+            private WWWFile.DownloadPath profileImageDownloadPath;
+            private WWWFile.DownloadPath nameImageDownloadPath;
+            private WWWFile.DownloadPath smallEmptyImageDownloadPath;
+            private WWWFile.DownloadPath largeEmptyImageDownloadPath;
+
+            public WWWFile.DownloadPath ProfileImageDownloadPath
+            {
+                get { return profileImageDownloadPath ?? (profileImageDownloadPath = MakeDownloadPath(ProfileImage, AssetControl.MakeArtistProfileImageFilePath(Code))); }
+            }
+            public WWWFile.DownloadPath NameImageDownloadPath
+            {
+                get { return nameImageDownloadPath ?? (nameImageDownloadPath = MakeDownloadPath(NameImage, AssetControl.MakeArtistNameImageFilePath(Code))); }
+            }
+            public WWWFile.DownloadPath SmallEmptyImageDownloadPath
+            {
+                get { return smallEmptyImageDownloadPath ?? (smallEmptyImageDownloadPath = MakeDownloadPath(SmallEmptyImage, AssetControl.MakeArtistSmallEmptyImageFilePath(Code))); }
+            }
+            public WWWFile.DownloadPath LargeEmptyImageDownloadPath
+            {
+                get { return largeEmptyImageDownloadPath ?? (largeEmptyImageDownloadPath = MakeDownloadPath(LargeEmptyImage, AssetControl.MakeArtistLargeEmptyImageFilePath(Code))); }
+            }
+
+            private static WWWFile.DownloadPath MakeDownloadPath(string url, string file)
+            {
+                return new WWWFile.DownloadPath(url, file, UriQuery.ExtractQueryText(url));
+            }
         }
 
+        public static Dictionary<short, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        /// <summary>
+        /// Returns null while closed or for an unknown code.
+        /// </summary>
         public static Data Find(short code)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(code, out data))
+            {
+                return data;
+            }
+            return null;
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
         }
     }
 }

@@ -1,7 +1,10 @@
+using com.quaretra.superstar.client.storage;
+
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The rewards for consecutive attendance.
+    /// The rewards for consecutive attendance; its Data are the rows of the streak table, in
+    /// order of Consecutive.
     /// </summary>
     public static class AttendanceConsecutiveControl
     {
@@ -15,5 +18,19 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         public static FastArray<Data> DisplayList { get; private set; }
+
+        public static void Open()
+        {
+            DisplayList = new FastArray<Data>(Storage<short, Data>.Count);
+            foreach (Data data in Storage<short, Data>.Values)
+            {
+                DisplayList.Add(data);
+            }
+        }
+
+        public static void Close()
+        {
+            DisplayList = null;
+        }
     }
 }

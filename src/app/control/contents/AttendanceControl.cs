@@ -1,11 +1,12 @@
-using System;
 using System.Collections.Generic;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The attendance rewards of the days of a month, keyed by day (1..31).
+    /// The attendance rewards of the days of a month, keyed by day (1..31); its Data are the
+    /// rows of the attendance table.
     /// </summary>
     public static class AttendanceControl
     {
@@ -38,9 +39,40 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static Dictionary<short, Data> Map { get; private set; }
 
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        /// <summary>
+        /// Returns null while closed or for a day without a reward.
+        /// </summary>
         public static Data Find(short day)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(day, out data))
+            {
+                return data;
+            }
+            return null;
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
         }
     }
 }

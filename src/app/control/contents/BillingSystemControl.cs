@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// Billing configuration of the channel.
+    /// Billing configuration of the channel; its Data are the rows of the billing table.
     /// </summary>
     public static class BillingSystemControl
     {
@@ -21,5 +22,19 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         public static Dictionary<short, Data> Map { get; private set; }
+
+        public static void Open()
+        {
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        public static void Close()
+        {
+            Map = null;
+        }
     }
 }

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The card table and the shared card frame textures.
+    /// The card table, whose Data are the rows of the table, and the shared card frame textures.
     /// </summary>
     public static class CardControl
     {
@@ -14,15 +17,43 @@ namespace com.quaretra.superstar.app.control.contents
             Large,
         }
 
+        /// <summary>
+        /// A card: an artist in a theme.
+        /// </summary>
         public class Data
         {
+            public short Code { get; set; }
             public short GroupCode { get; set; }
-            public string GroupName { get; set; }
             public short ArtistCode { get; set; }
-            public ArtistControl.Data Artist { get; set; }
-            public ThemeControl.Data Theme { get; set; }
-            public WWWFile.DownloadPath SmallImageDownloadPath { get; set; }
-            public WWWFile.DownloadPath LargeImageDownloadPath { get; set; }
+            public short ThemeCode { get; set; }
+            // Image URLs.
+            public string SmallImage { get; set; }
+            public string LargeImage { get; set; }
+
+            private WWWFile.DownloadPath smallImageDownloadPath;
+            private WWWFile.DownloadPath largeImageDownloadPath;
+
+            public string GroupName
+            {
+                get { return GroupControl.Find(GroupCode).Name; }
+            }
+            public ArtistControl.Data Artist
+            {
+                get { return ArtistControl.Find(ArtistCode); }
+            }
+            public ThemeControl.Data Theme
+            {
+                get { return ThemeControl.Find(ThemeCode); }
+            }
+
+            public WWWFile.DownloadPath SmallImageDownloadPath
+            {
+                get { return smallImageDownloadPath ?? (smallImageDownloadPath = new WWWFile.DownloadPath(SmallImage, AssetControl.MakeCardSmallImageFilePath(Code), UriQuery.ExtractQueryText(SmallImage))); }
+            }
+            public WWWFile.DownloadPath LargeImageDownloadPath
+            {
+                get { return largeImageDownloadPath ?? (largeImageDownloadPath = new WWWFile.DownloadPath(LargeImage, AssetControl.MakeCardLargeImageFilePath(Code), UriQuery.ExtractQueryText(LargeImage))); }
+            }
         }
 
         /// <summary>
@@ -35,14 +66,53 @@ namespace com.quaretra.superstar.app.control.contents
         public static Texture2D EmptyLargeTierTexture { get; private set; }
         public static Texture2D NullTexture { get; private set; }
 
+        public static Dictionary<short, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
+        }
+
         public static void LoadTextures()
         {
-            throw new NotImplementedException();
+            int count = Enum.GetValues(typeof(CardGrade)).Length;
+            SmallTierTextures = new Texture2D[count];
+            LargeTierTextures = new Texture2D[count];
+            for (int i = 0; i < count; i++)
+            {
+                SmallTierTextures[i] = Resources.Load<Texture2D>("Textures/Card/tier_small_" + (CardGrade)i);
+                LargeTierTextures[i] = Resources.Load<Texture2D>("Textures/Card/tier_large_" + (CardGrade)i);
+            }
+            EmptySmallTierTexture = Resources.Load<Texture2D>("Textures/Card/tier_small_empty");
+            EmptyLargeTierTexture = Resources.Load<Texture2D>("Textures/Card/tier_large_empty");
+            NullTexture = Resources.Load<Texture2D>("Textures/Card/null");
         }
 
         public static void UnloadTextures()
         {
-            throw new NotImplementedException();
+            SmallTierTextures = null;
+            LargeTierTextures = null;
+            EmptySmallTierTexture = null;
+            EmptyLargeTierTexture = null;
+            NullTexture = null;
         }
 
         /// <summary>
@@ -58,9 +128,17 @@ namespace com.quaretra.superstar.app.control.contents
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Returns null while closed or for an unknown code.
+        /// </summary>
         public static Data Find(short code)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(code, out data))
+            {
+                return data;
+            }
+            return null;
         }
     }
 }

@@ -1,4 +1,6 @@
-using System;
+using System.Collections.Generic;
+using com.quaretra.superstar.client.storage;
+using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
 
 namespace com.quaretra.superstar.app.control.contents
@@ -7,34 +9,94 @@ namespace com.quaretra.superstar.app.control.contents
 	// カードインベントリ拡張購入
 	//--------------------------------------------------------------------------------
 	/// <summary>
-	/// The steps of the card inventory expansion, bought with diamonds.
+	/// The steps of the card inventory expansion, bought with diamonds, keyed by the expansions
+	/// already bought.
 	/// </summary>
 	public class CardInvenExpandStoreControl
 	{
 		public class Data
 		{
+			public Data (CardInvenExpandStoreData asset)
+			{
+				this.Asset = asset;
+			}
+
 			/// <summary>
 			/// CARD_INVENTORY_EXPAND.
 			/// </summary>
-			public ItemCategory			PaymentType			{ get; set; }
-			public int					Price				{ get; set; }
-			public int					Quantity			{ get; set; }
-			public int					BonusQuantity		{ get; set; }
-			public WWWFile.DownloadPath	ProductImageDownloadPath		{ get; set; }
-			public WWWFile.DownloadPath	ProductSmallImageDownloadPath	{ get; set; }
+			public ItemCategory			PaymentType			{ get { return Asset.paymentType; } }
+			public int					Price				{ get { return Asset.price; } }
+			public int					Quantity			{ get { return Asset.quantity; } }
+			public int					BonusQuantity		{ get { return Asset.bonusQuantity; } }
+
+			private WWWFile.DownloadPath	ProductImageDownloadPath_;
+			public WWWFile.DownloadPath	ProductImageDownloadPath
+			{
+				get
+				{
+					if (ProductImageDownloadPath_ == null)
+					{
+						ProductImageDownloadPath_	= new WWWFile.DownloadPath(Asset.productImage,
+																			   AssetControl.MakeCardInvenExpandStoreImageFilePath(Asset.code),
+																			   UriQuery.ExtractQueryText(Asset.productImage),
+																			   false);
+					}
+					return ProductImageDownloadPath_;
+				}
+			}
+
+			private WWWFile.DownloadPath	ProductSmallImageDownloadPath_;
+			public WWWFile.DownloadPath	ProductSmallImageDownloadPath
+			{
+				get
+				{
+					if (ProductSmallImageDownloadPath_ == null)
+					{
+						ProductSmallImageDownloadPath_	= new WWWFile.DownloadPath(Asset.productSmallImage,
+																			   AssetControl.MakeCardInvenExpandStoreSmallImageFilePath(Asset.code),
+																			   UriQuery.ExtractQueryText(Asset.productSmallImage),
+																			   false);
+					}
+					return ProductSmallImageDownloadPath_;
+				}
+			}
+
+			private CardInvenExpandStoreData Asset;
 		}
 
+		public static Dictionary<short, Data>	Map { get; private set; }
+
+		public static bool IsOpened { get; private set; }
+
 		/// <summary>
-		/// Number of slots the expansion shows in the shop.
+		/// Number of slots the expansion shows in the shop: the next step only.
 		/// </summary>
 		public static int				DisplayCount { get; private set; }
 
 		/// <summary>
 		/// The first step.
 		/// </summary>
-		public static Data First
+		public static Data First { get; private set; }
+
+		public static void Open ()
 		{
-			get { throw new NotImplementedException(); }
+			Close();
+			IsOpened = true;
+
+			Map = new Dictionary<short, Data>(Storage<short, CardInvenExpandStoreData>.Count);
+
+			foreach (KeyValuePair<short, CardInvenExpandStoreData> entry in Storage<short, CardInvenExpandStoreData>.KeyValues)
+			{
+				Data data	= new Data(entry.Value);
+				Map.Add(entry.Key, data);
+				AssetControl.AddDownloadPath(data.ProductImageDownloadPath);
+				if (First == null)
+				{
+					First = data;
+				}
+			}
+
+			DisplayCount = (0 < Map.Count) ? 1 : 0;
 		}
 
 		/// <summary>
@@ -42,7 +104,23 @@ namespace com.quaretra.superstar.app.control.contents
 		/// </summary>
 		public static Data Find (int expandCount)
 		{
-			throw new NotImplementedException();
+			Data value;
+			if (IsOpened == true && Map.TryGetValue((short)expandCount, out value) == true)
+			{
+				return value;
+			}
+			return null;
+		}
+
+		public static void Close ()
+		{
+			if (IsOpened == true)
+			{
+				IsOpened = false;
+				Map = null;
+				First = null;
+				DisplayCount = 0;
+			}
 		}
 	}
 }

@@ -1,4 +1,6 @@
-using System;
+using System.Collections.Generic;
+using com.quaretra.superstar.client.storage;
+using com.quaretra.superstar.client.model.asset;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -9,12 +11,52 @@ namespace com.quaretra.superstar.app.control.contents
     {
         public class Data
         {
-            public double Price { get; set; }
-            public string ProductCode { get; set; }
-            public string ProductName { get; set; }
-            public string ProductNameForIap1 { get; set; }
-            public string ProductNameForIap2 { get; set; }
-            public WWWFile.DownloadPath ProductImageDownloadPath { get; set; }
+            private ForceClearData Asset;
+
+            public Data(ForceClearData asset)
+            {
+                Asset = asset;
+            }
+
+            public double Price { get { return Asset.price; } }
+            public string ProductCode { get { return Asset.productCode; } }
+            public string ProductName { get { return LocaleControl.GetString(Asset.productName); } }
+            public string ProductNameForIap1 { get { return LocaleControl.GetString(Asset.productNameForIap1); } }
+            public string ProductNameForIap2 { get { return LocaleControl.GetString(Asset.productNameForIap2); } }
+
+            private WWWFile.DownloadPath ProductImageDownloadPath_;
+            public WWWFile.DownloadPath ProductImageDownloadPath
+            {
+                get
+                {
+                    if (ProductImageDownloadPath_ == null)
+                    {
+                        ProductImageDownloadPath_ = new WWWFile.DownloadPath(Asset.productImage, AssetControl.MakeForceClearImageFilePath(Asset.code), UriQuery.ExtractQueryText(Asset.productImage), false);
+                    }
+                    return ProductImageDownloadPath_;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The products by channel number.
+        /// </summary>
+        public static Dictionary<int, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<int, Data>(Storage<short, ForceClearData>.Count);
+            foreach (ForceClearData asset in Storage<short, ForceClearData>.Values)
+            {
+                Data data = new Data(asset);
+                Map.Add(asset.targetChannel, data);
+                AssetControl.AddDownloadPath(data.ProductImageDownloadPath);
+            }
         }
 
         /// <summary>
@@ -22,7 +64,21 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Data FindToChannel(int channelIdNumber)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(channelIdNumber, out data))
+            {
+                return data;
+            }
+            return null;
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
         }
     }
 }

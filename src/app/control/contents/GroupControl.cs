@@ -1,11 +1,12 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The group table.
+    /// The group table; its Data are the rows of the table.
     /// </summary>
     public static class GroupControl
     {
@@ -16,27 +17,88 @@ namespace com.quaretra.superstar.app.control.contents
             public int MemberCount { get; set; }
             public int SummaryCount { get; set; }
             /// <summary>
+            /// The member artist codes in group order.
+            /// </summary>
+            public short[] Artists { get; set; }
+            /// <summary>
+            /// Emblem image URL.
+            /// </summary>
+            public string EmblemImage { get; set; }
+
+            private WWWFile.DownloadPath emblemImageDownloadPath;
+
+            /// <summary>
             /// The members in group order.
             /// </summary>
-            public List<ArtistControl.Data> ArtistList { get; set; }
-            public WWWFile.DownloadPath EmblemImageDownloadPath { get; set; }
+            public List<ArtistControl.Data> ArtistList
+            {
+                get { return Artists.Select(ArtistControl.Find).ToList(); }
+            }
+
+            /// <summary>
+            /// Kept in the emblem folder, beside the emblems of EmblemInfo.
+            /// </summary>
+            public WWWFile.DownloadPath EmblemImageDownloadPath
+            {
+                get
+                {
+                    if (emblemImageDownloadPath == null)
+                    {
+                        emblemImageDownloadPath = new WWWFile.DownloadPath(EmblemImage, AssetControl.PATH_FOLDER_IMAGE_EMBLEM + Code + ".i.bytes", UriQuery.ExtractQueryText(EmblemImage));
+                    }
+                    return emblemImageDownloadPath;
+                }
+            }
         }
+
+        public static Dictionary<short, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
 
         public static Texture2D EmptyEmblemTexture { get; private set; }
 
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
+        }
+
         public static void LoadTextures()
         {
-            throw new NotImplementedException();
+            EmptyEmblemTexture = Resources.Load<Texture2D>("Textures/Group/emblem_empty");
         }
 
         public static void UnloadTextures()
         {
-            throw new NotImplementedException();
+            EmptyEmblemTexture = null;
         }
 
+        /// <summary>
+        /// Returns null while closed or for an unknown code.
+        /// </summary>
         public static Data Find(short code)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(code, out data))
+            {
+                return data;
+            }
+            return null;
         }
     }
 }

@@ -72,12 +72,12 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static void LoadTextures()
         {
-            throw new NotImplementedException();
+            InvenFullTexture = Resources.Load<Texture2D>("Textures/Inventory/inven_full");
         }
 
         public static void UnloadTextures()
         {
-            throw new NotImplementedException();
+            InvenFullTexture = null;
         }
 
         /// <summary>

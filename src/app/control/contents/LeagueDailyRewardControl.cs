@@ -1,16 +1,70 @@
+using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
+using System.Collections.Generic;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The prizes of the daily league.
+    /// Read-only view of daily league prizes keyed by reward code.
     /// </summary>
     public class LeagueDailyRewardControl
     {
+        #region Inner classes
         public class Data
         {
-            public int Quantity { get; set; }
-            public ItemCategory ItemType { get; set; }
+            private LeagueDailyRewardData Asset;
+
+            public Data(LeagueDailyRewardData asset)
+            {
+                Asset = asset;
+            }
+
+            /// <summary>
+            /// The zero-based rank that wins the prize.
+            /// </summary>
+            public int Grade
+            {
+                get { return Asset.grade; }
+            }
+            public int Quantity
+            {
+                get { return Asset.quantity; }
+            }
+            public ItemCategory ItemType
+            {
+                get { return Asset.itemCategory; }
+            }
         }
+        #endregion
+
+        #region Storage
+        public static Dictionary<short, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, LeagueDailyRewardData>.Count);
+
+            foreach (var pair in Storage<short, LeagueDailyRewardData>.KeyValues)
+            {
+                Map.Add(pair.Key, new Data(pair.Value));
+            }
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
+            }
+        }
+        #endregion
     }
 }

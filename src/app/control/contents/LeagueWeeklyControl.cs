@@ -88,14 +88,23 @@ namespace com.quaretra.superstar.app.control.contents
         public static Texture2D SmallTrophy { get; private set; }
         public static Texture2D LargeTrophy { get; private set; }
 
+        /// <summary>
+        /// The large trophies of every class, by class.
+        /// </summary>
+        private static Dictionary<short, Texture2D> LargeTrophies;
+
         public static void LoadTextures()
         {
-            throw new NotImplementedException();
+            LargeTrophies = new Dictionary<short, Texture2D>();
+            foreach (LeagueWeeklyClass leagueClass in Enum.GetValues(typeof(LeagueWeeklyClass)))
+            {
+                LargeTrophies[(short)leagueClass] = Resources.Load<Texture2D>("Textures/League/trophy_large_" + (short)leagueClass);
+            }
         }
 
         public static void UnloadTextures()
         {
-            throw new NotImplementedException();
+            LargeTrophies = null;
         }
 
         /// <summary>
@@ -103,7 +112,7 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Texture2D FindTrophy(TROPHY_TYPE type, short leagueClass)
         {
-            throw new NotImplementedException();
+            return LargeTrophies[leagueClass];
         }
 
         public static Ranking Find(int index)

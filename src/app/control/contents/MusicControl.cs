@@ -1,11 +1,12 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The music table.
+    /// The music table; its Data are the rows of the table.
     /// </summary>
     public static class MusicControl
     {
@@ -24,28 +25,76 @@ namespace com.quaretra.superstar.app.control.contents
             public string MusicName { get; set; }
             public MusicType MusicType { get; set; }
             public short GroupCode { get; set; }
-            public GroupControl.Data Group { get; set; }
             public string DisplayGroupName { get; set; }
-            public WWWFile.DownloadPath AlbumImageDownloadPath { get; set; }
+            /// <summary>
+            /// Album image URL.
+            /// </summary>
+            public string AlbumImage { get; set; }
             public Color AlbumColorBg { get; set; }
             public Color AlbumColorFont { get; set; }
             /// <summary>
             /// Price in diamonds of unlocking the music.
             /// </summary>
             public int UnlockPrice { get; set; }
+            /// <summary>
+            /// The star conditions of each difficulty, by Difficult.
+            /// </summary>
+            public StarAcquireData[][] Stars { get; set; }
+
+            private WWWFile.DownloadPath albumImageDownloadPath;
+
+            public GroupControl.Data Group
+            {
+                get { return GroupControl.Find(GroupCode); }
+            }
+
+            public WWWFile.DownloadPath AlbumImageDownloadPath
+            {
+                get { return albumImageDownloadPath ?? (albumImageDownloadPath = new WWWFile.DownloadPath(AlbumImage, AssetControl.MakeMusicAlbumImageFilePath(Code), UriQuery.ExtractQueryText(AlbumImage))); }
+            }
 
             public StarAcquireData[] GetStarDatas(Difficult difficult)
             {
-                throw new NotImplementedException();
+                return Stars[(int)difficult];
+            }
+        }
+
+        public static Dictionary<short, Data> Map { get; private set; }
+
+        public static bool IsOpened { get; private set; }
+
+        public static void Open()
+        {
+            Close();
+            IsOpened = true;
+
+            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
+            foreach (var pair in Storage<short, Data>.KeyValues)
+            {
+                Map.Add(pair.Key, pair.Value);
+            }
+        }
+
+        public static void Close()
+        {
+            if (IsOpened)
+            {
+                IsOpened = false;
+                Map = null;
             }
         }
 
         /// <summary>
-        /// Returns null for an unknown code.
+        /// Returns null while closed or for an unknown code.
         /// </summary>
         public static Data GetData(short code)
         {
-            throw new NotImplementedException();
+            Data data;
+            if (IsOpened && Map.TryGetValue(code, out data))
+            {
+                return data;
+            }
+            return null;
         }
     }
 }

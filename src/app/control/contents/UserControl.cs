@@ -133,12 +133,12 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static void LoadTextures()
         {
-            throw new NotImplementedException();
+            EmptyFaceTexture = Resources.Load<Texture2D>("Textures/User/face_empty");
         }
 
         public static void UnloadTextures()
         {
-            throw new NotImplementedException();
+            EmptyFaceTexture = null;
         }
 
         public static void Close()

@@ -37,10 +37,16 @@ namespace com.quaretra.superstar.app.control.external
 		}
 
 		/// <summary>
-		/// Returns true when the SDK handles the exit itself.
+		/// Returns true when the SDK handles the exit itself. Only a channel SDK has an exit dialog
+		/// of its own; on a device without a channel the game asks with its own popup.
 		/// </summary>
 		public static bool DoExit()
 		{
+			if (string.IsNullOrEmpty(sdkplugin.PluginUser.getInstance().getChannelId()))
+			{
+				return false;
+			}
+			// The channel SDK's exit comes with the channel login.
 			throw new NotImplementedException();
 		}
 
@@ -73,9 +79,14 @@ namespace com.quaretra.superstar.app.control.external
 				throw new NotImplementedException();
 			}
 
+			/// <summary>
+			/// Whether the button is on the screen.
+			/// </summary>
+			public static bool IsShown { get; private set; }
+
 			public static void Clear()
 			{
-				throw new NotImplementedException();
+				IsShown = false;
 			}
 
 			public static void Lock()

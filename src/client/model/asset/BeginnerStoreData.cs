@@ -4,7 +4,7 @@ namespace com.quaretra.superstar.client.model.asset
     /// Beginner package store table row. The product names are locale ids, the images URLs
     /// and targetChannel the channel number the row is sold on.
     /// </summary>
-    public class BeginnerStoreData
+    public class BeginnerStoreData : TermData
     {
         public short code;
         public int index;

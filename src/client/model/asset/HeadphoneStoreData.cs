@@ -4,7 +4,7 @@ namespace com.quaretra.superstar.client.model.asset
     /// Headphone store table row. The product names are locale ids, productImage a URL and
     /// targetChannel the channel number the row is sold on.
     /// </summary>
-    public class HeadphoneStoreData
+    public class HeadphoneStoreData : TermData
     {
         public short code;
         public int index;

@@ -4,7 +4,7 @@ namespace com.quaretra.superstar.client.model.asset
     /// Recommended offer table row. description holds a locale id as text or is empty;
     /// paymentType 1 and 2 are paid in diamonds, 3 and 4 in rhythm points.
     /// </summary>
-    public class RecommendStoreData
+    public class RecommendStoreData : TermData
     {
         public short code;
         public int index;

@@ -6,7 +6,7 @@ namespace com.quaretra.superstar.client.model.asset
     /// Subscription store table row. The product names are locale ids, the images URLs and
     /// targetChannel the channel number the row is sold on.
     /// </summary>
-    public class SubscribeStoreData
+    public class SubscribeStoreData : TermData
     {
         public short code;
         public int index;

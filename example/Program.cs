@@ -1,0 +1,69 @@
+// The host: loads scene Game, then runs one command a line from stdin (tap <name or path>, back, wait <seconds>, pause,
+// resume, screen, quit), lets the game settle and prints the screen. End of input or Application.Quit ends it.
+using System;
+using System.Globalization;
+using com.quaretra.superstar.app;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        // Scene Game names the game's types, so its assembly must be loaded first.
+        _ = typeof(Startup).Assembly;
+        Host.LoadFirstScene("Game");
+        Host.Settle(0.5f);
+        Print();
+        string line;
+        while (!Host.HasQuit && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "quit")
+            {
+                break;
+            }
+            if (line.StartsWith("tap "))
+            {
+                if (!Host.Tap(line.Substring(4).Trim()))
+                {
+                    Console.WriteLine("nothing to tap: " + line.Substring(4).Trim());
+                }
+            }
+            else if (line == "back")
+            {
+                Host.Back();
+            }
+            else if (line.StartsWith("wait "))
+            {
+                Host.Wait(float.Parse(line.Substring(5), CultureInfo.InvariantCulture));
+            }
+            else if (line == "pause" || line == "resume")
+            {
+                Host.Pause(line == "pause");
+            }
+            else if (line == "")
+            {
+                continue;
+            }
+            else if (line != "screen")
+            {
+                Console.WriteLine("unknown command: " + line);
+                continue;
+            }
+            Host.Settle(0.5f);
+            if (!Host.HasQuit)
+            {
+                Print();
+            }
+        }
+    }
+
+    private static void Print()
+    {
+        foreach (string text in Host.Screen())
+        {
+            Console.WriteLine(text);
+        }
+        Console.WriteLine();
+    }
+}

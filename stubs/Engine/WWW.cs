@@ -1,0 +1,160 @@
+// Stand-in for UnityEngine's WWW and WWWForm: real HTTP through the host's HttpClient, and file:// reads. A request runs in
+// the background; its result shows at the start of the next frame, which waits for it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        private readonly Task task;
+
+        // Filled by the request, shown by Publish.
+        private byte[] result = new byte[0];
+        private string resultError;
+        private Dictionary<string, string> resultHeaders = new Dictionary<string, string>();
+
+        public WWW(string url) : this(url, null, null)
+        {
+        }
+
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
+        {
+        }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null)
+        {
+        }
+
+        // A POST when there is data, else a GET.
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            responseHeaders = new Dictionary<string, string>();
+            bytes = new byte[0];
+            task = Task.Run(() => Fetch(postData, headers));
+            Host.requests.Add(this);
+        }
+
+        public string url { get; private set; }
+
+        public bool isDone { get; private set; }
+
+        public float progress
+        {
+            get { return isDone ? 1f : 0f; }
+        }
+
+        public byte[] bytes { get; private set; }
+
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(bytes); }
+        }
+
+        // Null after a 2xx answer; else "404 Not Found" and the like, or why the request failed.
+        public string error { get; private set; }
+
+        // Upper-case names, as Unity gives them, and "STATUS" with the status line.
+        public Dictionary<string, string> responseHeaders { get; private set; }
+
+        private void Fetch(byte[] postData, Dictionary<string, string> headers)
+        {
+            try
+            {
+                if (url.StartsWith("file://"))
+                {
+                    result = File.ReadAllBytes(new Uri(url).LocalPath);
+                    return;
+                }
+                HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                if (postData != null)
+                {
+                    request.Content = new ByteArrayContent(postData);
+                    request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+                }
+                if (headers != null)
+                {
+                    foreach (KeyValuePair<string, string> header in headers)
+                    {
+                        if (request.Content != null && header.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
+                        {
+                            request.Content.Headers.Remove("Content-Type");
+                            request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                        }
+                        else
+                        {
+                            request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                        }
+                    }
+                }
+                using (HttpResponseMessage response = Host.http.Send(request))
+                {
+                    result = response.Content.ReadAsByteArrayAsync().Result;
+                    resultHeaders["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers)
+                    {
+                        resultHeaders[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
+                    }
+                    foreach (KeyValuePair<string, IEnumerable<string>> header in response.Content.Headers)
+                    {
+                        resultHeaders[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
+                    }
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        resultError = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                resultError = e.Message;
+            }
+        }
+
+        // Waits for the request and shows its result (the host calls this before a frame).
+        internal void Publish()
+        {
+            task.Wait();
+            bytes = result;
+            error = resultError;
+            responseHeaders = resultHeaders;
+            isDone = true;
+        }
+
+        // The request is left to finish; the next frame waits for it as for any.
+        public void Dispose()
+        {
+        }
+    }
+
+    public class WWWForm
+    {
+        private readonly List<string> fields = new List<string>();
+
+        public void AddField(string fieldName, string value)
+        {
+            fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value));
+        }
+
+        public void AddField(string fieldName, int i)
+        {
+            AddField(fieldName, i.ToString());
+        }
+
+        // The fields url-encoded.
+        public byte[] data
+        {
+            get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); }
+        }
+
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in game server: the state it keeps for one account (Data/accounts.json seeds them).
+namespace Server
+{
+    public class UserAccount
+    {
+        public long userObjectID;
+        public string accountCode;
+        public string email;
+        public string password;
+        public string accessToken;
+    }
+}
