@@ -1,5 +1,6 @@
 // The host: loads scene Game, then runs one command a line from stdin (tap <name or path>, back, wait <seconds>, pause,
-// resume, screen, quit), lets the game settle and prints the screen. End of input or Application.Quit ends it.
+// resume, page <message>, screen, quit), lets the game settle and prints the screen. End of input or Application.Quit
+// ends it.
 using System;
 using System.Globalization;
 using com.quaretra.superstar.app;
@@ -37,6 +38,13 @@ public static class Program
             {
                 Host.Wait(float.Parse(line.Substring(5), CultureInfo.InvariantCulture));
             }
+            else if (line.StartsWith("page "))
+            {
+                if (!WebViewObject.SendFromPage(line.Substring(5).Trim()))
+                {
+                    Console.WriteLine("no web view open");
+                }
+            }
             else if (line == "pause" || line == "resume")
             {
                 Host.Pause(line == "pause");
@@ -56,6 +64,8 @@ public static class Program
                 Print();
             }
         }
+        // The end of input or "quit" quits the game as Unity's quit does.
+        Application.Quit();
     }
 
     private static void Print()

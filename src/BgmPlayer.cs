@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -65,11 +64,17 @@ public static class BgmPlayer
 
     public static void PauseAll()
     {
-        throw new NotImplementedException();
+        foreach (var audio in Tracks)
+        {
+            audio.Pause();
+        }
     }
 
     public static void ResumeAll()
     {
-        throw new NotImplementedException();
+        foreach (var audio in Tracks)
+        {
+            audio.Resume();
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.quaretra.superstar.app.view;
@@ -74,10 +73,22 @@ public static class LoadingIndicator
     }
 
     /// <summary>
-    /// Downloads and loads the emblem images that the indicator shows.
+    /// Downloads the emblem images that the indicator shows into their local files, one at a
+    /// time; an image that does not come stays missing.
     /// </summary>
     public static IEnumerator OnLoadEmblems(CancellableSignal signal, List<EmblemInfo> emblems)
     {
-        throw new NotImplementedException();
+        foreach (EmblemInfo emblem in emblems)
+        {
+            WWWFile.Result load = WWWFile.LoadFrom_DownloadPath(WWWFile.TYPE.NORMAL, emblem.DownloadPath, WWWFile.ORDER.FALLLOW, null);
+            while (!load.Value.IsDone)
+            {
+                yield return null;
+                if (CancellableSignal.IsCanceled(signal))
+                {
+                    yield break;
+                }
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// Screen measures in terms of the UI layout.
@@ -10,6 +10,6 @@ public static class ScreenEx
     /// </summary>
     public static float ratio
     {
-        get { throw new NotImplementedException(); }
+        get { return Screen.height / NGUIPosition.Height; }
     }
 }

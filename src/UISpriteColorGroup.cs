@@ -1,13 +1,18 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// Colours a group of sprites together.
+/// Colours a group of sprites together: the sprites of its object and of the active objects below.
 /// </summary>
 public class UISpriteColorGroup : MonoBehaviour
 {
     public Color Color
     {
-        set { throw new NotImplementedException(); }
+        set
+        {
+            foreach (UISprite sprite in gameObject.GetComponentsInChildren<UISprite>())
+            {
+                sprite.color = value;
+            }
+        }
     }
 }

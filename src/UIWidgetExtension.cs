@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using com.quaretra.superstar.app.view;
 
 /// <summary>
@@ -11,12 +12,12 @@ public static class UIWidgetExtension
     /// </summary>
     public static void SetTexture(this UITexture widget, TexturePath path)
     {
-        throw new NotImplementedException();
+        SetTexture(widget, path, false, false, null);
     }
 
     public static void SetTexture(this UITexture widget, TexturePath path, bool makePixelPerfect)
     {
-        throw new NotImplementedException();
+        SetTexture(widget, path, makePixelPerfect, false, null);
     }
 
     /// <summary>
@@ -24,6 +25,40 @@ public static class UIWidgetExtension
     /// </summary>
     public static void SetTexture(this UITexture widget, TexturePath path, bool makePixelPerfect, bool disableWhileLoading, Action onLoaded)
     {
-        throw new NotImplementedException();
+        widget.mainTexture = path.Fallback;
+        WWWFile.DownloadPath download = path;
+        if (download == null)
+        {
+            if (onLoaded != null)
+            {
+                onLoaded();
+            }
+            return;
+        }
+
+        widget.enabled = !disableWhileLoading;
+        WWWFile.LoadFrom_DownloadPath(WWWFile.TYPE.NORMAL, download, WWWFile.ORDER.FALLLOW, ret =>
+        {
+            // The widget may have gone with its view meanwhile.
+            if (!widget)
+            {
+                return;
+            }
+            if (ret.Value.IsSucceed)
+            {
+                var texture = new Texture2D(2, 2);
+                texture.LoadImage(ret.Value.Bytes);
+                widget.mainTexture = texture;
+                if (makePixelPerfect)
+                {
+                    widget.MakePixelPerfect();
+                }
+            }
+            widget.enabled = true;
+            if (onLoaded != null)
+            {
+                onLoaded();
+            }
+        });
     }
 }

@@ -16,10 +16,16 @@ public static class UriQuery
     }
 
     /// <summary>
-    /// The key=value pairs of a query text.
+    /// The unescaped key=value pairs of a query text; a leading '?' (as in Uri.Query) is skipped.
     /// </summary>
     public static IDictionary<string, string> ExtractKeyValues(string query)
     {
-        throw new NotImplementedException();
+        var values = new Dictionary<string, string>();
+        foreach (var pair in query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            var parts = pair.Split(new[] { '=' }, 2);
+            values[Uri.UnescapeDataString(parts[0])] = (parts.Length < 2) ? string.Empty : Uri.UnescapeDataString(parts[1]);
+        }
+        return values;
     }
 }

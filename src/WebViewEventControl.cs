@@ -166,9 +166,9 @@ public static class WebViewEventControl
                 }
                 else if(!signal.t2)
                 {
-                    // The old coroutine still holds its own signal object; a new object and
+                    // The old coroutine is closed through its own signal object; a new object and
                     // coroutine take over the bar.
-                    signal.t2 = false;
+                    signal.t2 = true;
                     signal = new Tuple<bool, bool, float, float>(false, false, 0f, 0.001f);
                     CoroutineTaskManager.AddTask(ProgressBar(signal));
                 }
@@ -292,7 +292,7 @@ public static class WebViewEventControl
         param.title         = LocaleControl.GetString (142112001);
         param.message       = LocaleControl.GetString (142113001);
         param.btnOkText     = LocaleControl.GetString (142114001);
-        param.btnCancelText = LocaleControl.GetString (142114001);
+        param.btnCancelText = LocaleControl.GetString (142114002);
 
         // Ok retries the last URL; any other button closes with a sound.
         Popup.Open ("Popup_Notice_2Btn", param, (pop, btn) => {

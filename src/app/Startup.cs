@@ -20,22 +20,38 @@ namespace com.quaretra.superstar.app
             DontDestroyOnLoad(gameObject);
         }
 
+        private bool opened;
+
         /// <summary>
-        /// Runs after every object of scene Game has woken, so GamePanels.Instance is set before
-        /// ViewControl.Open reads it.
+        /// Runs at the first Update, after every object of scene Game has woken and started (the
+        /// notification bar hides itself in its Start, before a scene may show it), so
+        /// GamePanels.Instance is set before ViewControl.Open reads it.
         /// </summary>
-        void Start()
+        void Open()
         {
             Define.InitMarketStatus();
             // The build file must be read before anything asks for the server type.
             VersionControl.Open();
             ViewControl.Open(MainUICamera);
+            // The loading tips are the locale texts 170103001 to 170103005.
+            ViewControl.LoadingTipCount = 5;
             SceneControl.Open();
+            // The ticker: its socket connects after login. Speed and gap are in UI units a frame
+            // and between labels.
+            NotificationControl.Open();
+            NotificationControl.ReConnectTime = 10f;
+            NotificationControl.ScrollSpeed = 2f;
+            NotificationControl.PositionInterval = 100;
             SceneControl.OpenScene(SceneControl.SCENE_TYPE.Entry);
         }
 
         void Update()
         {
+            if (!opened)
+            {
+                opened = true;
+                Open();
+            }
             SceneControl.Update();
             NetworkControl.Update();
             NetworkControl.CheckTimeSync();

@@ -31,11 +31,13 @@ namespace System
         }
 
         /// <summary>
-        /// The URL of the copy of a file that is built into the application.
+        /// The URL of the copy of a file that is built into the application: a path in the
+        /// persistent data folder maps to the same path in the built-in files.
         /// </summary>
         public static string ToBuiltInUrl(this string path)
         {
-            throw new NotImplementedException();
+            string relative = path.Substring(UnityEngine.Application.persistentDataPath.Length).TrimStart('/');
+            return new Uri(Path.Combine(UnityEngine.Application.streamingAssetsPath, relative)).AbsoluteUri;
         }
     }
 }

@@ -27,6 +27,19 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        private Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height)
+        {
+        }
+
+        // The image file's bytes; nothing is drawn, so they are only taken.
+        public bool LoadImage(byte[] data)
+        {
+            return data != null;
+        }
     }
 
     public static class Resources

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input parts (UICamera, UIButtonMessage, UIButtonColor, UICheckbox): what a tap reaches.
+// Stand-in for NGUI's input parts (UICamera, UIButtonMessage, UIButtonColor, UICheckbox, UIInput): what a tap reaches.
 using System;
 using UnityEngine;
 
@@ -55,13 +55,54 @@ public class UICheckbox : MonoBehaviour
         CLICK_STEADY = 2,
     }
 
-    public bool isChecked { get; set; }
+    // A change is sent to eventReceiver as functionName with the FLAG; a change made by code has no CLICK_UP.
+    public GameObject eventReceiver;
+    public string functionName = "OnActivate";
+    // The checkboxes under it are one choice: checking one unchecks the others, and a tap does not uncheck it.
+    public Transform radioButtonRoot;
+
+    private bool mChecked;
+
+    public bool isChecked
+    {
+        get { return mChecked; }
+        set { Set(value, 0); }
+    }
 
     void OnClick()
     {
-        if (enabled)
+        if (enabled && !(mChecked && radioButtonRoot != null))
         {
-            isChecked = !isChecked;
+            Set(!mChecked, FLAG.CLICK_UP);
         }
     }
+
+    private void Set(bool state, FLAG flag)
+    {
+        if (mChecked == state)
+        {
+            return;
+        }
+        if (state && radioButtonRoot != null)
+        {
+            foreach (UICheckbox other in radioButtonRoot.gameObject.GetComponentsInChildren<UICheckbox>())
+            {
+                if (other != this)
+                {
+                    other.Set(false, 0);
+                }
+            }
+        }
+        mChecked = state;
+        if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+        {
+            eventReceiver.SendMessage(functionName, flag, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
+
+public class UIInput : MonoBehaviour
+{
+    // The text typed in; a test sets it, as the keyboard would.
+    public string text { get; set; } = "";
 }

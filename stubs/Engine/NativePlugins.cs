@@ -56,6 +56,19 @@ public class MiniAudioCS
     {
         Live.Remove(Handle);
     }
+
+    // True from Pause until Resume.
+    public bool IsPaused { get; private set; }
+
+    public void Pause()
+    {
+        IsPaused = true;
+    }
+
+    public void Resume()
+    {
+        IsPaused = false;
+    }
 }
 
 // The video decoder: it keeps whether it is open and how far it was advanced; nothing is decoded
@@ -104,17 +117,20 @@ public static class SystemBridgeCS
     }
 }
 
+// The WeChat SDK: nothing is posted; a share of an app that registered its id is reported done.
 public static class WeChatBridgeCS
 {
+    private static string appId;
+
     public static void InitWithAppID(string appId)
     {
-        throw new NotImplementedException();
+        WeChatBridgeCS.appId = appId;
     }
 
-    // Calls back with 0 when the image was sent.
+    // Calls back with 0 when the image was sent, -1 when no app id was registered.
     public static void SendImageMoments(Action<int> onResult)
     {
-        throw new NotImplementedException();
+        onResult(appId == null ? -1 : 0);
     }
 }
 

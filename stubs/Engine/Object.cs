@@ -98,7 +98,8 @@ namespace UnityEngine
             }
         }
 
-        // An object of the copied hierarchy becomes its copy; arrays and lists are copied element by element.
+        // An object of the copied hierarchy becomes its copy; arrays, lists and [Serializable] groups are copied
+        // element by element.
         private static object CopyValue(object value, Dictionary<Object, Object> copies)
         {
             Object obj = value as Object;
@@ -123,6 +124,15 @@ namespace UnityEngine
                 foreach (object item in (IList)value)
                 {
                     result.Add(CopyValue(item, copies));
+                }
+                return result;
+            }
+            if (value != null && ViewFile.IsSerializableClass(value.GetType()))
+            {
+                object result = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    f.SetValue(result, CopyValue(f.GetValue(value), copies));
                 }
                 return result;
             }

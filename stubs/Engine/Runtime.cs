@@ -87,6 +87,12 @@ namespace UnityEngine
             }
         }
 
+        // The files built into the application: the Resources folder beside the program.
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
         // The scene Resources/Scenes/<name>.prefab replaces every object not kept by DontDestroyOnLoad on the next frame.
         public static AsyncOperation LoadLevelAsync(string name)
         {
@@ -101,9 +107,10 @@ namespace UnityEngine
             LoadLevelAsync(name);
         }
 
-        // The host ends the program when it sees this.
+        // The host ends the program when it sees this. As in Unity, quitting writes the PlayerPrefs.
         public static void Quit()
         {
+            PlayerPrefs.Save();
             Host.HasQuit = true;
         }
     }
@@ -117,6 +124,13 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
+        // The stand-in device has a 1280x720 screen held in landscape; only its height is asked.
+        public static int height
+        {
+            get { return 720; }
+        }
+
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
         public static bool autorotateToPortrait { get; set; }

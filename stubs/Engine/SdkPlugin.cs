@@ -64,9 +64,10 @@ namespace sdkplugin
             throw new NotImplementedException();
         }
 
+        // A device with no SIM makes no phone call: the request is only logged.
         public static void callPhone(string number)
         {
-            throw new NotImplementedException();
+            UnityEngine.Debug.Log("callPhone " + number + ": no phone call on this device");
         }
     }
 
@@ -88,14 +89,21 @@ namespace sdkplugin
             return "";
         }
 
-        public void getMoreGame()
+        // The channel's sign-in page; with no channel on this device nobody signs in, which the SDK
+        // reports as cancelled (false).
+        public void login(Action<bool> onResult)
         {
-            throw new NotImplementedException();
+            onResult(false);
         }
 
+        // The operator's "more games" page; no operator on this device, so nothing opens.
+        public void getMoreGame()
+        {
+        }
+
+        // The channel's user centre; with no channel there is none to enter.
         public void enterPlatform()
         {
-            throw new NotImplementedException();
         }
     }
 }

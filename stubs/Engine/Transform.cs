@@ -65,6 +65,16 @@ namespace UnityEngine
             }
         }
 
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
         // Unity 4's name for finding a descendant by a path of child names ("A/B"), active or not.
         public Transform FindChild(string name)
         {

@@ -123,9 +123,13 @@ namespace UnityEngine
             throw new InvalidDataException("View file sets an unknown member: " + component.GetType().Name + "." + name);
         }
 
-        // Numbers, strings, booleans, enums by name, and objects by their path from the root ("" is the root).
+        // Numbers, strings, booleans, enums by name, vectors as [x, y, z], and objects by their path from the root ("" is the root).
         private static object Value(JsonElement value, Type type, GameObject root)
         {
+            if (type == typeof(Vector3))
+            {
+                return new Vector3(value[0].GetSingle(), value[1].GetSingle(), value[2].GetSingle());
+            }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 string path = value.GetString();
@@ -161,8 +165,26 @@ namespace UnityEngine
             return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
         }
 
+        // A [Serializable] class of the game (a field group of the inspector, e.g. one tab of a popup).
+        internal static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type);
+        }
+
+        // One element of such a list: its fields bound by name below its node.
+        private static object BindSerializable(GameObject go, Type type)
+        {
+            object item = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                field.SetValue(item, Nearest(go, field.Name, field.FieldType));
+            }
+            return item;
+        }
+
         // Binds every public field of the game's components that the file left unset to the nearest descendant
-        // so named: its component of the field's type, or the object; an array or list to that descendant's children.
+        // so named: its component of the field's type, or the object; an array or list to that descendant's children
+        // (a list of [Serializable] groups gets one group per child, its fields bound below that child).
         private static void Bind(GameObject go, HashSet<(Component, string)> set)
         {
             foreach (Component c in go.components)
@@ -192,7 +214,7 @@ namespace UnityEngine
         {
             bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
             Type element = type.IsArray ? type.GetElementType() : list ? type.GetGenericArguments()[0] : null;
-            if (!IsObject(element ?? type))
+            if (!IsObject(element ?? type) && (element == null || !IsSerializableClass(element)))
             {
                 return null;
             }
@@ -215,7 +237,7 @@ namespace UnityEngine
                         IList items = new List<object>();
                         foreach (Transform child in t.children)
                         {
-                            object item = Of(child.gameObject, element);
+                            object item = IsObject(element) ? Of(child.gameObject, element) : BindSerializable(child.gameObject, element);
                             if (item != null)
                             {
                                 items.Add(item);

@@ -1,11 +1,11 @@
-// Stand-in game server: the Account commands (guest sign-up, login, access token).
+// Stand-in game server: the Account commands (guest sign-up, login, access token, profile).
 using System;
 using System.Linq;
 using System.Security.Cryptography;
 
 namespace Server
 {
-    public static class AccountCommand
+    public static partial class AccountCommand
     {
         /// <summary>
         /// Makes a guest account; answers the code and password the client logs in with.
@@ -14,7 +14,10 @@ namespace Server
         {
             var accounts = request.Server.Accounts;
             long id = accounts.Count == 0 ? 100001 : accounts.Keys.Max() + 1;
-            var account = new UserAccount { userObjectID = id, accountCode = "SS" + id, password = NewSecret() };
+            var account = UserAccount.Create();
+            account.userObjectID = id;
+            account.accountCode = "SS" + id;
+            account.password = NewSecret();
             accounts.Add(id, account);
             return new { account.userObjectID, account.accountCode, account.password };
         }
@@ -43,6 +46,34 @@ namespace Server
             var account = request.Account;
             account.accessToken = NewSecret();
             return new { account.accessToken };
+        }
+
+        /// <summary>
+        /// The profile, wallet and cards of the session's account; user is the profile as others
+        /// see it.
+        /// </summary>
+        public static object getProfile(Request request)
+        {
+            var a = request.Account;
+            return new
+            {
+                user = new { objectID = a.userObjectID, a.nickname, a.profileImage, a.level },
+                a.accrueExp,
+                a.rhythmPoint,
+                a.diamond,
+                a.headphone,
+                a.maxRechargeableHeadphone,
+                a.headphoneRechargeTime,
+                a.tutorialStep,
+                a.isSuper,
+                a.isSpecial,
+                isCouponVisible = PromotionCommand.Coupons.Count > 0 ? 1 : 0,
+                replenishCost = AttendanceCommand.ReplenishCost,
+                a.cards,
+                a.cardInvenExpandCount,
+                a.cardInvenMaxCount,
+                maxCardInvenExpandCount = StoreCommand.MaxCardInvenCount(a),
+            };
         }
 
         static string NewSecret()

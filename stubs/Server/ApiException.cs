@@ -7,6 +7,13 @@ namespace Server
     {
         public const int AccountNotFound = -1001;
         public const int WrongPassword = -1002;
+        public const int DuplicateEmail = -1003;
+        public const int InvalidEmail = -1004;
+        public const int DuplicateNickname = -1005;
+        public const int BadNickname = -1006;
+        public const int InvalidCoupon = -1007;
+        public const int UsedCoupon = -1008;
+        public const int InvalidArtist = -1009;
         public const int InvalidToken = -2001;
         public const int OutdatedClient = -2003;
 

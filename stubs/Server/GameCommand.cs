@@ -3,14 +3,14 @@ using System;
 
 namespace Server
 {
-    public static class GameCommand
+    public static partial class GameCommand
     {
         /// <summary>
         /// Server time in Unix milliseconds; the client's status probe, so it needs no session.
         /// </summary>
         public static object getServerTime(Request request)
         {
-            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            return new DateTimeOffset(request.Server.Now).ToUnixTimeMilliseconds();
         }
     }
 }

@@ -34,7 +34,25 @@ namespace Server
 
         public Config Settings { get; private set; }
 
+        /// <summary>
+        /// Moves the server's clock from the system time (a test plays on a day of its choosing).
+        /// </summary>
+        public TimeSpan ClockOffset { get; set; }
+
+        /// <summary>
+        /// The server's local time: the game's time and the days of the daily rules.
+        /// </summary>
+        public DateTime Now
+        {
+            get { return DateTime.Now + ClockOffset; }
+        }
+
         public Dictionary<long, UserAccount> Accounts { get; private set; } = new Dictionary<long, UserAccount>();
+
+        /// <summary>
+        /// The open notice sockets; what the handlers and the console announce.
+        /// </summary>
+        public Notices Notices { get; private set; } = new Notices();
 
         /// <summary>
         /// Loads the data files and starts answering on 127.0.0.1:port.
@@ -44,8 +62,13 @@ namespace Server
             var server = new GameServer();
             server.Host = "127.0.0.1:" + port;
             server.Settings = ReadData<Config>("settings");
-            foreach (var account in ReadData<List<UserAccount>>("accounts"))
+            // A seeded account is a new one with the fields its row gives.
+            foreach (var row in ReadData<JArray>("accounts"))
+            {
+                var account = UserAccount.Create();
+                JsonConvert.PopulateObject(row.ToString(), account);
                 server.Accounts.Add(account.userObjectID, account);
+            }
 
             // A wildcard host so that the proxy-form requests of a game run with
             // http_proxy=http://127.0.0.1:port (absolute URL of another host) reach it too.
@@ -57,10 +80,11 @@ namespace Server
 
         public void Stop()
         {
+            Notices.Close();
             listener.Close();
         }
 
-        static T ReadData<T>(string name)
+        internal static T ReadData<T>(string name)
         {
             return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")));
         }
@@ -81,6 +105,12 @@ namespace Server
                 }
                 try
                 {
+                    // The notice socket stays open after its request.
+                    if (context.Request.IsWebSocketRequest && context.Request.Url.AbsolutePath == "/notice" && IPAddress.IsLoopback(context.Request.RemoteEndPoint.Address))
+                    {
+                        Notices.Accept(context);
+                        continue;
+                    }
                     Answer(context.Request, context.Response);
                 }
                 catch (Exception e)
@@ -116,6 +146,11 @@ namespace Server
                 }
                 response.ContentType = "application/json";
                 bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+            }
+            else if (path.StartsWith("/images/"))
+            {
+                // Art is blank: any image is there, with no bytes.
+                bytes = new byte[0];
             }
             else
             {

@@ -1,7 +1,7 @@
 // Stand-in game server: the state it keeps for one account (Data/accounts.json seeds them).
 namespace Server
 {
-    public class UserAccount
+    public partial class UserAccount
     {
         public long userObjectID;
         public string accountCode;

@@ -16,17 +16,20 @@ namespace Game.Tests
         [Fact]
         public void GameStartsThroughEntryAtTheTitleWithTheVersion()
         {
+            var server = TestServer.Start();
             TestGame.Start();
 
             Assert.Equal(SceneControl.SCENE_TYPE.Title, SceneControl.SceneId);
             Assert.Equal(SceneControl.SCENE_TYPE.Entry, SceneControl.PrevSceneId);
             Assert.Contains("TitleScene/MainPanel/Version: " + VersionControl.VersionStringDevelopment, Host.Screen());
             Assert.Empty(Host.Errors);
+            server.Stop();
         }
 
         [Fact]
         public void BackOnTheTitleAsksToExitAndOkQuits()
         {
+            var server = TestServer.Start();
             TestGame.Start();
 
             Host.Back();
@@ -43,11 +46,13 @@ namespace Game.Tests
             Assert.True(Host.Tap("Popup_Exit/BtnOk"));
             Assert.True(Host.HasQuit);
             Assert.Empty(Host.Errors);
+            server.Stop();
         }
 
         [Fact]
         public void OneSceneRequestWaitsForTheLoadAndAnotherIsDropped()
         {
+            var server = TestServer.Start();
             TestGame.Start();
             bool second = false;
             bool third = false;
@@ -62,6 +67,7 @@ namespace Game.Tests
             Assert.Equal(SceneControl.SCENE_TYPE.Title, SceneControl.SceneId);
             Assert.True(OnScreen("TitleScene/MainPanel/Version: "));
             Assert.Empty(Host.Errors);
+            server.Stop();
         }
     }
 }

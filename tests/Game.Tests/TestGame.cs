@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app;
 using com.quaretra.superstar.app.control;
+using com.quaretra.superstar.app.control.contents;
 using UnityEngine;
 using Xunit;
 
@@ -17,20 +21,79 @@ namespace Game.Tests
     }
 
     /// <summary>
-    /// Starts the game as the host does: scene Game, with a new empty persistent data folder.
+    /// Starts the game as the host does: scene Game, with a new empty persistent data folder or
+    /// the one of an earlier start.
     /// </summary>
     static class TestGame
     {
-        public static void Start()
+        public static string Start(string dataFolder = null)
         {
             // Scene Game names the game's types, so its assembly must be loaded first.
             _ = typeof(Startup).Assembly;
             // As in a new process: no control of the last run is open. ViewControl.Open would close
             // it itself, and with it the new run's panels.
             ViewControl.Close();
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+            WWWFile.StopTasks();
+            foreach (var (type, name) in new[] { (typeof(LoadingIndicator), "Count"), (typeof(LoadingIndicator), "CountTwo"),
+                (typeof(LoadingIndicator), "IsLocked"), (typeof(Wait), "LockCount"), (typeof(Fade), "IsActive_") })
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+                field.SetValue(null, Activator.CreateInstance(field.FieldType));
+            }
+            dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataFolder);
             Host.LoadFirstScene("Game");
             Host.Settle(0.5f);
+            return dataFolder;
+        }
+
+        /// <summary>
+        /// Starts the game on a new data folder (TestServer.Start first) and takes a new player to
+        /// the Lobby: agrees to the terms, starts a new game (a guest account on the server) and
+        /// touches the title. Returns the data folder.
+        /// </summary>
+        public static string StartToLobby()
+        {
+            string dataFolder = Start();
+            Host.Tap("BtnCheck");
+            Host.Tap("AgreeCommonBtn");
+            Host.Tap("BtnNewGame");
+            // The first download takes a few seconds of game time.
+            Host.Settle(5f);
+            Host.Tap("BtnTutorial");
+            Host.Settle(0.5f);
+            return dataFolder;
+        }
+
+        /// <summary>
+        /// Marks today's attendance and daily missions as seen on the device of the signed-in
+        /// player, so that the lobby's entry goes past their popups (for the setup of
+        /// StartToLobbyAfterTutorial).
+        /// </summary>
+        public static void SkipDailyPopups()
+        {
+            string now = TimeControl.CurrentTimeMs.ToString();
+            UserControl.Prefs.SetString("attendance_time", now, false);
+            UserControl.Prefs.SetInt("attendance_today", 1, false);
+            UserControl.Prefs.SetString("mission_lastTime", now, true);
+        }
+
+        /// <summary>
+        /// As StartToLobby, then marks the new account's tutorial done on the server (and lets
+        /// `setup` change its state) and starts again on the same folder: the player logs in by
+        /// itself and enters the Lobby past the tutorial. Returns the account.
+        /// </summary>
+        public static Server.UserAccount StartToLobbyAfterTutorial(Server.GameServer server, Action<Server.UserAccount> setup = null)
+        {
+            string dataFolder = StartToLobby();
+            Server.UserAccount account = server.Accounts[server.Accounts.Keys.Max()];
+            account.tutorialStep = 6;
+            setup?.Invoke(account);
+            Start(dataFolder);
+            Host.Settle(5f);
+            Host.Tap("BtnTutorial");
+            Host.Settle(0.5f);
+            return account;
         }
     }
 }

@@ -13,14 +13,17 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static List<int> SendErrorDuplicated { get; private set; } = new List<int>();
 
+        /// <summary>
+        /// A new session reports every error again.
+        /// </summary>
         public static void Open()
         {
-            throw new NotImplementedException();
+            SendErrorDuplicated.Clear();
         }
 
         public static void Close()
         {
-            throw new NotImplementedException();
+            SendErrorDuplicated.Clear();
         }
 
         public static void Except(int code = 0)

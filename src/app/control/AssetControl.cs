@@ -44,10 +44,16 @@ namespace com.quaretra.superstar.app.control
         // Reward icon image on the CDN: {0} CDN address, {1} icon type, {2} icon.
         public const string PATH_URL_IMAGE_ICON = "{0}/images/icon/{1}_{2}.png";
 
+        // The emblem list on the CDN: {0} CDN address.
+        public const string PATH_URL_EMBLEM_LOADING = "{0}/emblem/emblem.csv";
+
         /// <summary>
-        /// Base address of the CDN, given by the server.
+        /// Base address of the CDN, the host of the server address file too.
         /// </summary>
-        public static string CdnAddress { get; private set; }
+        public static string CdnAddress
+        {
+            get { return "http://res.game.example"; }
+        }
 
         /// <summary>
         /// Local copy of the news list: {0} channel number.
@@ -105,11 +111,16 @@ namespace com.quaretra.superstar.app.control
         }
 
         /// <summary>
+        /// The files that the tables queue for the asset download.
+        /// </summary>
+        private static readonly List<WWWFile.DownloadPath> DownloadQueue = new List<WWWFile.DownloadPath>();
+
+        /// <summary>
         /// Queues a file for the asset download.
         /// </summary>
         public static void AddDownloadPath(WWWFile.DownloadPath path)
         {
-            throw new NotImplementedException();
+            AddPathSafe(DownloadQueue, path);
         }
 
         /// <summary>
@@ -117,7 +128,49 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static void AddPathSafe(List<WWWFile.DownloadPath> list, WWWFile.DownloadPath path)
         {
-            throw new NotImplementedException();
+            if (path != null && !string.IsNullOrEmpty(path.Url))
+            {
+                list.Add(path);
+            }
+        }
+
+        /// <summary>
+        /// Empties the download queue; returns its files that the local cache lacks in their
+        /// version, and in cached how many it has.
+        /// </summary>
+        public static List<WWWFile.DownloadPath> TakeDownloads(out int cached)
+        {
+            var list = DownloadQueue.FindAll(path => !WWWFile.FileExists(path.LocalPath, path.Query));
+            cached = DownloadQueue.Count - list.Count;
+            DownloadQueue.Clear();
+            return list;
+        }
+
+        /// <summary>
+        /// Downloads the files into the local cache; progress gets the share done after each file,
+        /// done whether every file came.
+        /// </summary>
+        public static void Download(List<WWWFile.DownloadPath> list, Action<float> progress, Action<bool> done)
+        {
+            int count = 0;
+            bool succeed = true;
+            if (list.Count == 0)
+            {
+                done(true);
+            }
+            foreach (var path in list)
+            {
+                WWWFile.LoadFrom_DownloadPath(WWWFile.TYPE.NORMAL, path, WWWFile.ORDER.FALLLOW, ret =>
+                {
+                    succeed &= ret.Value.IsSucceed;
+                    count++;
+                    progress((float)count / list.Count);
+                    if (count == list.Count)
+                    {
+                        done(succeed);
+                    }
+                });
+            }
         }
 
         /// <summary>
@@ -125,7 +178,9 @@ namespace com.quaretra.superstar.app.control
         /// </summary>
         public static void PreloadTexture(List<WWWFile.DownloadPath> list, Action done)
         {
-            throw new NotImplementedException();
+            // A file that fails to come is shown blank; the caller goes on either way. A texture
+            // with no file to download (null) has nothing to load.
+            Download(list.FindAll(path => path != null), progress => { }, succeed => done());
         }
     }
 }

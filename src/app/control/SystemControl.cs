@@ -14,10 +14,12 @@ namespace com.quaretra.superstar.app.control
         }
 
         /// <summary>
-        /// Restarts the client at the title screen: the popups go, and the Title scene opens again.
+        /// Restarts the client at the title screen: the session's ticker socket and the popups go,
+        /// and the Title scene opens again, where the login connects the ticker anew.
         /// </summary>
         public static void Reset()
         {
+            NotificationControl.Disconnect();
             Popup.Purge();
             SceneControl.OpenScene(SceneControl.SCENE_TYPE.Title);
         }

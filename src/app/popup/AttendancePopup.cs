@@ -211,6 +211,7 @@ namespace com.quaretra.superstar.app.popup
 						this.FocusEffect.Stop();
 						break;
 					case CalendarObject.MaskState.FocusToday:
+						this.FocusBox.transform.localPosition = this.CalendarObjects[i].transform.localPosition;
 						this.FocusBox.gameObject.SetActive(true);
 						this.FocusEffect.Play();
 						break;
@@ -517,6 +518,7 @@ namespace com.quaretra.superstar.app.popup
 					if (btn.isOk)
 					{
 						LoadingIndicator.Active();
+						((AttendancePopup.Params)base.ParamBuffer).lastOpenTime = TimeControl.CurrentTime;
 						this.RefreshCalendar();
 						LoadingIndicator.Complete();
 						this.Show();

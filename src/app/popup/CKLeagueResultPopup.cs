@@ -29,5 +29,43 @@ namespace com.quaretra.superstar.app.popup
             public Texture2D degradePath;
             public string degradeText;
         }
+
+        public Profile Profile;
+        public UILabel NicknameLabel;
+        public UILabel RankLabel;
+        public UITexture CurrentTrophy;
+        public UILabel CurrentLabel;
+        // The new class, shown on the base of the state.
+        public GameObject PromoteBase;
+        public UITexture PromoteTrophy;
+        public UILabel PromoteLabel;
+        public GameObject DegradeBase;
+        public UITexture DegradeTrophy;
+        public UILabel DegradeLabel;
+
+        protected override void OnBuild()
+        {
+            Params p = (Params)ParamBuffer;
+            Profile.UpdateFace(p.profilePath);
+            Profile.UpdateMark(p.isMark);
+            NicknameLabel.text = p.nickname;
+            RankLabel.text = p.rank.ToString();
+            CurrentTrophy.mainTexture = p.currentPath;
+            CurrentLabel.text = p.currentText;
+
+            bool isPromote = (p.State == Params.STATE.PROMOTE);
+            PromoteBase.SetActive(isPromote);
+            DegradeBase.SetActive(!isPromote);
+            if (isPromote)
+            {
+                PromoteTrophy.mainTexture = p.promotePath;
+                PromoteLabel.text = p.promoteText;
+            }
+            else
+            {
+                DegradeTrophy.mainTexture = p.degradePath;
+                DegradeLabel.text = p.degradeText;
+            }
+        }
     }
 }

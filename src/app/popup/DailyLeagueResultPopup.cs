@@ -12,7 +12,21 @@ namespace com.quaretra.superstar.app.popup
             public TexturePath profilePath;
             public bool isMark;
             public string nickname;
+            // One-based rank.
             public int rank;
+        }
+
+        public Profile Profile;
+        public UILabel NicknameLabel;
+        public UILabel RankLabel;
+
+        protected override void OnBuild()
+        {
+            Params p = (Params)ParamBuffer;
+            Profile.UpdateFace(p.profilePath);
+            Profile.UpdateMark(p.isMark);
+            NicknameLabel.text = p.nickname;
+            RankLabel.text = p.rank.ToString();
         }
     }
 }

@@ -481,7 +481,7 @@ namespace com.quaretra.superstar.app.popup
 
             if(p.dailyRanking != null)
             {
-                for(int i = 0; i < TopWeeklyRank.Slots.Length; i++)
+                for(int i = 0; i < TopDailyRank.Slots.Length; i++)
                 {
                     com.quaretra.superstar.app.control.contents.MusicControl.Data music = p.DailyMusic(i);
                     if(music == null)
@@ -505,7 +505,7 @@ namespace com.quaretra.superstar.app.popup
             }
             else
             {
-                for (int i = 0; i < TopWeeklyRank.Slots.Length; i++)
+                for (int i = 0; i < TopDailyRank.Slots.Length; i++)
                 {
                     TopDailyRank.Slots[i].SetSlotDefault();
                 }

@@ -521,8 +521,8 @@ namespace com.quaretra.superstar.app.scene
             {
                 ArtistControl.Data artist = UserControl.ProfileArtist;
                 TexturePath profile = ViewControl.ToProfilePath((artist != null) ? artist.Code : (short)(-1));
-                // Only ranks below 3 get the result popup. The weekly flow adds 1 to its rank for
-                // display, but this one passes reward.Rank through unchanged.
+                // Only ranks below 3 get the result popup. The rank is zero-based, so it is
+                // shifted for display as in the weekly flow: 0 becomes 1st.
                 if (reward.Rank < 3)
                 {
                     DailyLeagueResultPopup.Params param = new DailyLeagueResultPopup.Params();
@@ -532,7 +532,7 @@ namespace com.quaretra.superstar.app.scene
                     param.profilePath = profile;
                     param.isMark = UserControl.IsSuper;
                     param.nickname = UserControl.Nickname;
-                    param.rank = reward.Rank;
+                    param.rank = reward.Rank + 1;
 
                     Popup.Open("Popup_Daily_League_Result", param, delegate(Popup pop, Popup.Result btn)
                         {

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -14,9 +12,23 @@ namespace com.quaretra.superstar.app.view
 			public string loadingText;
 		}
 
+		public UITexture Image;
+		// Shown until the image is loaded.
+		public UILabel LoadingLabel;
+
+		private int ids;
+
+		public void Refresh(Params p)
+		{
+			ids = p.ids;
+			LoadingLabel.text = p.loadingText;
+			LoadingLabel.gameObject.SetActive(true);
+			Image.SetTexture(p.path, false, false, () => { LoadingLabel.gameObject.SetActive(false); });
+		}
+
 		public int GetNewsId()
 		{
-			throw new NotImplementedException();
+			return ids;
 		}
 	}
 }

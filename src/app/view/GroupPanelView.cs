@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,18 +24,41 @@ namespace com.quaretra.superstar.app.view {
 		public RankingPanel DailyRankingPanel { get; private set; }
 
 		/// <summary>
-		/// Builds one page per entry of ParamsList under root.
+		/// Builds one page per entry of ParamsList, in order; the pages' buttons send their
+		/// messages to root.
 		/// </summary>
 		public void Initialise(Transform root) {
-			throw new NotImplementedException();
+			for (int i = 0; i < ParamsList.Count; i++) {
+				Params param = ParamsList[i];
+				if (param.newsType == InfoDisplayObject.NewsType.ImageNews) {
+					GameObject page = AddPage("Prefabs/Lobby/GameNewsObject", "News" + i);
+					page.GetComponent<UIButtonMessage>().target = root.gameObject;
+					page.GetComponent<GameNewsObject>().Refresh(param.newsParams);
+				} else {
+					RankingPanel panel = AddPage("Prefabs/Lobby/RankingPanel", param.newsType.ToString()).GetComponent<RankingPanel>();
+					if (param.newsType == InfoDisplayObject.NewsType.DailyRank) {
+						DailyRankingPanel = panel;
+					} else {
+						WeeklyRankingPanel = panel;
+					}
+					panel.Initialise(param.rankParams);
+				}
+			}
+		}
+
+		private GameObject AddPage(string prefab, string name) {
+			GameObject page = (GameObject)Instantiate(Resources.Load<GameObject>(prefab));
+			page.name = name;
+			page.transform.parent = transform;
+			return page;
 		}
 
 		public void UpdateDailyTime(string time) {
-			throw new NotImplementedException();
+			DailyRankingPanel.TimeLabel.text = time;
 		}
 
 		public void UpdateWeeklyTime(string time) {
-			throw new NotImplementedException();
+			WeeklyRankingPanel.TimeLabel.text = time;
 		}
 	}
 }

@@ -10,5 +10,19 @@ namespace com.quaretra.superstar.app.view
 			public bool isPriceMax;
 			public string price;
 		}
+
+		public UILabel Price;
+		public UISprite PriceIcon;
+
+		/// <summary>
+		/// The "max" text stands alone, without the currency icon.
+		/// </summary>
+		public override void Refresh(ShopItemObject.Params p)
+		{
+			var param = (Params)p;
+			base.Refresh(p);
+			Price.text = param.price;
+			PriceIcon.gameObject.SetActive(!param.isPriceMax);
+		}
 	}
 }

@@ -7,14 +7,20 @@ namespace com.quaretra.superstar.app.view
 	/// </summary>
 	public class Profile : View, IWaitable
 	{
+		public UITexture Face;
+		public UISprite Mark;
+
+		private bool isFaceLoaded = true;
+
 		public void UpdateFace(TexturePath path)
 		{
-			throw new NotImplementedException();
+			isFaceLoaded = false;
+			Face.SetTexture(path, false, false, () => { isFaceLoaded = true; });
 		}
 
 		public void UpdateMark(bool isSuper)
 		{
-			throw new NotImplementedException();
+			Mark.gameObject.SetActive(isSuper);
 		}
 
 		// IWaitable: done once the face is shown.
@@ -22,7 +28,7 @@ namespace com.quaretra.superstar.app.view
 		{
 			get
 			{
-				throw new NotImplementedException();
+				return isFaceLoaded;
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using com.quaretra.superstar.app.control.contents;
 using UnityEngine;
 
 namespace com.quaretra.superstar.app.view
@@ -44,5 +45,60 @@ namespace com.quaretra.superstar.app.view
 
 		// The physical rows the circular panel reuses.
 		public RankingObject[] WorldRankingObjects;
+
+		public UILabel TitleLabel;
+		// Time left of the league (dd:hh:mm:ss).
+		public UILabel TimeLabel;
+		// The weekly board's class colour and trophy.
+		public UISprite LeagueColor;
+		public UITexture LeagueTrophy;
+		// The three reward slots: the item's icon and count.
+		public UISprite[] RewardIcons;
+		public UILabel[] RewardCounts;
+
+		/// <summary>
+		/// Shows the board of p; its rows get their data through Panel.OnEventUpdateData, one per
+		/// ranking entry.
+		/// </summary>
+		public void Initialise(Params p)
+		{
+			TitleLabel.text = p.titleText;
+			bool isWeekly = (p.rankingType == RANKING_TYPE.Weekly);
+			LeagueColor.gameObject.SetActive(isWeekly);
+			LeagueColor.color = p.leagueColor;
+			LeagueTrophy.gameObject.SetActive(isWeekly);
+			LeagueTrophy.mainTexture = p.leagueTexture;
+
+			for (int i = 0; i < RewardIcons.Length; i++)
+			{
+				RewardData reward = p.rewardData[i];
+				RewardIcons[i].gameObject.SetActive(reward != null);
+				RewardCounts[i].gameObject.SetActive(reward != null);
+				if (reward != null)
+				{
+					RewardIcons[i].spriteName = RewardSprites[(int)reward.rewardType];
+					RewardCounts[i].text = reward.count.ToCommaSeparatedString();
+				}
+			}
+
+			foreach (RankingObject row in WorldRankingObjects)
+			{
+				row.GetComponent<CkSwipeDetect>().DailyRank = !isWeekly;
+			}
+			int count = isWeekly ? LeagueWeeklyControl.RankingList.Length : LeagueDailyControl.RankingList.Length;
+			Panel.SetItemCount(count, 0f, true);
+		}
+
+		// Icons of REWARD_TYPE, in its order.
+		private static readonly string[] RewardSprites = { "price_cash", "price_ticket", "price_gold" };
+
+		// Button message of the rows.
+		private void OnRankItem(GameObject go)
+		{
+			if (rankCallBack != null)
+			{
+				rankCallBack(go);
+			}
+		}
 	}
 }

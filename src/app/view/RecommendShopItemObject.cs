@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace com.quaretra.superstar.app.view
 {
@@ -17,9 +18,41 @@ namespace com.quaretra.superstar.app.view
 			public string timeLimitEmpty;
 		}
 
+		public GameObject TimeLimit;
+		public UILabel TimeLimitHeader;
+		public UILabel RemainingTime;
+		public UILabel LevelLimit;
+		public UILabel TimeLimitEmpty;
+
+		/// <summary>
+		/// An empty slot (no time-limited offer now) shows only its text.
+		/// </summary>
+		public override void Refresh(ShopItemObject.Params p)
+		{
+			var param = (Params)p;
+			base.Refresh(p);
+			Image.gameObject.SetActive(!param.isTimeLimitEmpty);
+
+			TimeLimit.SetActive(param.isTimeLimit);
+			if (param.isTimeLimit)
+			{
+				TimeLimitHeader.text = param.timeLimitHeader;
+			}
+			LevelLimit.gameObject.SetActive(param.isLevelLimit);
+			if (param.isLevelLimit)
+			{
+				LevelLimit.text = param.levelLimit;
+			}
+			TimeLimitEmpty.gameObject.SetActive(param.isTimeLimitEmpty);
+			if (param.isTimeLimitEmpty)
+			{
+				TimeLimitEmpty.text = param.timeLimitEmpty;
+			}
+		}
+
 		public void RefreshRemainingTime(string text)
 		{
-			throw new NotImplementedException();
+			RemainingTime.text = text;
 		}
 	}
 }

@@ -16,18 +16,25 @@ namespace com.quaretra.superstar.app.view
 		}
 
 		public GameObject Box;
+		public UITexture Image;
+		public GameObject FirstPurchase;
 
 		public bool IsVisible
 		{
 			set
 			{
-				throw new NotImplementedException();
+				gameObject.SetActive(value);
 			}
 		}
 
-		public void Refresh(Params p)
+		/// <summary>
+		/// A disabled slot takes no taps: its collider is off.
+		/// </summary>
+		public virtual void Refresh(Params p)
 		{
-			throw new NotImplementedException();
+			Image.SetTexture(p.itemPath);
+			FirstPurchase.SetActive(p.isFirstPurchase);
+			GetComponent<Collider>().enabled = p.isEnabled;
 		}
 	}
 }

@@ -25,6 +25,13 @@ namespace com.quaretra.superstar.app.view {
 			this.fallback = fallback;
 		}
 
+		/// <summary>
+		/// The texture shown until the file is loaded; null for none.
+		/// </summary>
+		public Texture Fallback {
+			get { return fallback; }
+		}
+
 		public static implicit operator TexturePath(WWWFile.DownloadPath path) {
 			return new TexturePath(path);
 		}

@@ -7,16 +7,20 @@ namespace com.quaretra.superstar.app.view
 	/// </summary>
 	public class TopRanking : View
 	{
+		public UILabel MusicHeader;
+		public UILabel ScoreHeader;
+		public UILabel TotalScore;
 		public TopRankingSlot[] Slots;
 
 		public void Init(string musicHeader, string scoreHeader)
 		{
-			throw new NotImplementedException();
+			MusicHeader.text = musicHeader;
+			ScoreHeader.text = scoreHeader;
 		}
 
 		public void SetTotalScore(string score)
 		{
-			throw new NotImplementedException();
+			TotalScore.text = score;
 		}
 	}
 }

@@ -7,14 +7,23 @@ namespace com.quaretra.superstar.app.view
 	/// </summary>
 	public class TopRankingSlot : View
 	{
+		public UITexture Album;
+		public UILabel MusicName;
+		public UILabel Score;
+
 		public void SetSlotDefault()
 		{
-			throw new NotImplementedException();
+			Album.gameObject.SetActive(false);
+			MusicName.text = "-";
+			Score.text = "-";
 		}
 
 		public void SetSlotInfo(WWWFile.DownloadPath albumPath, string musicName, string score)
 		{
-			throw new NotImplementedException();
+			Album.gameObject.SetActive(true);
+			Album.SetTexture(albumPath);
+			MusicName.text = musicName;
+			Score.text = score;
 		}
 	}
 }

@@ -35,6 +35,14 @@ namespace com.quaretra.superstar.client.command
         }
 
         /// <summary>
+        /// The profile and wallet of the signed-in player.
+        /// </summary>
+        public static Client.NetworkHandler getProfile(Action<Client.NetworkHandler, UserProfile> callback)
+        {
+            return Client.instance.send("Account/getProfile", null, handle => callback(handle, handle.result<UserProfile>()));
+        }
+
+        /// <summary>
         /// Replaces Client.accessToken with a new one; the old one stops working.
         /// </summary>
         public static Client.NetworkHandler refreshAccessToken(Action<Client.NetworkHandler> callback)
@@ -45,6 +53,48 @@ namespace com.quaretra.superstar.client.command
                     Client.accessToken = handle.result<AccountInfo>().accessToken;
                 callback(handle);
             });
+        }
+
+        /// <summary>
+        /// Makes the signed-in guest a member with this e-mail and password.
+        /// </summary>
+        public static Client.NetworkHandler signUp(Action<Client.NetworkHandler> callback, string email, string password)
+        {
+            return Client.instance.send("Account/signUp", new { email, password }, callback);
+        }
+
+        /// <summary>
+        /// Changes the member's e-mail; password is the account's password.
+        /// </summary>
+        public static Client.NetworkHandler changeEmail(Action<Client.NetworkHandler> callback, string email, string password)
+        {
+            return Client.instance.send("Account/changeEmail", new { email, password }, callback);
+        }
+
+        public static Client.NetworkHandler changePassword(Action<Client.NetworkHandler> callback, string password, string newPassword)
+        {
+            return Client.instance.send("Account/changePassword", new { password, newPassword }, callback);
+        }
+
+        public static Client.NetworkHandler changeNickname(Action<Client.NetworkHandler> callback, string nickname)
+        {
+            return Client.instance.send("Account/changeNickname", new { nickname }, callback);
+        }
+
+        /// <summary>
+        /// Makes the artist (code) the face of the profile.
+        /// </summary>
+        public static Client.NetworkHandler changeProfileImage(Action<Client.NetworkHandler> callback, short profileImage)
+        {
+            return Client.instance.send("Account/changeProfileImage", new { profileImage }, callback);
+        }
+
+        /// <summary>
+        /// Ends the session: its access token stops working.
+        /// </summary>
+        public static Client.NetworkHandler logout(Action<Client.NetworkHandler> callback)
+        {
+            return Client.instance.send("Account/logout", null, callback);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler getAttendanceInfo(Action<Client.NetworkHandler, AttendanceInfo> callback, int month, int day)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Attendance/getAttendanceInfo", new { month, day }, handle => callback(handle, handle.result<AttendanceInfo>()));
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler checkAttendance(Action<Client.NetworkHandler, List<RecentProvide>> callback, int month, int day)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Attendance/checkAttendance", new { month, day }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler requestReplenishment(Action<Client.NetworkHandler, List<RecentProvide>> callback, string clientVersion, string channelID, int channel, int month, int day, int selectedDay)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Attendance/requestReplenishment", new { clientVersion, channelID, channel, month, day, selectedDay }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
     }
 }

@@ -23,7 +23,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler getMissionStatus(Action<Client.NetworkHandler, MissionDaliyStatus[]> callback)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Game/getMissionStatus", null, handle => callback(handle, handle.result<MissionDaliyStatus[]>()));
         }
 
         /// <summary>
@@ -31,7 +31,23 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler getMissionReward(Action<Client.NetworkHandler, List<RecentProvide>> callback, short missionID)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Game/getMissionReward", new { missionID }, handle => callback(handle, handle.result<List<RecentProvide>>()));
+        }
+
+        /// <summary>
+        /// The player's active subscriptions.
+        /// </summary>
+        public static Client.NetworkHandler getSubscribeStatus(Action<Client.NetworkHandler, List<SubscribeStatus>> callback)
+        {
+            return Client.instance.send("Game/getSubscribeStatus", null, handle => callback(handle, handle.result<List<SubscribeStatus>>()));
+        }
+
+        /// <summary>
+        /// Takes today's daily reward of a subscription.
+        /// </summary>
+        public static Client.NetworkHandler affectDailySubscribeEffect(Action<Client.NetworkHandler, List<RecentProvide>> callback, SubscribeType type)
+        {
+            return Client.instance.send("Game/affectDailySubscribeEffect", new { type }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
 
         /// <summary>
@@ -39,7 +55,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler tutorialStepComplete(Action<Client.NetworkHandler> callback, short step)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Game/tutorialStepComplete", new { step }, callback);
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyRecommendItem(Action<Client.NetworkHandler, List<RecentProvide>> callback, short code, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyRecommendItem", new { code, clientVersion, channelID, channel }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyCardPack(Action<Client.NetworkHandler, List<RecentProvide>> callback, short code, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyCardPack", new { code, clientVersion, channelID, channel }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyInvenExpand(Action<Client.NetworkHandler> callback, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyInvenExpand", new { clientVersion, channelID, channel }, callback);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler getFirstPurchaseStatus(Action<Client.NetworkHandler, List<FirstPurchase>> callback)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/getFirstPurchaseStatus", null, handle => callback(handle, handle.result<List<FirstPurchase>>()));
         }
     }
 }

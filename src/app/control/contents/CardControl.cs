@@ -62,6 +62,12 @@ namespace com.quaretra.superstar.app.control.contents
         public static Texture2D[] SmallTierTextures { get; private set; }
         public static Texture2D[] LargeTierTextures { get; private set; }
 
+        /// <summary>
+        /// Level stars by kind (normal 0, R card 1) and grade: the empty and the full star.
+        /// </summary>
+        private static Texture2D[,][] SmallLevelTextures;
+        private static Texture2D[,][] LargeLevelTextures;
+
         public static Texture2D EmptySmallTierTexture { get; private set; }
         public static Texture2D EmptyLargeTierTexture { get; private set; }
         public static Texture2D NullTexture { get; private set; }
@@ -96,20 +102,34 @@ namespace com.quaretra.superstar.app.control.contents
             int count = Enum.GetValues(typeof(CardGrade)).Length;
             SmallTierTextures = new Texture2D[count];
             LargeTierTextures = new Texture2D[count];
+            SmallLevelTextures = new Texture2D[2, count][];
+            LargeLevelTextures = new Texture2D[2, count][];
             for (int i = 0; i < count; i++)
             {
                 SmallTierTextures[i] = Resources.Load<Texture2D>("Textures/Card/tier_small_" + (CardGrade)i);
                 LargeTierTextures[i] = Resources.Load<Texture2D>("Textures/Card/tier_large_" + (CardGrade)i);
+                for (int r = 0; r < 2; r++)
+                {
+                    SmallLevelTextures[r, i] = LoadLevelTextures("Textures/Card/level_small_" + (r == 1 ? "r_" : "") + (CardGrade)i);
+                    LargeLevelTextures[r, i] = LoadLevelTextures("Textures/Card/level_large_" + (r == 1 ? "r_" : "") + (CardGrade)i);
+                }
             }
             EmptySmallTierTexture = Resources.Load<Texture2D>("Textures/Card/tier_small_empty");
             EmptyLargeTierTexture = Resources.Load<Texture2D>("Textures/Card/tier_large_empty");
             NullTexture = Resources.Load<Texture2D>("Textures/Card/null");
         }
 
+        private static Texture2D[] LoadLevelTextures(string path)
+        {
+            return new Texture2D[] { Resources.Load<Texture2D>(path + "_empty"), Resources.Load<Texture2D>(path + "_full") };
+        }
+
         public static void UnloadTextures()
         {
             SmallTierTextures = null;
             LargeTierTextures = null;
+            SmallLevelTextures = null;
+            LargeLevelTextures = null;
             EmptySmallTierTexture = null;
             EmptyLargeTierTexture = null;
             NullTexture = null;
@@ -120,12 +140,12 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Texture2D[] GetSmallLevelTextures(bool isRCard, int grade)
         {
-            throw new NotImplementedException();
+            return SmallLevelTextures[isRCard ? 1 : 0, grade];
         }
 
         public static Texture2D[] GetLargeLevelTextures(bool isRCard, int grade)
         {
-            throw new NotImplementedException();
+            return LargeLevelTextures[isRCard ? 1 : 0, grade];
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;
 
@@ -17,6 +18,12 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         public enum COMPLETESTAGE_RESULT
+        {
+            Ok,
+            Except,
+        }
+
+        public enum GET_MUSIC_LIST_RESULT
         {
             Ok,
             Except,
@@ -43,14 +50,6 @@ namespace com.quaretra.superstar.app.control.contents
             /// The member's card; null when not owned.
             /// </summary>
             public InventoryControl.CardItem CardItem { get; private set; }
-        }
-
-        /// <summary>
-        /// The player's record of a music.
-        /// </summary>
-        public class Record
-        {
-            public int gemStat;
         }
 
         /// <summary>
@@ -118,11 +117,24 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static short SelectedMusicCode { get; set; }
 
-        public static MusicControl.Data SelectedMusic { get; private set; }
+        public static MusicControl.Data SelectedMusic
+        {
+            get { return MusicControl.GetData(SelectedMusicCode); }
+        }
 
         public static HiddenGameControl.Data SelectedHiddenGame { get; set; }
 
         public static Results ResultsInstance { get; private set; }
+
+        /// <summary>
+        /// The player's records by music code, as GetMusicList took them.
+        /// </summary>
+        private static Dictionary<short, MusicRecord> Records = new Dictionary<short, MusicRecord>();
+
+        /// <summary>
+        /// The songs still locked for the player.
+        /// </summary>
+        private static HashSet<short> LockedMusics = new HashSet<short>();
 
         // Play rules.
         public static int RPBonus { get; private set; }
@@ -145,11 +157,45 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
+        /// Takes the player's records and locked songs from the server.
+        /// </summary>
+        public static void GetMusicList(Action<GET_MUSIC_LIST_RESULT> callback)
+        {
+            Music.getMusicList((handle, list) =>
+            {
+                if (handle.isSucceed)
+                {
+                    Records = new Dictionary<short, MusicRecord>();
+                    foreach (MusicRecord record in list.records)
+                    {
+                        Records[record.musicCode] = record;
+                    }
+                    LockedMusics = new HashSet<short>(list.lockedMusics);
+                    callback(GET_MUSIC_LIST_RESULT.Ok);
+                }
+                else
+                {
+                    callback(GET_MUSIC_LIST_RESULT.Except);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A locked song cannot be played until it is unlocked.
+        /// </summary>
+        public static bool IsLocked(short musicCode)
+        {
+            return LockedMusics.Contains(musicCode);
+        }
+
+        /// <summary>
         /// Null when the player has no record of the music.
         /// </summary>
-        public static Record GetRecord(short musicCode)
+        public static MusicRecord GetRecord(short musicCode)
         {
-            throw new NotImplementedException();
+            MusicRecord record;
+            Records.TryGetValue(musicCode, out record);
+            return record;
         }
 
         /// <summary>
@@ -160,9 +206,18 @@ namespace com.quaretra.superstar.app.control.contents
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The stars of the player's best grade at the difficulty; 0 without a clear.
+        /// </summary>
         public static int GetMusicStarCount(short musicCode, Difficult difficult)
         {
-            throw new NotImplementedException();
+            MusicRecord record = GetRecord(musicCode);
+            if (record == null || record.grades[(int)difficult] == ScoreGrade.None)
+            {
+                return 0;
+            }
+            // A grade is difficulty * 3 + stars - 1.
+            return (int)record.grades[(int)difficult] - (int)difficult * 3 + 1;
         }
 
         public static int CalcMusicStarCount(MusicControl.Data music, Results results, Difficult difficult)
@@ -207,7 +262,7 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static void SetForceUnlock_Client(short musicCode)
         {
-            throw new NotImplementedException();
+            LockedMusics.Remove(musicCode);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using com.quaretra.superstar.app.control.based;
 using com.quaretra.superstar.client.model.account;
 
 namespace com.quaretra.superstar.app.control.contents
@@ -44,7 +45,11 @@ namespace com.quaretra.superstar.app.control.contents
             /// </summary>
             public void ExtractPath(List<WWWFile.DownloadPath> list)
             {
-                throw new NotImplementedException();
+                AssetControl.AddPathSafe(list, Card.SmallImageDownloadPath);
+                AssetControl.AddPathSafe(list, Card.LargeImageDownloadPath);
+                AssetControl.AddPathSafe(list, GroupControl.Find(Card.GroupCode).EmblemImageDownloadPath);
+                AssetControl.AddPathSafe(list, Card.Theme.SmallNameImageDownloadPath);
+                AssetControl.AddPathSafe(list, Card.Artist.NameImageDownloadPath);
             }
         }
 
@@ -81,11 +86,56 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
+        /// Takes the cards the server holds for the player. CardControl must be open.
+        /// </summary>
+        public static void Open(List<Card> cards)
+        {
+            CardMap = new Dictionary<long, CardItem>(cards.Count);
+            foreach (Card card in cards)
+            {
+                Add(card);
+            }
+        }
+
+        private static CardItem Add(Card card)
+        {
+            CardItem cardItem = new CardItem();
+            cardItem.Card = CardControl.Find(card.code);
+            cardItem.Raw = card;
+            cardItem.Grade = card.grade;
+            cardItem.Level = card.level;
+            CardMap[card.objectID] = cardItem;
+            return cardItem;
+        }
+
+        /// <summary>
         /// Returns null when no card of the group is owned.
         /// </summary>
         public static GroupItem FindToGroupItem(short groupCode)
         {
-            throw new NotImplementedException();
+            GroupItem groupItem = null;
+            foreach (CardItem cardItem in CardMap.Values)
+            {
+                if (cardItem.Card.GroupCode != groupCode)
+                {
+                    continue;
+                }
+                if (groupItem == null)
+                {
+                    groupItem = new GroupItem();
+                    groupItem.Group = GroupControl.Find(groupCode);
+                    groupItem.CardItemList = new List<CardItem>(new CardItem[groupItem.Group.Artists.Length]);
+                }
+                // Until cards can be equipped, a member's card is the best one held: the highest
+                // grade, then the highest level.
+                int slot = Array.IndexOf(groupItem.Group.Artists, cardItem.Card.ArtistCode);
+                CardItem held = groupItem.CardItemList[slot];
+                if (held == null || held.Grade < cardItem.Grade || (held.Grade == cardItem.Grade && held.Level < cardItem.Level))
+                {
+                    groupItem.CardItemList[slot] = cardItem;
+                }
+            }
+            return groupItem;
         }
 
         /// <summary>
@@ -93,7 +143,19 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static CardItem[] AddCards(ProvideControl.Data data)
         {
-            throw new NotImplementedException();
+            List<Card> cards = data.ToCard();
+            if (cards == null)
+            {
+                return null;
+            }
+            CardItem[] cardItems = new CardItem[cards.Count];
+            for (int i = 0; i < cards.Count; i++)
+            {
+                cardItems[i] = Add(cards[i]);
+                // The missions of a card got by its grade: GetCardS (609) .. GetCardC (612).
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.GetCardC - cards[i].grade, 1);
+            }
+            return cardItems;
         }
 
         /// <summary>

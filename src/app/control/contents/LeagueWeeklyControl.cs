@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using com.quaretra.superstar.app.control.based;
+using com.quaretra.superstar.client;
+using com.quaretra.superstar.client.command;
+using com.quaretra.superstar.client.model.account;
+using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -21,6 +27,17 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public class RewardRanking
         {
+            public RewardRanking(LeagueRanking info)
+            {
+                Rank = (int)info.rank;
+                Score = info.score;
+                IsMe = (info.user.objectID == Client.userObjectID);
+                IsSuper = info.isSuper;
+                Name = info.user.nickname;
+                ProfileArtistCode = info.user.profileImage;
+                EmblemGroupCode = info.emblemGroupCode;
+            }
+
             /// <summary>
             /// Zero-based rank.
             /// </summary>
@@ -38,7 +55,8 @@ namespace com.quaretra.superstar.app.control.contents
             /// </summary>
             public void ExtractPath(List<WWWFile.DownloadPath> list)
             {
-                throw new NotImplementedException();
+                AssetControl.AddPathSafe(list, ViewControl.ToProfilePath(ProfileArtistCode));
+                AssetControl.AddPathSafe(list, ViewControl.ToEmblemPath(EmblemGroupCode));
             }
         }
 
@@ -83,6 +101,20 @@ namespace com.quaretra.superstar.app.control.contents
         public static int Promote { get; private set; }
         public static int Degrade { get; private set; }
 
+        /// <summary>
+        /// The player's class.
+        /// </summary>
+        public static LeagueWeeklyClass LeagueClass { get; private set; }
+
+        // Colours of the classes, by class.
+        private static readonly Color[] ClassColors =
+        {
+            SSColor.Convert(205, 127, 50),
+            SSColor.Convert(192, 192, 192),
+            SSColor.Convert(255, 215, 0),
+            SSColor.Convert(229, 228, 226),
+        };
+
         // Trophies of the player's class.
         public static Texture2D TinyTrophy { get; private set; }
         public static Texture2D SmallTrophy { get; private set; }
@@ -115,17 +147,20 @@ namespace com.quaretra.superstar.app.control.contents
             return LargeTrophies[leagueClass];
         }
 
+        /// <summary>
+        /// The row of the rank index; null when there is none.
+        /// </summary>
         public static Ranking Find(int index)
         {
-            throw new NotImplementedException();
+            return (0 <= index && index < RankingList.Length) ? RankingList[index] : null;
         }
 
         /// <summary>
-        /// Returns null when the user is not in the ranking.
+        /// Returns null when the user is not in the ranking; the rivals (objectID -1) are no users.
         /// </summary>
         public static Ranking GetRanking(long objectId)
         {
-            throw new NotImplementedException();
+            return (0 <= objectId) ? Array.Find(RankingList, ranking => ranking.User.objectID == objectId) : null;
         }
 
         /// <summary>
@@ -133,17 +168,62 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static List<LeagueWeeklyRewardControl.Data> GetRewardDatas()
         {
-            throw new NotImplementedException();
+            List<LeagueWeeklyRewardControl.Data> list = new List<LeagueWeeklyRewardControl.Data>(LeagueWeeklyRewardControl.Map.Values);
+            list.RemoveAll(data => data.LeagueClass != LeagueClass);
+            list.Sort((a, b) => a.Grade.CompareTo(b.Grade));
+            return list;
         }
 
+        /// <summary>
+        /// Takes the league of the player's class and whether last week's reward waits; the top
+        /// bar and the boards are told.
+        /// </summary>
         public static void GetRank(Action<LEAGUE_GET_RANK_RESULT> callback)
         {
-            throw new NotImplementedException();
+            League.getWeeklyRank((handle, info) =>
+            {
+                if (handle.isSucceed)
+                {
+                    LeagueClass = (LeagueWeeklyClass)info.leagueClass;
+                    short cls = info.leagueClass;
+                    Promote = info.promote;
+                    Degrade = info.degrade;
+                    EndTime = info.endTime.MsToDateTime();
+                    IsReward = info.isReward;
+                    RankingList = ToRankingList(info, true);
+                    MyRanking = new Ranking(info.myRanking);
+                    TitleText = LocaleControl.GetString(30111002);
+                    ClassName = LocaleControl.GetString(Storage<short, LeagueWeeklyInfoData>.Find(cls).className);
+                    ClassColor = ClassColors[cls];
+                    TinyTrophy = Resources.Load<Texture2D>("Textures/League/trophy_tiny_" + cls);
+                    SmallTrophy = Resources.Load<Texture2D>("Textures/League/trophy_small_" + cls);
+                    LargeTrophy = FindTrophy(TROPHY_TYPE.Large, cls);
+                    ObserverMap.NotifyObservers((int)ObserverClass.Event.UPDATE_LEAGUE);
+                    ObserverMap.NotifyObservers((int)ObserverMap.EVENT_UPDATE.USER_RANK_LEAGUE);
+                }
+                callback(ToRankResult(handle));
+            });
         }
 
+        /// <summary>
+        /// Claims last week's reward. IsReward stays as it is until GetRank.
+        /// </summary>
         public static void GetReward(Action<LEAGUE_GET_REWARD_RESULT, Reward> callback)
         {
-            throw new NotImplementedException();
+            League.getWeeklyReward((handle, info) =>
+            {
+                Reward reward = null;
+                if (handle.isSucceed)
+                {
+                    reward = new Reward();
+                    reward.RankingList = info.rankingList.ConvertAll(row => new RewardRanking(row));
+                    reward.MyRanking = new RewardRanking(info.myRanking);
+                    reward.LeagueClass = (LeagueWeeklyClass)info.leagueClass;
+                    reward.UpdateClass = (LeagueWeeklyClass)info.updateClass;
+                    reward.ProvideList = ProvideControl.CreateList(info.provides);
+                }
+                callback(ToRewardResult(handle), reward);
+            });
         }
     }
 }

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using com.quaretra.superstar.client.command;
+using com.quaretra.superstar.client.model.account;
+using com.quaretra.superstar.client.model.type;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -11,7 +15,55 @@ namespace com.quaretra.superstar.app.control.contents
         {
             Ok,
             Complete,
+            Except,
         }
+
+        public enum RECEIVE_RESULT
+        {
+            Ok,
+            Except,
+        }
+
+        public class Data
+        {
+            private MessageInfo Info;
+
+            public Data(MessageInfo info)
+            {
+                Info = info;
+            }
+
+            public long ObjectID
+            {
+                get { return Info.objectID; }
+            }
+            public string Title
+            {
+                get { return Info.title; }
+            }
+            public ItemCategory ItemType
+            {
+                get { return Info.item; }
+            }
+            public int Quantity
+            {
+                get { return Info.quantity; }
+            }
+            public DateTime ExpireTime
+            {
+                get { return Info.expireAt.MsToDateTime(); }
+            }
+        }
+
+        /// <summary>
+        /// The messages the server holds for the player.
+        /// </summary>
+        private static List<Data> List;
+
+        /// <summary>
+        /// The messages shown: those not expired.
+        /// </summary>
+        public static List<Data> DisplayList { get; private set; } = new List<Data>();
 
         /// <summary>
         /// New messages arrived since the post box was last opened.
@@ -23,14 +75,35 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static bool IsNewInventoryFullMessage { get; set; }
 
+        /// <summary>
+        /// Takes the list from the server; without force a list taken before does. IsNewMark tells
+        /// whether it holds a message the device has not seen.
+        /// </summary>
         public static void GetMessageList(bool force, Action<GET_MESSAGE_LIST_RESULT> callback)
         {
-            throw new NotImplementedException();
+            if (!force && List != null)
+            {
+                callback(GET_MESSAGE_LIST_RESULT.Ok);
+                return;
+            }
+            Message.getList((handle, list) =>
+            {
+                if (!handle.isSucceed)
+                {
+                    callback(GET_MESSAGE_LIST_RESULT.Except);
+                    return;
+                }
+                List = list.ConvertAll(info => new Data(info));
+                List<string> seen = new List<string>(UserControl.Prefs.GetString("message_seen", "").Split(','));
+                IsNewMark = List.Exists(data => !seen.Contains(data.ObjectID.ToString()));
+                callback(GET_MESSAGE_LIST_RESULT.Ok);
+            });
         }
 
         public static void UpdateDisplayList()
         {
-            throw new NotImplementedException();
+            DateTime now = TimeControl.CurrentTime;
+            DisplayList = List.FindAll(data => now < data.ExpireTime);
         }
 
         /// <summary>
@@ -38,7 +111,32 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static void MessageListSaveForClient()
         {
-            throw new NotImplementedException();
+            UserControl.Prefs.SetString("message_seen", string.Join(",", List.ConvertAll(data => data.ObjectID.ToString())), true);
+        }
+
+        /// <summary>
+        /// Receives the message: the server gives its item, which the reward popups show and add
+        /// to the wallet; callback runs once they are closed.
+        /// </summary>
+        public static void Receive(Data data, Action<RECEIVE_RESULT> callback)
+        {
+            LoadingIndicator.Active();
+            Message.receive((handle, provides) =>
+            {
+                LoadingIndicator.Complete();
+                if (!handle.isSucceed)
+                {
+                    callback(RECEIVE_RESULT.Except);
+                    return;
+                }
+                List.Remove(data);
+                UpdateDisplayList();
+
+                ProvideControl.Clear();
+                ProvideControl.AddRewards(ProvideControl.CreateList(provides));
+                ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, LocaleControl.GetString(70401001), LocaleControl.GetString(70402001), LocaleControl.GetString(100304001)));
+                ProvideControl.Open(() => { callback(RECEIVE_RESULT.Ok); });
+            }, data.ObjectID);
         }
     }
 }

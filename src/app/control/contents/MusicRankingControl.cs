@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using com.quaretra.superstar.client.command;
+using com.quaretra.superstar.client.model.account;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -42,7 +44,7 @@ namespace com.quaretra.superstar.app.control.contents
             /// <summary>
             /// Puts the player's new record into the cached ranking.
             /// </summary>
-            public void UpdateMyRecord_ForClient(GameControl.Record record)
+            public void UpdateMyRecord_ForClient(MusicRecord record)
             {
                 throw new NotImplementedException();
             }
@@ -58,17 +60,54 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static bool IsOpened { get; private set; }
 
+        private static Dictionary<short, Data> Cache;
+
+        /// <summary>
+        /// Starts with no ranking loaded.
+        /// </summary>
+        public static void Open()
+        {
+            IsOpened = true;
+            Cache = new Dictionary<short, Data>();
+        }
+
         /// <summary>
         /// The cached ranking of a music; null when none.
         /// </summary>
         public static Data Get(short musicCode)
         {
-            throw new NotImplementedException();
+            Data data;
+            Cache.TryGetValue(musicCode, out data);
+            return data;
         }
 
+        /// <summary>
+        /// The cached ranking of the music; the server's, cached then, when none is cached or force
+        /// is set; null when the server could not be reached.
+        /// </summary>
         public static void LoadRankData(short musicCode, bool force, Action<Data> callback)
         {
-            throw new NotImplementedException();
+            Data cached = Get(musicCode);
+            if (!force && cached != null)
+            {
+                callback(cached);
+                return;
+            }
+            Music.getWorldRanker((handle, ranker) =>
+            {
+                if (!handle.isSucceed)
+                {
+                    callback(null);
+                    return;
+                }
+                Data data = new Data();
+                if (ranker != null)
+                {
+                    data.WorldRanker = new Ranking { Rank = ranker.rank, Score = ranker.score, IsMe = ranker.isMe, IsSuper = ranker.isSuper, Name = ranker.user.nickname, ProfileArtistCode = ranker.user.profileImage };
+                }
+                Cache[musicCode] = data;
+                callback(data);
+            }, musicCode);
         }
     }
 }

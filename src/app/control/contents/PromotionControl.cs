@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.quaretra.superstar.client.command;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -11,6 +12,14 @@ namespace com.quaretra.superstar.app.control.contents
         public enum GET_STATUS_RESULT
         {
             Ok,
+            Except,
+        }
+
+        public enum USE_COUPON_RESULT
+        {
+            Ok,
+            Invalid,
+            AlreadyUsed,
             Except,
         }
 
@@ -79,9 +88,36 @@ namespace com.quaretra.superstar.app.control.contents
         /// <summary>
         /// 1 when the coupon entry is shown.
         /// </summary>
-        public static int IsCouponVisible { get; private set; }
+        public static int IsCouponVisible { get; set; }
 
         public static List<EventItem> EventList { get; private set; }
+
+        /// <summary>
+        /// Uses a coupon; on Ok the list holds what it gives.
+        /// </summary>
+        public static void UseCoupon(string code, Action<USE_COUPON_RESULT, List<ProvideControl.Data>> callback)
+        {
+            Promotion.useCoupon((handle, list) =>
+            {
+                if (handle.isSucceed)
+                {
+                    callback(USE_COUPON_RESULT.Ok, ProvideControl.CreateList(list));
+                    return;
+                }
+                switch (handle.code)
+                {
+                    case -1007:
+                        callback(USE_COUPON_RESULT.Invalid, null);
+                        break;
+                    case -1008:
+                        callback(USE_COUPON_RESULT.AlreadyUsed, null);
+                        break;
+                    default:
+                        callback(USE_COUPON_RESULT.Except, null);
+                        break;
+                }
+            }, code);
+        }
 
         public static void GetStatus(short languageCode, int channelIdNumber, Action<GET_STATUS_RESULT> callback)
         {

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using com.quaretra.superstar.app.control.based;
+using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;
 
@@ -13,6 +15,20 @@ namespace com.quaretra.superstar.app.control.contents
     /// </summary>
     public static class UserControl
     {
+        public enum GET_PROFILE_RESULT
+        {
+            Ok,
+            Except,
+        }
+
+        public enum CHANGE_NICKNAME_RESULT
+        {
+            Ok,
+            Duplicated,
+            Bad,
+            Except,
+        }
+
         public enum GET_SUBSCRIBE_STATUS_RESULT
         {
             Ok,
@@ -33,36 +49,70 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public class Subscribe
         {
+            private SubscribeStatus Raw;
+
+            public Subscribe(SubscribeStatus raw)
+            {
+                Raw = raw;
+            }
+
+            public DateTime ExpireTime
+            {
+                get { return Raw.expireAt.MsToDateTime(); }
+            }
+
+            /// <summary>
+            /// Day number (TimeControl.CurrentDay) of the last daily reward taken.
+            /// </summary>
+            public long RewardDay
+            {
+                get { return Raw.rewardDay; }
+                set { Raw.rewardDay = value; }
+            }
         }
 
         /// <summary>
-        /// Device settings kept per player.
+        /// Device settings kept per player: PlayerPrefs keys prefixed with the player's id.
+        /// save false leaves writing the file to a later save.
         /// </summary>
         public static class Prefs
         {
+            private static string Key(string key)
+            {
+                return client.Client.userObjectID + "_" + key;
+            }
+
             public static int GetInt(string key, int defaultValue)
             {
-                throw new NotImplementedException();
+                return PlayerPrefs.GetInt(Key(key), defaultValue);
             }
 
             public static void SetInt(string key, int value, bool save = true)
             {
-                throw new NotImplementedException();
+                PlayerPrefs.SetInt(Key(key), value);
+                if (save)
+                {
+                    PlayerPrefs.Save();
+                }
             }
 
             public static string GetString(string key, string defaultValue)
             {
-                throw new NotImplementedException();
+                return PlayerPrefs.GetString(Key(key), defaultValue);
             }
 
             public static void SetString(string key, string value, bool save)
             {
-                throw new NotImplementedException();
+                PlayerPrefs.SetString(Key(key), value);
+                if (save)
+                {
+                    PlayerPrefs.Save();
+                }
             }
 
             public static void DeleteKey(string key)
             {
-                throw new NotImplementedException();
+                PlayerPrefs.DeleteKey(Key(key));
             }
         }
 
@@ -82,6 +132,11 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static bool IsSuper { get; private set; }
 
+        /// <summary>
+        /// The active subscriptions, as GetSubscribeStatus took them.
+        /// </summary>
+        private static Dictionary<SubscribeType, Subscribe> Subscribes = new Dictionary<SubscribeType, Subscribe>();
+
         public static bool IsSpecial { get; private set; }
 
         public static int Level { get; set; }
@@ -89,7 +144,10 @@ namespace com.quaretra.superstar.app.control.contents
         /// <summary>
         /// Experience inside the current level.
         /// </summary>
-        public static float Exp { get; private set; }
+        public static float Exp
+        {
+            get { return AccrueExp - LevelData.AccrueExp; }
+        }
 
         public static int AccrueExp { get; set; }
 
@@ -100,20 +158,42 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static TutorialStep TutorialStepValue { get; set; }
 
-        public static int Diamond { get; set; }
+        // The wallet; a change is told to the top bar.
+        private static int diamond;
+        private static int rhythmPoint;
+        private static int headphone;
 
-        public static int RhythmPoint { get; set; }
+        public static int Diamond
+        {
+            get { return diamond; }
+            set { diamond = value; ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.Diamond); }
+        }
 
-        public static int Headphone { get; set; }
+        public static int RhythmPoint
+        {
+            get { return rhythmPoint; }
+            set { rhythmPoint = value; ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.RhythmPoint); }
+        }
+
+        public static int Headphone
+        {
+            get { return headphone; }
+            set { headphone = value; ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.Headphone); }
+        }
 
         public static int MaxRechagableHeadphone { get; private set; }
+
+        /// <summary>
+        /// Server time (ms) when the next headphone comes back; 0 while they are full.
+        /// </summary>
+        private static long HeadphoneRechargeTime;
 
         /// <summary>
         /// Time until the next headphone is recharged.
         /// </summary>
         public static TimeSpan HeadphoneRemainingTime
         {
-            get { throw new NotImplementedException(); }
+            get { return TimeSpan.FromMilliseconds(Math.Max(0, HeadphoneRechargeTime - TimeControl.RealTimeMs)); }
         }
 
         public static int NicknameChanger { get; set; }
@@ -141,9 +221,109 @@ namespace com.quaretra.superstar.app.control.contents
             EmptyFaceTexture = null;
         }
 
+        /// <summary>
+        /// Takes the profile, wallet and cards of the signed-in player from the server.
+        /// ArtistControl, LevelControl and CardControl must be open: the profile image, the level
+        /// and the cards are read from them.
+        /// </summary>
+        public static void GetProfile(Action<GET_PROFILE_RESULT> callback)
+        {
+            Account.getProfile((handle, profile) =>
+            {
+                if (handle.isSucceed)
+                {
+                    IsOpened = true;
+                    Me = profile.user;
+                    Nickname = profile.user.nickname;
+                    ProfileArtist = ArtistControl.Find(profile.user.profileImage);
+                    Level = profile.user.level;
+                    AccrueExp = profile.accrueExp;
+                    RhythmPoint = profile.rhythmPoint;
+                    Diamond = profile.diamond;
+                    Headphone = profile.headphone;
+                    MaxRechagableHeadphone = profile.maxRechargeableHeadphone;
+                    HeadphoneRechargeTime = profile.headphoneRechargeTime;
+                    TutorialStepValue = (TutorialStep)profile.tutorialStep;
+                    IsSuper = profile.isSuper;
+                    IsSpecial = profile.isSpecial;
+                    AttendanceSystemControl.ReplenishCost = profile.replenishCost;
+                    PromotionControl.IsCouponVisible = profile.isCouponVisible;
+                    CardInvenExpandCount = profile.cardInvenExpandCount;
+                    CardInvenMaxCount = profile.cardInvenMaxCount;
+                    MaxCardInvenExpandCount = profile.maxCardInvenExpandCount;
+                    InventoryControl.Open(profile.cards);
+                    ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.User);
+                    callback(GET_PROFILE_RESULT.Ok);
+                }
+                else
+                {
+                    callback(GET_PROFILE_RESULT.Except);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Renames the player. A name of the word table's bad words is refused here and by the
+        /// server, which also refuses a name in use.
+        /// </summary>
+        public static void ChangeNickname(string nickname, Action<CHANGE_NICKNAME_RESULT> callback)
+        {
+            if (WordFilterControl.IsBadNickname(nickname))
+            {
+                callback(CHANGE_NICKNAME_RESULT.Bad);
+                return;
+            }
+            Account.changeNickname(handle =>
+            {
+                if (handle.isSucceed)
+                {
+                    Nickname = nickname;
+                    Me.nickname = nickname;
+                    ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.Nickname);
+                    callback(CHANGE_NICKNAME_RESULT.Ok);
+                    return;
+                }
+                switch (handle.code)
+                {
+                    case -1005:
+                        callback(CHANGE_NICKNAME_RESULT.Duplicated);
+                        break;
+                    case -1006:
+                        callback(CHANGE_NICKNAME_RESULT.Bad);
+                        break;
+                    default:
+                        callback(CHANGE_NICKNAME_RESULT.Except);
+                        break;
+                }
+            }, nickname);
+        }
+
+        /// <summary>
+        /// Makes the artist the face of the profile.
+        /// </summary>
+        public static void ChangeProfileImage(ArtistControl.Data artist, Action<bool> callback)
+        {
+            Account.changeProfileImage(handle =>
+            {
+                if (handle.isSucceed)
+                {
+                    ProfileArtist = artist;
+                    Me.profileImage = artist.Code;
+                    ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.ProfileImage);
+                }
+                callback(handle.isSucceed);
+            }, artist.Code);
+        }
+
+        /// <summary>
+        /// Forgets the player, as at a logout.
+        /// </summary>
         public static void Close()
         {
-            throw new NotImplementedException();
+            IsOpened = false;
+            Me = null;
+            Nickname = null;
+            ProfileArtist = null;
         }
 
         /// <summary>
@@ -151,7 +331,9 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Subscribe FindSubscribe(SubscribeType type)
         {
-            throw new NotImplementedException();
+            Subscribe subscribe = null;
+            Subscribes.TryGetValue(type, out subscribe);
+            return subscribe;
         }
 
         /// <summary>
@@ -159,7 +341,8 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static TimeSpan SubscribeRemainingTime(SubscribeType type, DateTime now)
         {
-            throw new NotImplementedException();
+            Subscribe subscribe = FindSubscribe(type);
+            return subscribe != null ? subscribe.ExpireTime - now : TimeSpan.Zero;
         }
 
         /// <summary>
@@ -167,17 +350,66 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static bool IsUpdateDailySubscribeReward(SubscribeType type, long day)
         {
-            throw new NotImplementedException();
+            Subscribe subscribe = FindSubscribe(type);
+            return subscribe != null && subscribe.RewardDay < day;
         }
 
+        /// <summary>
+        /// Takes today's daily reward of the subscription from the server and records the day.
+        /// </summary>
         public static void AffectDailySubscribeEffect(SubscribeType type, Action<AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT, List<ProvideControl.Data>> callback)
         {
-            throw new NotImplementedException();
+            Game.affectDailySubscribeEffect((handle, list) =>
+            {
+                if (handle.isSucceed)
+                {
+                    FindSubscribe(type).RewardDay = TimeControl.CurrentDay;
+                    callback(AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT.Ok, ProvideControl.CreateList(list));
+                    return;
+                }
+                // -8021 no such subscription or taken today, -8022 expired, -2001 no session.
+                switch (handle.code)
+                {
+                    case -8021:
+                        callback(AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT.Invalid, null);
+                        break;
+                    case -8022:
+                        callback(AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT.Expire, null);
+                        break;
+                    case -2001:
+                        callback(AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT.NotLogin, null);
+                        break;
+                    default:
+                        callback(AFFECT_DAILY_SUBSCRIBE_EFFECT_RESULT.Except, null);
+                        break;
+                }
+            }, type);
         }
 
+        /// <summary>
+        /// Takes the player's subscriptions from the server. Every caller asks after a change, so
+        /// each call asks again whatever force says.
+        /// </summary>
         public static void GetSubscribeStatus(bool force, Action<GET_SUBSCRIBE_STATUS_RESULT> callback)
         {
-            throw new NotImplementedException();
+            Game.getSubscribeStatus((handle, list) =>
+            {
+                if (handle.isSucceed)
+                {
+                    Subscribes.Clear();
+                    foreach (SubscribeStatus raw in list)
+                    {
+                        Subscribes[raw.type] = new Subscribe(raw);
+                    }
+                    IsSuper = Subscribes.ContainsKey(SubscribeType.SUPER);
+                    IsSpecial = Subscribes.ContainsKey(SubscribeType.SPECIAL);
+                    callback(GET_SUBSCRIBE_STATUS_RESULT.Ok);
+                }
+                else
+                {
+                    callback(GET_SUBSCRIBE_STATUS_RESULT.Except);
+                }
+            });
         }
     }
 }

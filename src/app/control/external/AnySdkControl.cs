@@ -26,14 +26,22 @@ namespace com.quaretra.superstar.app.control.external
 
 		public static bool IsChannelSwitchAccount { get; private set; }
 
+		/// <summary>
+		/// Reads what the device's SDK offers: an operator edition plays as a guest only, and a
+		/// channel brings its own account; with neither the game's own accounts are used.
+		/// </summary>
 		public static void Open()
 		{
-			throw new NotImplementedException();
+			Channel = sdkplugin.PluginUser.getInstance().getChannelId();
+			IsOperator = sdkplugin.PluginBridge.isOpe();
+			UseGuestOnly = IsOperator;
+			UseChannel = !string.IsNullOrEmpty(Channel);
 		}
 
 		public static void Close()
 		{
-			throw new NotImplementedException();
+			UseGuestOnly = false;
+			UseChannel = false;
 		}
 
 		/// <summary>
@@ -64,19 +72,27 @@ namespace com.quaretra.superstar.app.control.external
 		/// </summary>
 		public static class FBtn
 		{
+			private static bool IsEnabled;
+
 			public static void Enable(bool enable)
 			{
-				throw new NotImplementedException();
+				IsEnabled = enable;
 			}
 
+			/// <summary>
+			/// Back to its first state: off the screen.
+			/// </summary>
 			public static void Reset()
 			{
-				throw new NotImplementedException();
+				IsShown = false;
 			}
 
+			/// <summary>
+			/// Puts the button on the screen if it is enabled.
+			/// </summary>
 			public static void Show()
 			{
-				throw new NotImplementedException();
+				IsShown = IsEnabled;
 			}
 
 			/// <summary>
@@ -89,14 +105,21 @@ namespace com.quaretra.superstar.app.control.external
 				IsShown = false;
 			}
 
+			private static bool IsShownBeforeLock;
+
+			/// <summary>
+			/// Takes the button off the screen while a popup (the shop) holds it; Unlock puts it
+			/// back as it was.
+			/// </summary>
 			public static void Lock()
 			{
-				throw new NotImplementedException();
+				IsShownBeforeLock = IsShown;
+				IsShown = false;
 			}
 
 			public static void Unlock()
 			{
-				throw new NotImplementedException();
+				IsShown = IsShownBeforeLock;
 			}
 		}
 	}

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace com.quaretra.superstar.app.view.selectmusic
 {
@@ -7,9 +7,17 @@ namespace com.quaretra.superstar.app.view.selectmusic
 	/// </summary>
 	public class SelectMusicDifficult : View
 	{
+		public UILabel Label;
+		public GameObject Selected;
+
 		public void SetText(string text)
 		{
-			throw new NotImplementedException();
+			Label.text = text;
+		}
+
+		public void SetSelected(bool isSelected)
+		{
+			Selected.SetActive(isSelected);
 		}
 	}
 }

@@ -5,5 +5,11 @@ namespace com.quaretra.superstar.app.view.selectmusic
 	/// </summary>
 	public class SelectMusicStarTotal : View
 	{
+		public UILabel Label;
+
+		public void Refresh(int count, int maxCount)
+		{
+			Label.text = count + " / " + maxCount;
+		}
 	}
 }

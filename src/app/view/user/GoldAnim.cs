@@ -8,5 +8,14 @@ namespace com.quaretra.superstar.app.view.user
 	public class GoldAnim : MonoBehaviour
 	{
 		public bool IsStart;
+
+		/// <summary>
+		/// The animation's clips are empty, so the count-up begins as soon as the gold reward is
+		/// shown.
+		/// </summary>
+		void OnEnable()
+		{
+			IsStart = true;
+		}
 	}
 }

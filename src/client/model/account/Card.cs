@@ -1,9 +1,14 @@
 namespace com.quaretra.superstar.client.model.account
 {
     /// <summary>
-    /// A card as the server sends it inside RecentProvide.context.
+    /// A card as the server sends it (inside RecentProvide.context and with the profile):
+    /// objectID names the owned card, code its row of the card table, grade a CardGrade.
     /// </summary>
     public class Card
     {
+        public long objectID;
+        public short code;
+        public int level;
+        public int grade;
     }
 }

@@ -1,9 +1,13 @@
 namespace com.quaretra.superstar.client.model.type
 {
     /// <summary>
-    /// Class of a weekly league. No value is named by the code yet.
+    /// Class of a weekly league, lowest first; the values are the rows of LeagueWeeklyInfoData.
     /// </summary>
     public enum LeagueWeeklyClass
     {
+        BRONZE,
+        SILVER,
+        GOLD,
+        PLATINUM,
     }
 }

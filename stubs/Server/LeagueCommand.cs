@@ -1,0 +1,211 @@
+// Stand-in game server: the League commands. The weekly league ranks the accounts of a class by
+// their score of the week, the daily league all accounts by their score of the day; a board has
+// Slots rows (the game fills the free ones with rivals). The reward of the last week or day goes
+// by rank, per the game's league reward tables; at the end of a week the top Promote ranks move
+// a class up and the bottom Degrade ranks of the board a class down.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace Server
+{
+    public static class LeagueCommand
+    {
+        public const int Slots = 20;
+        public const int Promote = 3;
+        public const int Degrade = 3;
+
+        // Codes of the game's LEAGUE_GET_REWARD_RESULT.
+        const int NotRewardTiming = -9001;
+        const int RewardPeriodOver = -9002;
+        const int HaveReward = -9003;
+
+        static readonly JArray WeeklyRewards = ReadTable("LeagueWeeklyRewardData");
+        static readonly JArray DailyRewards = ReadTable("LeagueDailyRewardData");
+        static readonly int TopClass = ReadTable("LeagueWeeklyInfoData").Count - 1;
+
+        static JArray ReadTable(string name)
+        {
+            return JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", name + ".json")));
+        }
+
+        /// <summary>
+        /// Day number of the date: days since 1970-01-01.
+        /// </summary>
+        public static long Day(DateTime time)
+        {
+            return (time.Date - new DateTime(1970, 1, 1)).Days;
+        }
+
+        /// <summary>
+        /// Week number of the date; weeks start on Monday (1970-01-01 was a Thursday).
+        /// </summary>
+        public static long Week(DateTime time)
+        {
+            return (Day(time) + 3) / 7;
+        }
+
+        static long Ms(DateTime time)
+        {
+            return new DateTimeOffset(time).ToUnixTimeMilliseconds();
+        }
+
+        static int Score(Dictionary<long, int> scores, long key)
+        {
+            int score;
+            return scores.TryGetValue(key, out score) ? score : 0;
+        }
+
+        /// <summary>
+        /// The class an account played the week in: a class taken with that week's reward is the
+        /// next week's.
+        /// </summary>
+        static short ClassOf(UserAccount a, long week)
+        {
+            return a.rewardedWeek == week ? a.rewardedWeekClass : a.leagueClass;
+        }
+
+        /// <summary>
+        /// The accounts by score, best first (then by id).
+        /// </summary>
+        static List<UserAccount> Rank(IEnumerable<UserAccount> accounts, Func<UserAccount, int> score)
+        {
+            return accounts.OrderByDescending(score).ThenBy(a => a.userObjectID).ToList();
+        }
+
+        static object Row(UserAccount a, int rank, int score)
+        {
+            return new
+            {
+                rank,
+                score,
+                a.isSuper,
+                a.isSpecial,
+                emblemGroupCode = -1,
+                user = new { objectID = a.userObjectID, a.nickname, a.profileImage, a.level },
+                list = new object[0],
+            };
+        }
+
+        /// <summary>
+        /// The board: the ranked accounts, then free rows up to Slots.
+        /// </summary>
+        static List<object> Board(List<UserAccount> ranked, Func<UserAccount, int> score)
+        {
+            var rows = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))).ToList();
+            while (rows.Count < Slots)
+                rows.Add(new { rank = rows.Count, score = 0, user = (object)null, list = new object[0] });
+            return rows;
+        }
+
+        public static object getWeeklyRank(Request request)
+        {
+            var me = request.Account;
+            var now = request.Server.Now;
+            long week = Week(now);
+            Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            var ranked = Rank(request.Server.Accounts.Values.Where(a => a.leagueClass == me.leagueClass), score);
+            return new
+            {
+                me.leagueClass,
+                promote = Promote,
+                degrade = Degrade,
+                endTime = Ms(new DateTime(1970, 1, 1).AddDays((week + 1) * 7 - 3)),
+                isReward = me.rewardedWeek < week - 1 && 0 < Score(me.weekScores, week - 1),
+                myRanking = Row(me, ranked.IndexOf(me), score(me)),
+                rankings = Board(ranked, score),
+            };
+        }
+
+        /// <summary>
+        /// Gives the reward of last week by the account's rank among the accounts of its class
+        /// that played it, and moves its class by that rank.
+        /// </summary>
+        public static object getWeeklyReward(Request request)
+        {
+            var me = request.Account;
+            long week = Week(request.Server.Now) - 1;
+            if (week <= me.rewardedWeek)
+                throw new ApiException(HaveReward);
+            if (Score(me.weekScores, week) == 0)
+            {
+                // Only the week just ended can be claimed.
+                if (me.weekScores.Any(p => me.rewardedWeek < p.Key && p.Key < week && 0 < p.Value))
+                    throw new ApiException(RewardPeriodOver);
+                throw new ApiException(NotRewardTiming);
+            }
+
+            short cls = me.leagueClass;
+            Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            var ranked = Rank(request.Server.Accounts.Values.Where(a => ClassOf(a, week) == cls && 0 < score(a)), score);
+            int rank = ranked.IndexOf(me);
+            short update = cls;
+            if (rank < Promote && cls < TopClass)
+                update++;
+            else if (Slots - Degrade <= rank && 0 < cls)
+                update--;
+
+            var provides = WeeklyRewards.Where(r => (int)r["leagueClass"] == cls && (int)r["grade"] == rank)
+                .Select(r => Rewards.Give(me, 0, (int)r["itemCategory"], (int)r["quantity"], "leagueWeeklyReward")).ToList();
+            me.rewardedWeek = week;
+            me.rewardedWeekClass = cls;
+            me.leagueClass = update;
+            return new
+            {
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))),
+                myRanking = Row(me, rank, score(me)),
+                leagueClass = cls,
+                updateClass = update,
+                provides,
+            };
+        }
+
+        public static object getDailyRank(Request request)
+        {
+            var me = request.Account;
+            var now = request.Server.Now;
+            long day = Day(now);
+            Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            var ranked = Rank(request.Server.Accounts.Values, score);
+            return new
+            {
+                endTime = Ms(now.Date.AddDays(1)),
+                isReward = me.rewardedDay < day - 1 && 0 < Score(me.dayScores, day - 1),
+                myRanking = Row(me, ranked.IndexOf(me), score(me)),
+                rankings = Board(ranked, score),
+            };
+        }
+
+        /// <summary>
+        /// Gives the reward of yesterday by the account's rank among the accounts that played it.
+        /// </summary>
+        public static object getDailyReward(Request request)
+        {
+            var me = request.Account;
+            long day = Day(request.Server.Now) - 1;
+            if (day <= me.rewardedDay)
+                throw new ApiException(HaveReward);
+            if (Score(me.dayScores, day) == 0)
+            {
+                if (me.dayScores.Any(p => me.rewardedDay < p.Key && p.Key < day && 0 < p.Value))
+                    throw new ApiException(RewardPeriodOver);
+                throw new ApiException(NotRewardTiming);
+            }
+
+            Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            var ranked = Rank(request.Server.Accounts.Values.Where(a => 0 < score(a)), score);
+            int rank = ranked.IndexOf(me);
+            var provides = DailyRewards.Where(r => (int)r["grade"] == rank)
+                .Select(r => Rewards.Give(me, 0, (int)r["itemCategory"], (int)r["quantity"], "leagueDailyReward")).ToList();
+            me.rewardedDay = day;
+            return new
+            {
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))),
+                myRanking = Row(me, rank, score(me)),
+                provides,
+            };
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in game server: the league state of an account, as the League commands keep it.
+using System.Collections.Generic;
+
+namespace Server
+{
+    public partial class UserAccount
+    {
+        /// <summary>
+        /// The weekly class now (the game's LeagueWeeklyClass): set anew when last week's reward
+        /// is taken.
+        /// </summary>
+        public short leagueClass;
+        /// <summary>
+        /// Scores by week number and by day number (LeagueCommand.Week, LeagueCommand.Day).
+        /// </summary>
+        public Dictionary<long, int> weekScores = new Dictionary<long, int>();
+        public Dictionary<long, int> dayScores = new Dictionary<long, int>();
+        /// <summary>
+        /// The last week whose reward was taken, and the class the account played it in.
+        /// </summary>
+        public long rewardedWeek;
+        public short rewardedWeekClass;
+        /// <summary>
+        /// The last day whose reward was taken.
+        /// </summary>
+        public long rewardedDay;
+    }
+}

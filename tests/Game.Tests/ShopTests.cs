@@ -1,0 +1,131 @@
+using System.Linq;
+using com.quaretra.superstar.app.control.contents;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The shop from the lobby's top bar: its tabs and buying with diamonds and gold.
+    /// </summary>
+    [Collection("Game")]
+    public class ShopTests
+    {
+
+        // The active children of the object: the slots of a shop tab that show a product, the cards
+        // of the cards-got popup.
+        static int Shown(string path)
+        {
+            Transform t = GameObject.Find(path).transform;
+            return Enumerable.Range(0, t.childCount).Count(i => t.GetChild(i).gameObject.activeSelf);
+        }
+
+        static int Shown(int tab)
+        {
+            return Shown("Popup_Shop/DraggablePanel/Menus/" + tab + "/ItemBase/Items");
+        }
+
+        static Server.UserAccount OpenShop(Server.GameServer server, string topBarButton, System.Action<Server.UserAccount> setup = null)
+        {
+            var account = TestGame.StartToLobbyAfterTutorial(server, a => { TestGame.SkipDailyPopups(); setup?.Invoke(a); });
+            Host.Settle(1f);
+            Assert.True(Host.Tap(topBarButton));
+            Host.Settle(1f);
+            return account;
+        }
+
+        [Fact]
+        public void EachTabListsItsCatalogue()
+        {
+            var server = TestServer.Start();
+            OpenShop(server, "BtnGold");
+            Assert.Equal(RhythmPointStoreControl.DisplayList.Count, Shown(2));
+            int[] catalogues = { RecommendStoreControl.DisplayList.Count, DiamondStoreControl.DisplayList.Count, RhythmPointStoreControl.DisplayList.Count,
+                HeadphoneStoreControl.DisplayList.Count, CardStoreControl.DisplayList.Count, CardInvenExpandStoreControl.DisplayCount, MonthlyFeeStoreControl.DisplayList.Count, PackageStoreControl.DisplayList.Count };
+            for (int tab = 0; tab < catalogues.Length; tab++)
+            {
+                Assert.True(Host.Tap("Menus/" + tab));
+                Host.Settle(0.5f);
+                Assert.True(0 < catalogues[tab]);
+                Assert.Equal(catalogues[tab], Shown(tab));
+            }
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
+        public void CardPackBoughtWithGold()
+        {
+            var server = TestServer.Start();
+            var account = OpenShop(server, "BtnGold");
+            Host.Tap("Menus/4");
+            Host.Settle(0.5f);
+            // 10 + 1 normal cards for 9000 rhythm points.
+            Host.Tap("Menus/4/ItemBase/Items/1");
+            Host.Settle(0.5f);
+            Host.Tap("Popup_Shop_Buy/BtnOk");
+            // The cards' pictures load one by one before they show.
+            Host.Settle(3f);
+            Assert.Equal(10, Shown("Popup_Card_Get/Cards"));
+            Assert.Equal(1000, account.rhythmPoint);
+            Assert.Equal(11, account.cards.Count);
+            Assert.Equal(1000, UserControl.RhythmPoint);
+            Assert.Equal(11, InventoryControl.CardMap.Count);
+            Host.Tap("Popup_Card_Get/BtnOk");
+            Host.Settle(3f);
+            // The bonus card.
+            Assert.Equal(1, Shown("Popup_Card_Get/Cards"));
+            Host.Tap("Popup_Card_Get/BtnOk");
+            Host.Settle(1f);
+            Assert.Contains(Host.Screen(), l => l.EndsWith("Message: Thank you for your purchase."));
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
+        public void DiamondsShortRefused()
+        {
+            var server = TestServer.Start();
+            var account = OpenShop(server, "BtnCash");
+            // The server's wallet went down since the game took it.
+            account.diamond = 20;
+            Host.Tap("Menus/4");
+            Host.Settle(0.5f);
+            // 1 premium card for 30 diamonds.
+            Host.Tap("Menus/4/ItemBase/Items/2");
+            Host.Settle(0.5f);
+            Host.Tap("Popup_Shop_Buy/BtnOk");
+            Host.Settle(1f);
+            Assert.Contains(Host.Screen(), l => l.EndsWith("Message: Not enough diamonds."));
+            Assert.Equal(20, account.diamond);
+            Assert.Empty(account.cards);
+            Host.Tap("Popup_Notice_1Btn/BtnOk");
+            Host.Settle(0.5f);
+            Assert.Equal(DiamondStoreControl.DisplayList.Count, Shown(1));
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
+        public void InventoryExpansionRaisesLimit()
+        {
+            var server = TestServer.Start();
+            var account = OpenShop(server, "BtnTicket");
+            Host.Tap("Menus/5");
+            Host.Settle(0.5f);
+            Host.Tap("Menus/5/ItemBase/Items/0");
+            Host.Settle(0.5f);
+            Host.Tap("Popup_Shop_Buy/BtnOk");
+            Host.Settle(1f);
+            Assert.Equal(0, account.diamond);
+            Assert.Equal(60, account.cardInvenMaxCount);
+            Assert.Equal(60, UserControl.CardInvenMaxCount);
+            Host.Tap("Popup_Notice_1Btn/BtnOk");
+            Host.Settle(0.5f);
+            // The next step is on sale.
+            Assert.Contains(Host.Screen(), l => l.EndsWith("Menus/5/ItemBase/Items/0/Price: 100"));
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using com.quaretra.superstar.app.control;
+using Server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class WebViewTests
+    {
+        private static bool OnScreen(string text)
+        {
+            return Host.Screen().Any(line => line.Contains(text));
+        }
+
+        [Fact]
+        public void APageLoadsWithItsTitleInTheBarAndCloseHidesIt()
+        {
+            var server = TestServer.Start();
+            try
+            {
+                TestGame.Start();
+                BgmPlayer.PlaySingle(AssetControl.BGM_MAIN, true);
+
+                ViewControl.OpenWebBrowser("http://res.game.example/event/index.html?title=Weekend%20Event&bgm=pause");
+                Host.Settle(1.5f);
+                Assert.True(OnScreen("WebViewBar/Base/CenterLabel: Weekend Event"));
+                Assert.True(BgmPlayer.GetAt(0).IsPaused);
+
+                // Without the key the page's encrypted message is refused; the game goes on.
+                Assert.True(WebViewObject.SendFromPage(Uri.EscapeDataString("bm90IGEga2V5")));
+                Assert.True(Host.Tap("WebViewBar/Base/BtnClose"));
+                Host.Settle(0.5f);
+                Assert.False(OnScreen("WebViewBar"));
+                Assert.False(BgmPlayer.GetAt(0).IsPaused);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheTermsPageThatFailsShowsTheRetryPopupWhoseOkLoadsItAgain()
+        {
+            var server = TestServer.Start();
+            try
+            {
+                TestGame.Start();
+                server.Stop();
+
+                Assert.True(Host.Tap("LinkTextSprite"));
+                Host.Settle(1.5f);
+                Assert.False(OnScreen("WebViewBar"));
+                Assert.True(OnScreen("Popup_Notice_2Btn/BtnCancel/Label: Cancel"));
+
+                server = GameServer.Start(int.Parse(server.Host.Split(':')[1]));
+                Assert.True(Host.Tap("Popup_Notice_2Btn/BtnOk"));
+                Host.Settle(0.5f);
+                Assert.True(OnScreen("WebViewBar/Base/CenterLabel: Terms of Service"));
+                Assert.False(OnScreen("Popup_Notice_2Btn"));
+                Assert.True(Host.Tap("WebViewBar/Base/BtnClose"));
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void AGameLinkOpensTheScreenItNames()
+        {
+            TestGame.Start();
+
+            UriExecuteControl.OpenUri(new Uri("ss://selectmusic"), null);
+            Host.Settle(0.5f);
+
+            Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
