@@ -11,7 +11,6 @@ namespace Game.Tests
     [Collection("Game")]
     public class ShopTests
     {
-
         // The active children of the object: the slots of a shop tab that show a product, the cards
         // of the cards-got popup.
         static int Shown(string path)
@@ -25,9 +24,10 @@ namespace Game.Tests
             return Shown("Popup_Shop/DraggablePanel/Menus/" + tab + "/ItemBase/Items");
         }
 
-        static Server.UserAccount OpenShop(Server.GameServer server, string topBarButton, System.Action<Server.UserAccount> setup = null)
+        // A new player in the lobby taps a button of the top bar.
+        static Server.UserAccount OpenShop(Server.GameServer server, string topBarButton)
         {
-            var account = TestGame.StartToLobbyAfterTutorial(server, a => { TestGame.SkipDailyPopups(); setup?.Invoke(a); });
+            var account = TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
             Host.Settle(1f);
             Assert.True(Host.Tap(topBarButton));
             Host.Settle(1f);

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace com.quaretra.superstar.app.popup
 {
     /// <summary>
-    /// Shows the cards received ("Popup_Card_Get") and offers to equip them.
+    /// Shows the cards received ("Popup_Card_Get"). Result.isEquip asks for them to be equipped;
+    /// the popup offers no such choice until cards can be equipped.
     /// </summary>
     public class CardGetPopup : Popup
     {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;

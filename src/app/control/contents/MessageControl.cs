@@ -58,7 +58,7 @@ namespace com.quaretra.superstar.app.control.contents
         /// <summary>
         /// The messages the server holds for the player.
         /// </summary>
-        private static List<Data> List;
+        private static List<Data> List = new List<Data>();
 
         /// <summary>
         /// The messages shown: those not expired.
@@ -76,16 +76,11 @@ namespace com.quaretra.superstar.app.control.contents
         public static bool IsNewInventoryFullMessage { get; set; }
 
         /// <summary>
-        /// Takes the list from the server; without force a list taken before does. IsNewMark tells
-        /// whether it holds a message the device has not seen.
+        /// Takes the list from the server (every caller forces it); IsNewMark tells whether it
+        /// holds a message the device has not seen. On a failure the list stays as it was.
         /// </summary>
         public static void GetMessageList(bool force, Action<GET_MESSAGE_LIST_RESULT> callback)
         {
-            if (!force && List != null)
-            {
-                callback(GET_MESSAGE_LIST_RESULT.Ok);
-                return;
-            }
             Message.getList((handle, list) =>
             {
                 if (!handle.isSucceed)

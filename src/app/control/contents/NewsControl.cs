@@ -29,7 +29,14 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         private static readonly TimeSpan UpdateTerm = TimeSpan.FromMinutes(10);
 
-        private static DateTime LastUpdateTime = DateTime.MinValue;
+        /// <summary>
+        /// When the list saved on the device was downloaded.
+        /// </summary>
+        private static DateTime LastUpdateTime
+        {
+            get { return long.Parse(PlayerPrefs.GetString("news_update_time", "0")).MsToDateTime(); }
+            set { PlayerPrefs.SetString("news_update_time", value.DateTimeToUnixTimeMs().ToString()); }
+        }
 
         /// <summary>
         /// The pages shown now, in order.
