@@ -13,11 +13,13 @@ namespace System
         public static readonly DateTime DateNone = DateTime.MinValue;
 
         /// <summary>
-        /// The number zero filled to width digits behind the prefix number, as order ids are.
+        /// The prefix number, then the number zero filled so that the whole is width characters,
+        /// as order ids are: 12 with width 16 and prefix 1 gives "1000000000000012".
         /// </summary>
         public static string ToZeroFilledString(this long value, int width, long prefix)
         {
-            throw new NotImplementedException();
+            string head = prefix.ToString();
+            return head + value.ToString().PadLeft(width - head.Length, '0');
         }
 
         public static string ToZeroFilledString(this long value, int width, long prefix, bool fillPrefix)

@@ -22,12 +22,37 @@ public class UICamera : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
+    // When the message goes: on a click (the default), as the touch goes down, or as it comes up.
+    public enum Trigger
+    {
+        OnClick,
+        OnPress,
+        OnRelease,
+    }
+
     // The object that receives the message; its own object when null.
     public GameObject target;
     public string functionName;
+    public Trigger trigger = Trigger.OnClick;
 
-    // On a click the target gets functionName with the tapped object.
     void OnClick()
+    {
+        if (trigger == Trigger.OnClick)
+        {
+            Send();
+        }
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease))
+        {
+            Send();
+        }
+    }
+
+    // The target gets functionName with the tapped object.
+    private void Send()
     {
         if (!enabled || string.IsNullOrEmpty(functionName))
         {

@@ -125,10 +125,14 @@ namespace UnityEngine
     {
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        // The stand-in device has a 1280x720 screen held in landscape; only its height is asked.
-        public static int height
+        // The stand-in device has a 1280x720 screen held in landscape; SetResolution changes the size it renders at.
+        public static int width { get; private set; } = 1280;
+        public static int height { get; private set; } = 720;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
         {
-            get { return 720; }
+            Screen.width = width;
+            Screen.height = height;
         }
 
         public static bool autorotateToLandscapeLeft { get; set; } = true;

@@ -59,9 +59,10 @@ namespace sdkplugin
             return false;
         }
 
+        // No share app on this device: the share is logged and reported done.
         public static void ToShare(SHARE_TYPE type, SHARE_PAGE page, List<string> values)
         {
-            throw new NotImplementedException();
+            UnityEngine.Debug.Log("share " + type + " " + page + " [" + string.Join(", ", values) + "]: done");
         }
 
         // A device with no SIM makes no phone call: the request is only logged.

@@ -183,8 +183,9 @@ namespace UnityEngine
         }
 
         // Binds every public field of the game's components that the file left unset to the nearest descendant
-        // so named: its component of the field's type, or the object; an array or list to that descendant's children
-        // (a list of [Serializable] groups gets one group per child, its fields bound below that child).
+        // so named: its component of the field's type, or the object, or a [Serializable] group with its fields
+        // bound below it; an array or list to that descendant's children (a list of [Serializable] groups gets one
+        // group per child, its fields bound below that child).
         private static void Bind(GameObject go, HashSet<(Component, string)> set)
         {
             foreach (Component c in go.components)
@@ -214,7 +215,7 @@ namespace UnityEngine
         {
             bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
             Type element = type.IsArray ? type.GetElementType() : list ? type.GetGenericArguments()[0] : null;
-            if (!IsObject(element ?? type) && (element == null || !IsSerializableClass(element)))
+            if (!IsObject(element ?? type) && !IsSerializableClass(element ?? type))
             {
                 return null;
             }
@@ -226,7 +227,7 @@ namespace UnityEngine
                 {
                     if (element == null)
                     {
-                        object value = Of(t.gameObject, type);
+                        object value = IsObject(type) ? Of(t.gameObject, type) : BindSerializable(t.gameObject, type);
                         if (value != null)
                         {
                             return value;

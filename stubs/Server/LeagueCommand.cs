@@ -52,7 +52,7 @@ namespace Server
             return new DateTimeOffset(time).ToUnixTimeMilliseconds();
         }
 
-        static int Score(Dictionary<long, int> scores, long key)
+        internal static int Score(Dictionary<long, int> scores, long key)
         {
             int score;
             return scores.TryGetValue(key, out score) ? score : 0;
@@ -70,7 +70,7 @@ namespace Server
         /// <summary>
         /// The accounts by score, best first (then by id).
         /// </summary>
-        static List<UserAccount> Rank(IEnumerable<UserAccount> accounts, Func<UserAccount, int> score)
+        internal static List<UserAccount> Rank(IEnumerable<UserAccount> accounts, Func<UserAccount, int> score)
         {
             return accounts.OrderByDescending(score).ThenBy(a => a.userObjectID).ToList();
         }

@@ -22,7 +22,9 @@ namespace Server
             TAKE_SCORE = 4,
             CONSUME_RHYTHM_POINT = 5,
             BUY_CARD_NORMAL = 7,
+            TRY_CARD_INTENSIFY = 9,
             ACHIEVE_DAILY_LEAGUE_RANK = 14,
+            TRY_CARD_UPGRADE = 20,
         }
 
         /// <summary>

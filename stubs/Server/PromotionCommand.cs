@@ -1,10 +1,11 @@
-// Stand-in game server: the Promotion commands (coupons of Data/coupons.json).
+// Stand-in game server: the Promotion commands (coupons of Data/coupons.json; the events are in
+// PromotionCommand.Events.cs).
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Server
 {
-    public static class PromotionCommand
+    public static partial class PromotionCommand
     {
         /// <summary>
         /// A coupon: its code and its rewards, (iconType, icon, quantity) as in the game's tables.

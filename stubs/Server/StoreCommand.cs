@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Server
 {
-    public static class StoreCommand
+    public static partial class StoreCommand
     {
         const int NotEnoughDiamond = -6001;
         const int NotEnoughRhythmPoint = -6004;

@@ -27,7 +27,8 @@ namespace Server
         public List<FirstPurchase> firstPurchases = new List<FirstPurchase>();
 
         /// <summary>
-        /// An owned card as the game's Card reads it: grade is a CardGrade.
+        /// An owned card as the game's Card reads it: grade is a CardGrade; isEquip while it is in
+        /// its artist's slot of the group.
         /// </summary>
         public class Card
         {
@@ -35,6 +36,7 @@ namespace Server
             public short code;
             public int level;
             public int grade;
+            public bool isEquip;
         }
 
         public class FirstPurchase

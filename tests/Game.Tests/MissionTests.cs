@@ -20,8 +20,10 @@ namespace Game.Tests
         {
             var account = TestGame.StartToLobbyAfterTutorial(server, a =>
             {
-                // This device has seen today's attendance, which comes first.
+                // This device has seen today's attendance, which comes first, and the lobby offer
+                // that follows.
                 UserControl.Prefs.SetString("attendance_time", TimeControl.CurrentTimeMs.ToString(), false);
+                UserControl.Prefs.SetString("PurchasePopupConfirmTimeMs0", TimeControl.CurrentTimeMs.ToString(), false);
                 UserControl.Prefs.SetInt("attendance_today", 1, true);
                 setup?.Invoke(a);
             });
@@ -94,6 +96,8 @@ namespace Game.Tests
             Host.Settle(0.5f);
             Host.Tap("Popup_Shop_Buy/BtnOk");
             Host.Settle(1f);
+            Host.Tap("TouchPack");
+            Host.Settle(0.5f);
             Host.Tap("Popup_Card_Get/BtnOk");
             Host.Settle(0.5f);
             Host.Tap("Popup_Notice_1Btn/BtnOk");

@@ -14,8 +14,7 @@ namespace Game.Tests
 
         /// <summary>
         /// From the lobby's Next: another song and difficulty show their record and stars, and
-        /// Next starts that song (the loading scene is a later issue's, so only its opening is
-        /// checked).
+        /// Next starts that song.
         /// </summary>
         [Fact]
         public void ChosenSongAndDifficultyShowTheirRecordAndStart()
@@ -45,11 +44,10 @@ namespace Game.Tests
 
                 Host.Tap("BtnNext");
                 Host.Settle(0.5f);
-                Assert.Equal(SceneControl.SCENE_TYPE.IngameLoading, SceneControl.SceneId);
+                Assert.Equal(SceneControl.SCENE_TYPE.Ingame, SceneControl.SceneId);
                 Assert.Equal("Neon Run", GameControl.SelectedMusic.MusicName);
                 Assert.Equal(Difficult.HARD, GameControl.SelectedDifficult);
-                // Only the unwritten loading scene may fail.
-                Assert.All(Host.Errors, e => Assert.Contains("IngameLoadingScene", e));
+                Assert.Empty(Host.Errors);
             }
             finally
             {
@@ -85,9 +83,9 @@ namespace Game.Tests
                 Assert.DoesNotContain("[" + Front + "BtnUnlock]", Host.Screen());
                 Host.Tap("BtnNext");
                 Host.Settle(0.5f);
-                Assert.Equal(SceneControl.SCENE_TYPE.IngameLoading, SceneControl.SceneId);
+                Assert.Equal(SceneControl.SCENE_TYPE.Ingame, SceneControl.SceneId);
                 Assert.Equal(54, GameControl.SelectedMusicCode);
-                Assert.All(Host.Errors, e => Assert.Contains("IngameLoadingScene", e));
+                Assert.Empty(Host.Errors);
             }
             finally
             {

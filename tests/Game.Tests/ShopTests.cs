@@ -64,8 +64,10 @@ namespace Game.Tests
             Host.Tap("Menus/4/ItemBase/Items/1");
             Host.Settle(0.5f);
             Host.Tap("Popup_Shop_Buy/BtnOk");
-            // The cards' pictures load one by one before they show.
+            // The cards' pictures load one by one before the pack shows; it opens on a touch.
             Host.Settle(3f);
+            Assert.True(Host.Tap("TouchPack"));
+            Host.Settle(0.5f);
             Assert.Equal(10, Shown("Popup_Card_Get/Cards"));
             Assert.Equal(1000, account.rhythmPoint);
             Assert.Equal(11, account.cards.Count);
@@ -73,6 +75,8 @@ namespace Game.Tests
             Assert.Equal(11, InventoryControl.CardMap.Count);
             Host.Tap("Popup_Card_Get/BtnOk");
             Host.Settle(3f);
+            Host.Tap("TouchPack");
+            Host.Settle(0.5f);
             // The bonus card.
             Assert.Equal(1, Shown("Popup_Card_Get/Cards"));
             Host.Tap("Popup_Card_Get/BtnOk");

@@ -1,3 +1,4 @@
+using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.client.model.type;
 using UnityEngine;
@@ -5,8 +6,8 @@ using UnityEngine;
 namespace com.quaretra.superstar.app.popup
 {
     /// <summary>
-    /// Shows the cards received ("Popup_Card_Get"). Result.isEquip asks for them to be equipped;
-    /// the popup offers no such choice until cards can be equipped.
+    /// Shows the cards received ("Popup_Card_Get"), those of a pack once the pack is opened.
+    /// Result.isEquip (BtnEquip) asks for them to be equipped.
     /// </summary>
     public class CardGetPopup : Popup
     {
@@ -23,21 +24,14 @@ namespace com.quaretra.superstar.app.popup
         }
 
         /// <summary>
-        /// The pack the cards came in; a sheet (index -1) has none.
-        /// </summary>
-        public UISprite Pack;
-
-        /// <summary>
         /// The hidden card that each card received is made from, beside it.
         /// </summary>
         public CardObject Card;
+        public GameObject BtnEquip;
 
         protected override void OnBuild()
         {
             var param = (Params)ParamBuffer;
-
-            Pack.gameObject.SetActive(0 <= param.packSpriteIndex);
-            Pack.spriteName = "cardpack_" + param.packSpriteIndex;
 
             for (int i = 0; i < param.cardParams.Length; i++)
             {
@@ -47,6 +41,33 @@ namespace com.quaretra.superstar.app.popup
                 card.gameObject.SetActive(true);
                 card.Refresh(param.cardParams[i]);
             }
+
+            // The cards of a pack (a sheet has index -1) and the buttons show once it is opened.
+            if (0 <= param.packSpriteIndex)
+            {
+                GameObject cards = Card.transform.parent.gameObject;
+                var pack = ((GameObject)Instantiate(Resources.Load<GameObject>((param.itemType == ItemCategory.CARD_PACK_PREMIUM) ? Define.PremiumCardPackObjectPath : Define.NormalCardPackObjectPath))).GetComponent<CardPackOpenObject>();
+                pack.transform.parent = transform;
+                pack.RefreshPackInfo(param.packSpriteIndex, LocaleControl.GetString(34102001));
+                cards.SetActive(false);
+                BtnOkVisible = false;
+                BtnEquip.SetActive(false);
+                pack.Open(() =>
+                {
+                    pack.Close();
+                    cards.SetActive(true);
+                    BtnOkVisible = true;
+                    BtnEquip.SetActive(true);
+                });
+            }
+        }
+
+        private void OnEquip(GameObject go)
+        {
+            SoundFx.Play(DefaultSoundDecide);
+            RetBuffer.isOk = true;
+            ((Result)RetBuffer).isEquip = true;
+            Close();
         }
 
         protected override Popup.Result AllocResultType()

@@ -161,7 +161,7 @@ namespace com.quaretra.superstar.app.popup {
                     break;
                 case ShopPopup.TYPE.MonthlyFree:
                     if(param.data.OrderIndex < MonthlyFeeStoreControl.DisplayList.Count) {
-                        var data = MonthlyFeeStoreControl.Find(param.data.OrderIndex);
+                        var data = MonthlyFeeStoreControl.DisplayList[(int)param.data.OrderIndex];
 						buyingItem.itemPath = (TexturePath)data.ProductImageDownloadPath;
                         buyingItem.price = data.Price.ToCommaSeparatedString();
                         break;
@@ -169,7 +169,7 @@ namespace com.quaretra.superstar.app.popup {
                     break;
                 case ShopPopup.TYPE.Package:
                     if(param.data.OrderIndex < PackageStoreControl.DisplayList.Count) {
-                        var data = PackageStoreControl.Find(param.data.OrderIndex);
+                        var data = PackageStoreControl.DisplayList[(int)param.data.OrderIndex];
 						buyingItem.itemPath = (TexturePath)data.ProductImageDownloadPath;
                         buyingItem.price = data.Price.ToCommaSeparatedString();
                         break;

@@ -17,5 +17,32 @@ namespace com.quaretra.superstar.app.popup
             public float nextLevelScoreBonusPercent;
             public float nextLevelGoldBonusPercent;
         }
+
+        public UILabel Level;
+        public UILabel NextLevel;
+        public UILabel ScoreHeader;
+        public UILabel RpHeader;
+        public UILabel ScoreBonus;
+        public UILabel NextScoreBonus;
+        public UILabel RpBonus;
+        public UILabel NextRpBonus;
+
+        protected override void OnBuild()
+        {
+            var p = (Params)ParamBuffer;
+            Level.text = p.level.ToString();
+            NextLevel.text = p.nextLevel.ToString();
+            ScoreHeader.text = p.scoreHeader;
+            RpHeader.text = p.rpHeader;
+            ScoreBonus.text = ToPercent(p.levelScoreBonusPercent);
+            NextScoreBonus.text = ToPercent(p.nextLevelScoreBonusPercent);
+            RpBonus.text = ToPercent(p.levelGoldBonusPercent);
+            NextRpBonus.text = ToPercent(p.nextLevelGoldBonusPercent);
+        }
+
+        private static string ToPercent(float percent)
+        {
+            return percent.ToString("0.#") + "%";
+        }
     }
 }

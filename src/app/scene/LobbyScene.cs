@@ -768,18 +768,18 @@ namespace com.quaretra.superstar.app.scene
                             MainView.BtnMissionNewMark.gameObject.SetActive(false);
                             MissionControl.IsNewMark = false;
 
-                            SetStateLeagueDone();
+                            SetStatePurchasePopup();
                         });
                 }
                 else
                 {
-                    SetStateLeagueDone();
+                    SetStatePurchasePopup();
                 }
             }
         }
 
         /// <summary>
-        /// No transition in this file enters this state.
+        /// Entered after the daily missions popup.
         /// </summary>
         private void SetStatePurchasePopup()
         {

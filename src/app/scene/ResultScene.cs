@@ -158,7 +158,7 @@ namespace com.quaretra.superstar.app.scene
 			FastArray<ResultControl.Note> noteList = ResultControl.NoteList;
 			noteList[0].Count = gameResult.SPerfectCount;
 			noteList[1].Count = gameResult.PerfectCount;
-			noteList[2].Count = gameResult.GoodCount;
+			noteList[2].Count = goodCountMinusLongException;
 			noteList[3].Count = gameResult.MissCount;
 			// Sorts by count, largest first. The original slot is kept in note.Index, so the view
 			// rows stay in their fixed places while the ordering only decides which one is best.
@@ -392,7 +392,7 @@ namespace com.quaretra.superstar.app.scene
 						}
 						// The value is clamped so the bar never shows more than full.
 						userInfo.UpdateExp(Mathf.Clamp01(allExp / maxExp));
-						if (fixedTotalExpAnimTime <= expTimeProgress) {
+						if (1f <= expTimeProgress) {
 							if (UserControl.Level < LevelControl.MaxLevel) {
 								// The stored level and accrued exp are only committed at the end
 								// of the animation. This is why PrevLevel had to be captured in

@@ -295,7 +295,7 @@ namespace com.quaretra.superstar.app.scene
                     {
                         if (succeed)
                         {
-                            LoadStatus(() => { LoadRanks(SetStateLoadEmblems); });
+                            LoadStatus(() => { LoadPurchases(() => { LoadRanks(SetStateLoadEmblems); }); });
                         }
                         else
                         {
@@ -307,8 +307,8 @@ namespace com.quaretra.superstar.app.scene
         }
 
         /// <summary>
-        /// Takes the subscriptions and today's missions, which the lobby shows, then goes on with
-        /// next; a failure asks to retry the loading.
+        /// Takes the subscriptions, today's missions and the promotion events, which the lobby
+        /// shows, then goes on with next; a failure asks to retry the loading.
         /// </summary>
         private void LoadStatus(System.Action next)
         {
@@ -321,7 +321,45 @@ namespace com.quaretra.superstar.app.scene
                         ViewControl.OpenNetworkFailedPopup(Client.NetworkHandler.lastErrorCode, OnRetry(SetStateLoading));
                         return;
                     }
-                    next();
+                    // The lobby's event button shows whether an event runs.
+                    PromotionControl.GetStatus(LocaleControl.LanguageCode, LoginControl.ChannelIdNumber, (promotionResult) =>
+                    {
+                        if (promotionResult != PromotionControl.GET_STATUS_RESULT.Ok)
+                        {
+                            ViewControl.OpenNetworkFailedPopup(Client.NetworkHandler.lastErrorCode, OnRetry(SetStateLoading));
+                            return;
+                        }
+                        next();
+                    });
+                });
+            });
+        }
+
+        /// <summary>
+        /// Settles the purchases that the server holds unfinished and shows what they gave, and
+        /// takes the products bought before (no first-purchase badge), then goes on with next; a
+        /// failure asks to retry the loading.
+        /// </summary>
+        private void LoadPurchases(System.Action next)
+        {
+            StoreControl.UpdateIncompleteTransaction((updateResult, list) =>
+            {
+                StoreControl.GetFirstPurchaseStatus((firstResult) =>
+                {
+                    if (updateResult != StoreControl.UPDATE_RESULT.Ok || firstResult != StoreControl.GET_FIRST_PURCHASE_STATUS_RESULT.Ok)
+                    {
+                        ViewControl.OpenNetworkFailedPopup(Client.NetworkHandler.lastErrorCode, OnRetry(SetStateLoading));
+                        return;
+                    }
+                    if (list == null)
+                    {
+                        next();
+                        return;
+                    }
+                    ProvideControl.Clear();
+                    ProvideControl.AddRewards(list, string.Empty);
+                    ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, LocaleControl.GetString(60201001), LocaleControl.GetString(60202001), LocaleControl.GetString(60204001)));
+                    ProvideControl.Open(next, string.Empty);
                 });
             });
         }
@@ -378,6 +416,7 @@ namespace com.quaretra.superstar.app.scene
             ThemeControl.Open();
             MusicControl.Open();
             MusicRankingControl.Open();
+            ResultControl.Open();
             MissionDailyControl.Open();
             MissionControl.Open();
             AttendanceControl.Open();

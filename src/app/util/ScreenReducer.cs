@@ -1,5 +1,5 @@
-using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace com.quaretra.superstar.app.util
 {
@@ -11,7 +11,7 @@ namespace com.quaretra.superstar.app.util
         public class ResolutionInfo
         {
             private readonly int width;
-            private readonly int height;
+            public readonly int height;
 
             public ResolutionInfo(int width, int height)
             {
@@ -22,12 +22,27 @@ namespace com.quaretra.superstar.app.util
 
         public static List<ResolutionInfo> Resolutions = new List<ResolutionInfo>();
 
+        // The screen's own size, as it was before the first change.
+        private static int fullWidth;
+        private static int fullHeight;
+
         /// <summary>
-        /// Applies the resolution of the quality; -1 is the full resolution.
+        /// Applies the resolution of the quality; -1 is the full resolution. A quality renders no
+        /// higher than its resolution, in the screen's shape.
         /// </summary>
         public static void ResetResolution(int quality)
         {
-            throw new NotImplementedException();
+            if (fullHeight == 0)
+            {
+                fullWidth = Screen.width;
+                fullHeight = Screen.height;
+            }
+            float scale = 1f;
+            if (0 <= quality && quality < Resolutions.Count)
+            {
+                scale = Mathf.Min(1f, Resolutions[quality].height / (float)fullHeight);
+            }
+            Screen.SetResolution(Mathf.RoundToInt(fullWidth * scale), Mathf.RoundToInt(fullHeight * scale), true);
         }
     }
 }

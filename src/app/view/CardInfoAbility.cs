@@ -326,8 +326,7 @@ namespace com.quaretra.superstar.app.view
 				EnergyGauge.ApplyColor( GaugeColorPalette[1] );
 			// 通常
 			}else{
-				// The energy gauge is measured against maxCardScore, not maxCardEnergy.
-				EnergyGauge.ApplyGauge( p.maxCardScore, p.energy, deltaEnergy );
+				EnergyGauge.ApplyGauge( p.maxCardEnergy, p.energy, deltaEnergy );
 
 				//ゲージ色
 				EnergyGauge.ApplyColor( GaugeColorPalette[0] );

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -7,9 +5,11 @@ namespace com.quaretra.superstar.app.view
 	/// </summary>
 	public class CardPackObject : View
 	{
+		public UISprite Sprite;
+
 		public void Refresh(int packSpriteIndex)
 		{
-			throw new NotImplementedException();
+			Sprite.spriteName = "cardpack_" + packSpriteIndex;
 		}
 	}
 }

@@ -15,5 +15,27 @@ namespace com.quaretra.superstar.app.view
 			public string giftCount;
 			public WWWFile.DownloadPath texturePath;
 		}
+
+		public UILabel DescLabel;
+		public UILabel ProgressLabel;
+		public UIFilledSprite ProgressGauge;
+		// The step's reward state: one sprite a PromotionControl.EventItem reward state.
+		public UISprite StateSprite;
+		public UICache TakeMark;
+		public UISprite GiftFrame;
+		public UITexture GiftTexture;
+		public UILabel GiftCountLabel;
+
+		public void Refresh(Param param)
+		{
+			DescLabel.text = param.stepDesc;
+			ProgressLabel.text = param.progress + "%";
+			ProgressGauge.fillAmount = param.progress / 100f;
+			StateSprite.spriteName = "event_step_state_" + param.state;
+			TakeMark.gameObject.SetActive(param.IsTake);
+			GiftFrame.spriteName = "gift_frame_" + param.giftType;
+			GiftTexture.SetTexture(param.texturePath);
+			GiftCountLabel.text = param.giftCount;
+		}
 	}
 }

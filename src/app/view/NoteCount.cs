@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -7,9 +5,18 @@ namespace com.quaretra.superstar.app.view
 	/// </summary>
 	public class NoteCount : View
 	{
+		public UITexture NoteImage;
+		public UILabel Count;
+		/// <summary>
+		/// Marks the judgement given most.
+		/// </summary>
+		public UISprite Best;
+
 		public void Refresh(bool isBest, int count, WWWFile.DownloadPath noteImagePath)
 		{
-			throw new NotImplementedException();
+			NoteImage.SetTexture(noteImagePath);
+			Count.text = count.ToCommaSeparatedString();
+			Best.gameObject.SetActive(isBest);
 		}
 	}
 }

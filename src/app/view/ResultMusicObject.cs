@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -12,9 +10,11 @@ namespace com.quaretra.superstar.app.view
 			public MusicObject.Params musicParam;
 		}
 
+		public MusicObject Music;
+
 		public void Refresh(Params p)
 		{
-			throw new NotImplementedException();
+			Music.Refresh(p.musicParam);
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -17,6 +15,16 @@ namespace com.quaretra.superstar.app.view
 			public float rate;
 		}
 
+		public CardObject Card;
+		public UISprite Leader;
+		public UILabel ThemeName;
+		public UILabel ArtistName;
+		public UILabel Score;
+		/// <summary>
+		/// The score against the best of the play, 0 to 1.
+		/// </summary>
+		public UIFilledSprite Bar;
+
 		Params sharedParam;
 
 		/// <summary>
@@ -33,7 +41,12 @@ namespace com.quaretra.superstar.app.view
 
 		public void Refresh(Params p)
 		{
-			throw new NotImplementedException();
+			Card.Refresh(p.cardParam);
+			Leader.gameObject.SetActive(p.isLeader);
+			ThemeName.text = p.themeName;
+			ArtistName.text = p.artistName;
+			Score.text = p.score.ToCommaSeparatedString();
+			Bar.fillAmount = p.rate;
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
@@ -18,44 +16,80 @@ namespace com.quaretra.superstar.app.view
 		// Its animation runs while the stars land.
 		public UICache Top;
 
+		public UILabel LevelLabel;
+		public UILabel MedalLabel;
+		public UISprite Difficult;
+		/// <summary>
+		/// The star conditions of the difficulty; those achieved come first.
+		/// </summary>
+		public UILabel[] Conditions;
+
+		// The scores, shown once the count-up starts.
+		public UICache ScoreBase;
+		public UILabel CardScore;
+		public UILabel LevelScore;
+		public UILabel TotalScore;
+
+		/// <summary>
+		/// The stars, hidden until they land.
+		/// </summary>
+		public UICache[] Stars;
+
 		public void Init(int level, string emptyMedalName)
 		{
-			throw new NotImplementedException();
+			LevelLabel.text = level.ToString();
+			MedalLabel.text = emptyMedalName;
 		}
 
 		public void SetScoreActive(bool active)
 		{
-			throw new NotImplementedException();
+			ScoreBase.gameObject.SetActive(active);
 		}
 
 		public void Refresh(Params p)
 		{
-			throw new NotImplementedException();
+			Difficult.spriteName = "difficult_" + p.difficult;
+			for (int i = 0; i < Conditions.Length; i++)
+			{
+				Conditions[i].gameObject.SetActive(i < p.text.Length);
+				if (i < p.text.Length)
+				{
+					Conditions[i].text = p.text[i];
+				}
+			}
 		}
 
+		// The scores count up from 0 as progress goes from 0 to 1.
 		public void SetCardScore(int score, float progress)
 		{
-			throw new NotImplementedException();
+			CardScore.text = ((int)(score * progress)).ToCommaSeparatedString();
 		}
 
 		public void SetLevelScore(int score, float progress)
 		{
-			throw new NotImplementedException();
+			LevelScore.text = ((int)(score * progress)).ToCommaSeparatedString();
 		}
 
 		public void SetTotalScore(int score, float progress)
 		{
-			throw new NotImplementedException();
+			TotalScore.text = ((int)(score * progress)).ToCommaSeparatedString();
 		}
 
+		/// <summary>
+		/// Lands the first starCount stars with the Top animation.
+		/// </summary>
 		public void StartAnim(int starCount)
 		{
-			throw new NotImplementedException();
+			for (int i = 0; i < Stars.Length; i++)
+			{
+				Stars[i].AnimationPlayAndShow(i < starCount, i < starCount);
+			}
+			Top.animation.ForcePlay(true);
 		}
 
 		public UICache GetStarBase(int index)
 		{
-			throw new NotImplementedException();
+			return Stars[index];
 		}
 	}
 }

@@ -37,6 +37,7 @@ namespace com.quaretra.superstar.app.view {
 		public UILabel LeagueLabel;
 		public UILabel LevelLabel;
 		public UIFilledSprite ExpGauge;
+		public UICache LevelupEffect;
 		public UILabel RhythmPointLabel;
 		public UILabel DiamondLabel;
 		public UILabel HeadphoneLabel;
@@ -88,8 +89,12 @@ namespace com.quaretra.superstar.app.view {
 			ExpGauge.fillAmount = exp;
 		}
 
+		/// <summary>
+		/// Shows the level reached with the level-up effect.
+		/// </summary>
 		public void PlayLevelup(int level) {
-			throw new NotImplementedException();
+			UpdateLevel(level);
+			LevelupEffect.animation.ForcePlay(true);
 		}
 
 		public void UpdateRhythmPoint(int rhythmPoint) {

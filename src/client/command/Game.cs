@@ -59,11 +59,20 @@ namespace com.quaretra.superstar.client.command
         }
 
         /// <summary>
+        /// Sends a cleared stage: the total score, the stars, the experience and the rhythm points
+        /// earned; answers the rewards given.
+        /// </summary>
+        public static Client.NetworkHandler completeStage(Action<Client.NetworkHandler, List<RecentProvide>> callback, short musicCode, Difficult difficult, int score, int starCount, int exp, int gameMoney)
+        {
+            return Client.instance.send("Game/completeStage", new { musicCode, difficult, score, starCount, exp, gameMoney }, handle => callback(handle, handle.result<List<RecentProvide>>()));
+        }
+
+        /// <summary>
         /// Checks the in-app purchase of a stage force clear.
         /// </summary>
         public static Client.NetworkHandler stageForceClear(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Game/stageForceClear", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => Store.answerCheck(handle, callback));
         }
 
         /// <summary>
@@ -71,7 +80,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler stageForceUnlock(Action<Client.NetworkHandler> callback, string clientVersion, string channelID, int channel, short musicCode)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Game/stageForceUnlock", new { clientVersion, channelID, channel, musicCode }, callback);
         }
     }
 }

@@ -16,5 +16,13 @@ namespace com.quaretra.superstar.client.command
         {
             return Client.instance.send("Promotion/useCoupon", new { code }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
+
+        /// <summary>
+        /// The promotion events of the language and the channel, with the player's progress.
+        /// </summary>
+        public static Client.NetworkHandler getStatus(Action<Client.NetworkHandler, List<PromotionEvent>> callback, short languageCode, int channelId)
+        {
+            return Client.instance.send("Promotion/getStatus", new { languageCode, channelId }, handle => callback(handle, handle.result<List<PromotionEvent>>()));
+        }
     }
 }

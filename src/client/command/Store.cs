@@ -20,7 +20,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler getPayStatus(Action<Client.NetworkHandler, IncompleteTransactions> callback)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/getPayStatus", null, handle => callback(handle, handle.result<IncompleteTransactions>()));
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyDiamondBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyDiamondBegin", new { code, clientVersion, channelID, channel, paymentType }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyRhythmPointBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyRhythmPointBegin", new { code, clientVersion, channelID, channel, paymentType }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyHeadphoneBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyHeadphoneBegin", new { code, clientVersion, channelID, channel, paymentType }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buySubscribeBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buySubscribeBegin", new { code, clientVersion, channelID, channel, paymentType }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyBeginnerPackageBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyBeginnerPackageBegin", new { code, clientVersion, channelID, channel, paymentType }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyStageForceClearBegin(Action<Client.NetworkHandler, long?> callback, short code, string clientVersion, string channelID, int channel, string paymentType, short difficulty)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyStageForceClearBegin", new { code, clientVersion, channelID, channel, paymentType, difficulty }, handle => callback(handle, handle.result<long?>()));
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyDiamondCheck(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyDiamondCheck", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => answerCheck(handle, callback));
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyRhythmPointCheck(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyRhythmPointCheck", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => answerCheck(handle, callback));
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyHeadphoneCheck(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyHeadphoneCheck", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => answerCheck(handle, callback));
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buySubscribeCheck(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buySubscribeCheck", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => answerCheck(handle, callback));
         }
 
         /// <summary>
@@ -108,7 +108,17 @@ namespace com.quaretra.superstar.client.command
         /// </summary>
         public static Client.NetworkHandler buyBeginnerPackageCheck(Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback, long purchaseObjectID, string orderID, string clientVersion, string channelID, int channel)
         {
-            throw new NotImplementedException();
+            return Client.instance.send("Store/buyBeginnerPackageCheck", new { purchaseObjectID, orderID, clientVersion, channelID, channel }, handle => answerCheck(handle, callback));
+        }
+
+        /// <summary>
+        /// Calls back with the status and the items given of a check's answer; a failed check
+        /// reads as FAIL with nothing given.
+        /// </summary>
+        internal static void answerCheck(Client.NetworkHandler handle, Action<Client.NetworkHandler, PurchaseStatus, List<RecentProvide>> callback)
+        {
+            PurchaseCheck check = handle.result<PurchaseCheck>();
+            callback(handle, check != null ? check.status : PurchaseStatus.FAIL, check != null ? check.provides : null);
         }
 
         /// <summary>

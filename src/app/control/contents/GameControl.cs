@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.quaretra.superstar.app.control.based;
 using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;
@@ -137,15 +138,25 @@ namespace com.quaretra.superstar.app.control.contents
         private static HashSet<short> LockedMusics = new HashSet<short>();
 
         // Play rules.
-        public static int RPBonus { get; private set; }
-        public static int RPBonusEasy { get; private set; }
-        public static int RPBonusNormal { get; private set; }
-        public static int RPBonusHard { get; private set; }
-        public static int RPBonusRevision { get; private set; }
-        public static int Star1_Exp { get; private set; }
-        public static int Star2_Exp { get; private set; }
-        public static int Star3_Exp { get; private set; }
-        public static int ExpEventRatio { get; private set; }
+        public static int RPBonus { get; private set; } = 50;
+        public static int RPBonusEasy { get; private set; } = 20;
+        public static int RPBonusNormal { get; private set; } = 40;
+        public static int RPBonusHard { get; private set; } = 60;
+        public static int RPBonusRevision { get; private set; } = 100;
+        public static int Star1_Exp { get; private set; } = 10;
+        public static int Star2_Exp { get; private set; } = 20;
+        public static int Star3_Exp { get; private set; } = 30;
+        public static int ExpEventRatio { get; private set; } = 1;
+
+        /// <summary>
+        /// The fails of a stage after which its force clear is offered.
+        /// </summary>
+        private const int ForceClearFailCount = 2;
+
+        /// <summary>
+        /// The fails of each stage (music code, difficulty) since the start.
+        /// </summary>
+        private static Dictionary<(short, Difficult), int> FailCounts = new Dictionary<(short, Difficult), int>();
 
         /// <summary>
         /// Starts a new result, which becomes ResultsInstance.
@@ -203,7 +214,28 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static bool SetRecord_ForClient(short musicCode, int score, long timeMs, ScoreGrade? easy, ScoreGrade? normal, ScoreGrade? hard)
         {
-            throw new NotImplementedException();
+            MusicRecord record = GetRecord(musicCode);
+            if (record == null)
+            {
+                record = new MusicRecord { musicCode = musicCode, grades = new[] { ScoreGrade.None, ScoreGrade.None, ScoreGrade.None } };
+                Records[musicCode] = record;
+            }
+            // A grade only rises.
+            ScoreGrade?[] grades = { easy, normal, hard };
+            for (int i = 0; i < grades.Length; i++)
+            {
+                if (grades[i].HasValue && record.grades[i] < grades[i].Value)
+                {
+                    record.grades[i] = grades[i].Value;
+                }
+            }
+            if (score <= record.score)
+            {
+                return false;
+            }
+            record.score = score;
+            record.recordTime = timeMs;
+            return true;
         }
 
         /// <summary>
@@ -220,14 +252,58 @@ namespace com.quaretra.superstar.app.control.contents
             return (int)record.grades[(int)difficult] - (int)difficult * 3 + 1;
         }
 
+        /// <summary>
+        /// One star for each star condition of the difficulty that the play met; the conditions
+        /// met go to results.StarTypes.
+        /// </summary>
         public static int CalcMusicStarCount(MusicControl.Data music, Results results, Difficult difficult)
         {
-            throw new NotImplementedException();
+            results.StarTypes = new List<StarAchieveType>();
+            foreach (MusicControl.Data.StarAcquireData star in music.GetStarDatas(difficult))
+            {
+                bool isMet;
+                switch (star.Condition)
+                {
+                    case StarAchieveType.CLEAR:
+                        isMet = results.IsStageClear;
+                        break;
+                    case StarAchieveType.COMBO:
+                        isMet = star.Value <= results.MaxCombo;
+                        break;
+                    case StarAchieveType.SCORE:
+                        isMet = star.Value <= results.TotalScore;
+                        break;
+                    case StarAchieveType.SPERFECT:
+                        isMet = star.Value <= results.SPerfectCount;
+                        break;
+                    case StarAchieveType.PERFECT:
+                        isMet = star.Value <= results.PerfectCount;
+                        break;
+                    case StarAchieveType.GOOD:
+                        isMet = star.Value <= results.GoodCount;
+                        break;
+                    default:
+                        isMet = results.MissCount <= star.Value;
+                        break;
+                }
+                if (isMet)
+                {
+                    results.StarTypes.Add(star.Condition);
+                }
+            }
+            return results.StarTypes.Count;
         }
 
+        /// <summary>
+        /// A grade is difficulty * 3 + stars - 1; null without a star.
+        /// </summary>
         public static ScoreGrade? ToScoreGrade(int starCount, Difficult difficult)
         {
-            throw new NotImplementedException();
+            if (starCount <= 0)
+            {
+                return null;
+            }
+            return (ScoreGrade)((int)difficult * 3 + starCount - 1);
         }
 
         /// <summary>
@@ -236,12 +312,22 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static InventoryControl.CardItem CalcLeaderCard(int totalScore, InventoryControl.CardItem topCard)
         {
-            throw new NotImplementedException();
+            // The best play of the week names the leader card: this play's top card when it
+            // matches or beats the week's top record, else the card of that record.
+            LeagueWeeklyControl.Ranking ranking = LeagueWeeklyControl.MyRanking;
+            if (ranking != null && ranking.TopRecord != null && totalScore < ranking.TopRecord.Score)
+            {
+                return ranking.CardItem;
+            }
+            return topCard;
         }
 
+        /// <summary>
+        /// The leader card as the profile keeps it: a copy of the server's card record.
+        /// </summary>
         public static Card ToLeaderCard(Card raw)
         {
-            throw new NotImplementedException();
+            return new Card { objectID = raw.objectID, code = raw.code, level = raw.level, grade = raw.grade };
         }
 
         /// <summary>
@@ -249,12 +335,20 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static void StageFailed(short musicCode, Difficult difficult)
         {
-            throw new NotImplementedException();
+            int count;
+            FailCounts.TryGetValue((musicCode, difficult), out count);
+            FailCounts[(musicCode, difficult)] = count + 1;
         }
 
+        /// <summary>
+        /// A stage failed ForceClearFailCount times may be cleared by purchase, where the login
+        /// channel sells the force clear.
+        /// </summary>
         public static bool IsAvailableForceClear(short musicCode, Difficult difficult)
         {
-            throw new NotImplementedException();
+            int count;
+            FailCounts.TryGetValue((musicCode, difficult), out count);
+            return ForceClearFailCount <= count && ForceClearControl.FindToChannel(LoginControl.ChannelIdNumber) != null;
         }
 
         /// <summary>
@@ -270,7 +364,22 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static void CompleteStage(Action<COMPLETESTAGE_RESULT, List<ProvideControl.Data>> callback)
         {
-            throw new NotImplementedException();
+            Results result = ResultsInstance;
+            Difficult difficult = SelectedDifficult;
+            Game.completeStage((handle, provides) =>
+            {
+                if (!handle.isSucceed)
+                {
+                    callback(COMPLETESTAGE_RESULT.Except, null);
+                    return;
+                }
+                // The daily missions of a clear, as the server counted them.
+                ObserverMap.NotifyObservers(601);
+                ObserverMap.NotifyObservers(602 + (int)difficult);
+                ObserverMap.NotifyObservers(605, result.TotalScore);
+                ObserverMap.NotifyObservers(622, result.TotalScore);
+                callback(COMPLETESTAGE_RESULT.Ok, ProvideControl.CreateList(provides));
+            }, SelectedMusicCode, difficult, result.TotalScore, result.StarCount, result.AddExpTotal, result.GameMoney);
         }
     }
 }

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using com.quaretra.superstar.app.control.based;
+using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
+using com.quaretra.superstar.client.model.asset;
+using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -12,10 +17,21 @@ namespace com.quaretra.superstar.app.control.contents
     public static class InventoryControl
     {
         /// <summary>
-        /// Outcome of MulitEquip. No caller reads a value yet.
+        /// Outcome of MulitEquip.
         /// </summary>
         public enum MULIT_EQUIP_RESULT
         {
+            Ok,
+            Except,
+        }
+
+        /// <summary>
+        /// Outcome of Unequip, Sell and Intensify.
+        /// </summary>
+        public enum RESULT
+        {
+            Ok,
+            Except,
         }
 
         /// <summary>
@@ -54,8 +70,8 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
-        /// The owned cards of one group, one slot per member in group order (null when the
-        /// member's card is not owned).
+        /// The equipped cards of one group, one slot per member in group order (null when no
+        /// card is equipped for the member).
         /// </summary>
         public class GroupItem
         {
@@ -90,11 +106,24 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static void Open(List<Card> cards)
         {
+            // The gauges' maxima: the best score and energy of the grade table, at the top level.
+            MaxCardScore = 0;
+            MaxCardEnergy = 0;
+            foreach (CardGradeData grade in Storage<short, CardGradeData>.Values)
+            {
+                MaxCardScore = Math.Max(MaxCardScore, grade.score + grade.scoreUp * (grade.maxLevel - 1));
+                MaxCardEnergy = Math.Max(MaxCardEnergy, grade.energy + grade.energyUp * (grade.maxLevel - 1));
+            }
+            // An R card's bar fills once for each MaxCardScore that its score goes past the top.
+            MaxRCardTierRange = MaxCardScore;
+            ThemeAbilityValues = Storage<short, ThemeAbilityData>.Values.Select(row => row.value).ToList();
+
             CardMap = new Dictionary<long, CardItem>(cards.Count);
             foreach (Card card in cards)
             {
                 Add(card);
             }
+            RefreshThemeLevels();
         }
 
         private static CardItem Add(Card card)
@@ -102,37 +131,67 @@ namespace com.quaretra.superstar.app.control.contents
             CardItem cardItem = new CardItem();
             cardItem.Card = CardControl.Find(card.code);
             cardItem.Raw = card;
-            cardItem.Grade = card.grade;
-            cardItem.Level = card.level;
+            Refresh(cardItem);
             CardMap[card.objectID] = cardItem;
             return cardItem;
         }
 
         /// <summary>
-        /// Returns null when no card of the group is owned.
+        /// Takes the grade and level of the server's card, and the score and energy they give by
+        /// the grade table.
+        /// </summary>
+        private static void Refresh(CardItem cardItem)
+        {
+            CardGradeData grade = Storage<short, CardGradeData>.Find((short)cardItem.Raw.grade);
+            cardItem.Grade = cardItem.Raw.grade;
+            cardItem.Level = cardItem.Raw.level;
+            cardItem.Score = grade.score + grade.scoreUp * (cardItem.Level - 1);
+            cardItem.Energy = grade.energy + grade.energyUp * (cardItem.Level - 1);
+            cardItem.StatSummary = cardItem.Score + cardItem.Energy;
+        }
+
+        /// <summary>
+        /// An equipped card's theme level is the number of levels that the equipped cards of its
+        /// group and theme reach: level i (from 1) takes ceil(memberCount / 3 * i) of them, as
+        /// CardInfoTheme shows. A card not equipped has none (0).
+        /// </summary>
+        private static void RefreshThemeLevels()
+        {
+            foreach (CardItem cardItem in CardMap.Values)
+            {
+                cardItem.ThemeLevel = 0;
+                if (!cardItem.Raw.isEquip)
+                {
+                    continue;
+                }
+                int count = CardMap.Values.Count(other => other.Raw.isEquip && other.Card.GroupCode == cardItem.Card.GroupCode && other.Card.ThemeCode == cardItem.Card.ThemeCode);
+                int memberCount = GroupControl.Find(cardItem.Card.GroupCode).MemberCount;
+                while (cardItem.ThemeLevel < ThemeAbilityValues.Count && Mathf.Ceil(memberCount / 3f * (cardItem.ThemeLevel + 1)) <= count)
+                {
+                    cardItem.ThemeLevel++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Never null for a group of the table, as the play reads the slots of any song's group:
+        /// a member's slot is null when no card is equipped for it.
         /// </summary>
         public static GroupItem FindToGroupItem(short groupCode)
         {
-            GroupItem groupItem = null;
+            GroupItem groupItem = new GroupItem();
+            groupItem.Group = GroupControl.Find(groupCode);
+            groupItem.CardItemList = new List<CardItem>(new CardItem[groupItem.Group.Artists.Length]);
             foreach (CardItem cardItem in CardMap.Values)
             {
                 if (cardItem.Card.GroupCode != groupCode)
                 {
                     continue;
                 }
-                if (groupItem == null)
+                // A member's card is the one equipped in its slot.
+                if (cardItem.Raw.isEquip)
                 {
-                    groupItem = new GroupItem();
-                    groupItem.Group = GroupControl.Find(groupCode);
-                    groupItem.CardItemList = new List<CardItem>(new CardItem[groupItem.Group.Artists.Length]);
-                }
-                // Until cards can be equipped, a member's card is the best one held: the highest
-                // grade, then the highest level.
-                int slot = Array.IndexOf(groupItem.Group.Artists, cardItem.Card.ArtistCode);
-                CardItem held = groupItem.CardItemList[slot];
-                if (held == null || held.Grade < cardItem.Grade || (held.Grade == cardItem.Grade && held.Level < cardItem.Level))
-                {
-                    groupItem.CardItemList[slot] = cardItem;
+                    groupItem.CardItemList[Array.IndexOf(groupItem.Group.Artists, cardItem.Card.ArtistCode)] = cardItem;
                 }
             }
             return groupItem;
@@ -159,40 +218,172 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
-        /// True when the card is better than the one equipped for its artist.
+        /// The card equipped in the artist's slot; null when none is.
+        /// </summary>
+        public static CardItem FindEquipped(short artistCode)
+        {
+            return CardMap.Values.FirstOrDefault(cardItem => cardItem.Raw.isEquip && cardItem.Card.ArtistCode == artistCode);
+        }
+
+        /// <summary>
+        /// True when the card is better than the one equipped for its artist (or none is).
         /// </summary>
         public static bool IsBetterCard(CardItem cardItem)
         {
-            throw new NotImplementedException();
-        }
-
-        public static void MulitEquip(CardItem[] cardItems, Action<MULIT_EQUIP_RESULT> callback)
-        {
-            throw new NotImplementedException();
+            CardItem equipped = FindEquipped(cardItem.Card.ArtistCode);
+            return equipped == null || equipped.StatSummary < cardItem.StatSummary;
         }
 
         /// <summary>
-        /// The R-card tier of a score.
+        /// Equips each card in its artist's slot, in place of the card there.
+        /// </summary>
+        public static void MulitEquip(CardItem[] cardItems, Action<MULIT_EQUIP_RESULT> callback)
+        {
+            Inventory.equipCards((handle) =>
+            {
+                if (handle.isSucceed)
+                {
+                    foreach (CardItem cardItem in cardItems)
+                    {
+                        CardItem equipped = FindEquipped(cardItem.Card.ArtistCode);
+                        if (equipped != null)
+                        {
+                            equipped.Raw.isEquip = false;
+                        }
+                        cardItem.Raw.isEquip = true;
+                    }
+                    RefreshThemeLevels();
+                    callback(MULIT_EQUIP_RESULT.Ok);
+                }
+                else
+                {
+                    callback(MULIT_EQUIP_RESULT.Except);
+                }
+            }, Array.ConvertAll(cardItems, cardItem => cardItem.Raw.objectID));
+        }
+
+        /// <summary>
+        /// Leaves the artist's slot empty.
+        /// </summary>
+        public static void Unequip(CardItem cardItem, Action<RESULT> callback)
+        {
+            Inventory.unequipCard((handle) =>
+            {
+                if (handle.isSucceed)
+                {
+                    cardItem.Raw.isEquip = false;
+                    RefreshThemeLevels();
+                    callback(RESULT.Ok);
+                }
+                else
+                {
+                    callback(RESULT.Except);
+                }
+            }, cardItem.Raw.objectID);
+        }
+
+        /// <summary>
+        /// Sells a card not equipped: the server pays the sellPrice of its grade for each level.
+        /// </summary>
+        public static void Sell(CardItem cardItem, Action<RESULT> callback)
+        {
+            Inventory.sellCard((handle, rhythmPoint) =>
+            {
+                if (handle.isSucceed)
+                {
+                    CardMap.Remove(cardItem.Raw.objectID);
+                    UserControl.RhythmPoint = rhythmPoint;
+                    callback(RESULT.Ok);
+                }
+                else
+                {
+                    callback(RESULT.Except);
+                }
+            }, cardItem.Raw.objectID);
+        }
+
+        /// <summary>
+        /// How many materials a try takes at most: the levels left to the grade's top, or one
+        /// for an upgrade of a card at the top below grade S (none above that).
+        /// </summary>
+        public static int MaterialCount(CardItem cardItem)
+        {
+            int maxLevel = Storage<short, CardGradeData>.Find((short)cardItem.Grade).maxLevel;
+            if (cardItem.Level < maxLevel)
+            {
+                return maxLevel - cardItem.Level;
+            }
+            return (cardItem.Grade < (int)CardGrade.S) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The card as a try with that many materials leaves it, as the server does: each
+        /// material is a level; a card at its grade's top level goes a grade up, at level 1.
+        /// </summary>
+        public static CardItem ToIntensified(CardItem cardItem, int materialCount)
+        {
+            CardItem intensified = new CardItem();
+            intensified.Card = cardItem.Card;
+            intensified.Raw = new Card() { objectID = cardItem.Raw.objectID, code = cardItem.Raw.code, grade = cardItem.Grade, level = cardItem.Level + materialCount };
+            if (cardItem.Level == Storage<short, CardGradeData>.Find((short)cardItem.Grade).maxLevel)
+            {
+                intensified.Raw.grade++;
+                intensified.Raw.level = 1;
+            }
+            Refresh(intensified);
+            return intensified;
+        }
+
+        /// <summary>
+        /// Intensifies (or upgrades) the card with the materials, which leave the inventory.
+        /// </summary>
+        public static void Intensify(CardItem cardItem, CardItem[] materials, Action<RESULT> callback)
+        {
+            Inventory.intensifyCard((handle, card) =>
+            {
+                if (handle.isSucceed)
+                {
+                    foreach (CardItem material in materials)
+                    {
+                        CardMap.Remove(material.Raw.objectID);
+                    }
+                    bool isUpgrade = cardItem.Grade < card.grade;
+                    cardItem.Raw.grade = card.grade;
+                    cardItem.Raw.level = card.level;
+                    Refresh(cardItem);
+                    // The missions of the tries: TryCardUpgrade (619) or TryCardIntensify (608).
+                    ObserverMap.NotifyObservers((int)(isUpgrade ? Define.VIEW_EVENT.TryCardUpgrade : Define.VIEW_EVENT.TryCardIntensify), 1);
+                    callback(RESULT.Ok);
+                }
+                else
+                {
+                    callback(RESULT.Except);
+                }
+            }, cardItem.Raw.objectID, Array.ConvertAll(materials, material => material.Raw.objectID));
+        }
+
+        /// <summary>
+        /// What an R card's score has beyond MaxCardScore, the top of a normal card (0 below it).
         /// </summary>
         public static int ScoreRCard(int score)
         {
-            throw new NotImplementedException();
+            return Math.Max(0, score - MaxCardScore);
         }
 
         /// <summary>
-        /// The part of the score inside its R-card tier.
+        /// The part of that R score inside its tier.
         /// </summary>
-        public static int ModRCardTierValue(int tier)
+        public static int ModRCardTierValue(int rScore)
         {
-            throw new NotImplementedException();
+            return rScore % (int)MaxRCardTierRange;
         }
 
         /// <summary>
-        /// The colour index of a score's R-card tier.
+        /// The colour index of a score's R-card tier: 0 up to the end of the first tier.
         /// </summary>
         public static int ScoreRCardTier(int score)
         {
-            throw new NotImplementedException();
+            return ScoreRCard(score) / (int)MaxRCardTierRange;
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
 using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 
@@ -46,7 +50,11 @@ namespace com.quaretra.superstar.app.control.contents
             /// </summary>
             public void UpdateMyRecord_ForClient(MusicRecord record)
             {
-                throw new NotImplementedException();
+                // A record that reaches the first of the world takes its place.
+                if (WorldRanker == null || WorldRanker.Score <= record.score)
+                {
+                    WorldRanker = new Ranking { Rank = 0, Score = record.score, IsMe = true, IsSuper = UserControl.IsSuper, Name = UserControl.Nickname, ProfileArtistCode = UserControl.Me.profileImage };
+                }
             }
 
             /// <summary>
@@ -54,13 +62,30 @@ namespace com.quaretra.superstar.app.control.contents
             /// </summary>
             public void SaveCacheAsync(CancellableSignal signal, Action done)
             {
-                throw new NotImplementedException();
+                CoroutineTaskManager.AddTask(SaveCache(signal, done));
+            }
+
+            /// <summary>
+            /// On the next frame, unless canceled: the rankings cached go to the device file, with
+            /// this one.
+            /// </summary>
+            private static IEnumerator SaveCache(CancellableSignal signal, Action done)
+            {
+                yield return null;
+                if (CancellableSignal.IsCanceled(signal))
+                {
+                    yield break;
+                }
+                File.WriteAllText(Path.Combine(Application.persistentDataPath, CacheFileName), JsonConvert.SerializeObject(Cache));
+                done();
             }
         }
 
         public static bool IsOpened { get; private set; }
 
         private static Dictionary<short, Data> Cache;
+
+        private const string CacheFileName = "music_ranking.json";
 
         /// <summary>
         /// Starts with no ranking loaded.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.quaretra.superstar.client.command;
+using com.quaretra.superstar.client.model.account;
 
 namespace com.quaretra.superstar.app.control.contents
 {
@@ -28,6 +29,11 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public class EventItem
         {
+            // The states of RewardStatus().
+            public const int REWARD_NOT_REACHED = 0;
+            public const int REWARD_READY = 1;
+            public const int REWARD_TAKEN = 2;
+
             public class EventData
             {
                 public int Index { get; set; }
@@ -53,36 +59,90 @@ namespace com.quaretra.superstar.app.control.contents
                     public WWWFile.DownloadPath HeaderIconDownloadPath { get; set; }
                 }
 
+                public StepItem(PromotionEventStep raw)
+                {
+                    string url = string.Format(AssetControl.PATH_URL_IMAGE_ICON, AssetControl.CdnAddress, raw.iconType, raw.icon);
+                    Data = new StepData();
+                    Data.StepDescription = raw.description;
+                    Data.HeaderIconType = raw.iconType;
+                    Data.HeaderQuantity = raw.quantity;
+                    Data.HeaderIconDownloadPath = new WWWFile.DownloadPath(url, AssetControl.MakeIconImageFilePath(raw.iconType, raw.icon), UriQuery.ExtractQueryText(url));
+                    Target = raw.target;
+                    IsTakeReward = raw.isTakeReward;
+                }
+
                 public StepData Data { get; set; }
                 public bool IsTakeReward { get; set; }
+                /// <summary>
+                /// The Value that reaches the step.
+                /// </summary>
+                public int Target { get; set; }
+            }
+
+            public EventItem(PromotionEvent raw)
+            {
+                Data = new EventData();
+                Data.Index = raw.index;
+                Data.TitleDesc = raw.titleDesc;
+                Data.StartTime = raw.startTime.MsToDateTime();
+                Data.EndTime = raw.endTime.MsToDateTime();
+                Data.TargetText = raw.targetText;
+                Step = raw.steps.ConvertAll(step => new StepItem(step));
+                isDailyEvent = raw.isDaily;
+                Value = raw.value;
+                RefreshTime = raw.refreshTime.MsToDateTime();
             }
 
             public EventData Data { get; set; }
             public List<StepItem> Step { get; set; }
-            public bool isIng { get; set; }
-            public bool IsReceipt { get; set; }
-            public bool isAllGet { get; set; }
             public bool isDailyEvent { get; set; }
             public int Value { get; set; }
+            /// <summary>
+            /// When a daily event starts counting afresh.
+            /// </summary>
             public DateTime RefreshTime { get; set; }
 
             /// <summary>
-            /// The reward state of each step.
+            /// The event runs now.
             /// </summary>
-            public int[] RewardStatus()
+            public bool isIng
             {
-                throw new NotImplementedException();
+                get { return Data.StartTime <= TimeControl.CurrentTime && TimeControl.CurrentTime < Data.EndTime; }
             }
 
             /// <summary>
-            /// The progress of each step.
+            /// A step is reached and its reward not taken yet.
+            /// </summary>
+            public bool IsReceipt
+            {
+                get { return Array.IndexOf(RewardStatus(), REWARD_READY) >= 0; }
+            }
+
+            public bool isAllGet
+            {
+                get { return Step.TrueForAll(step => step.IsTakeReward); }
+            }
+
+            /// <summary>
+            /// The reward state of each step: REWARD_NOT_REACHED, REWARD_READY or REWARD_TAKEN.
+            /// </summary>
+            public int[] RewardStatus()
+            {
+                return Step.ConvertAll(step => step.IsTakeReward ? REWARD_TAKEN : (step.Target <= Value ? REWARD_READY : REWARD_NOT_REACHED)).ToArray();
+            }
+
+            /// <summary>
+            /// The progress of each step in percent.
             /// </summary>
             public int[] GetProgress()
             {
-                throw new NotImplementedException();
+                return Step.ConvertAll(step => Math.Min(Value, step.Target) * 100 / step.Target).ToArray();
             }
         }
 
+        /// <summary>
+        /// An event of EventList runs now.
+        /// </summary>
         public static bool IsEvent { get; private set; }
 
         /// <summary>
@@ -119,9 +179,22 @@ namespace com.quaretra.superstar.app.control.contents
             }, code);
         }
 
+        /// <summary>
+        /// Takes the events of the language and the channel into EventList and IsEvent.
+        /// </summary>
         public static void GetStatus(short languageCode, int channelIdNumber, Action<GET_STATUS_RESULT> callback)
         {
-            throw new NotImplementedException();
+            Promotion.getStatus((handle, list) =>
+            {
+                if (!handle.isSucceed)
+                {
+                    callback(GET_STATUS_RESULT.Except);
+                    return;
+                }
+                EventList = list.ConvertAll(raw => new EventItem(raw));
+                IsEvent = EventList.Exists(item => item.isIng);
+                callback(GET_STATUS_RESULT.Ok);
+            }, languageCode, channelIdNumber);
         }
     }
 }

@@ -78,7 +78,7 @@ public class PurchasePopupControl {
         // The saved time is stored per scene type, so each scene keeps its own once-a-day limit.
         var _lastPopupShowTime = GetPurchasePopupConfirmTimeMs(type).MsToDateTime();
         //~ 로컬 환경에 맞춰 팝업 출력시간 조정
-        var _nextShowTime = TimeControl.CurrentTime.Date.AddHours(6);
+        var _nextShowTime = TimeControl.CurrentTime.AddHours(-6).Date.AddHours(6);
 
         if (_nextShowTime > _lastPopupShowTime) {
             // Dictionary order is not guaranteed, so with several popups for one scene the choice

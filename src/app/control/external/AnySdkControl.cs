@@ -1,4 +1,5 @@
 using System;
+using com.quaretra.superstar.app.control.contents;
 
 namespace com.quaretra.superstar.app.control.external
 {
@@ -59,12 +60,24 @@ namespace com.quaretra.superstar.app.control.external
 		}
 
 		/// <summary>
-		/// Starts the store payment. The SDK answers through StoreControl.IAP_Done, IAP_Cancel,
-		/// IAP_Fail, IAP_FailFromChannel or IAP_AccountExpired.
+		/// Starts the store payment under the order id of the purchase (its id zero filled for the
+		/// server, as the server's unfinished purchases are checked). A payment taken goes on to
+		/// StoreControl.IAP_Done, which checks it with the server; any other answer is a cancel.
 		/// </summary>
 		public static void TryPurchase(long purchaseObjectId, string productCode, string productNameForIap1, string productNameForIap2, double price)
 		{
-			throw new NotImplementedException();
+			string orderId = purchaseObjectId.ToZeroFilledString(16, VersionControl.ServerNumber);
+			sdkplugin.PluginIAP.getInstance().payForProduct(orderId, productCode, price, (result, paidOrderId) =>
+			{
+				if (result == sdkplugin.PluginIAP.PAYRESULT.SUCCESS)
+				{
+					StoreControl.IAP_Done(purchaseObjectId, paidOrderId);
+				}
+				else
+				{
+					StoreControl.IAP_Cancel();
+				}
+			});
 		}
 
 		/// <summary>

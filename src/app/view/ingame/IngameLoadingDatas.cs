@@ -5,10 +5,14 @@ namespace com.quaretra.superstar.app.view.ingame
 	/// </summary>
 	public class IngameLoadingDatas
 	{
+		public IngameChart Chart;
+		public MiniAudioCS Sound;
 		public IngameLoadingGemData LoadedGemData;
 
 		public void Clear()
 		{
+			Chart = null;
+			Sound = null;
 			LoadedGemData = null;
 		}
 	}

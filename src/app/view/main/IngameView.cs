@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
+using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.view.ingame;
 
 namespace com.quaretra.superstar.app.view.main
@@ -35,17 +37,49 @@ namespace com.quaretra.superstar.app.view.main
 		public class ScoreData
 		{
 			// Experience weight per difficulty, indexed by (int)Difficult.
-			public static float[] DifficultyBonus;
+			public static float[] DifficultyBonus = { 1f, 1.5f, 2f };
 
 			public List<double> MemberScores = new List<double>();
 
+			private readonly int[] judgementCount;
+
+			public ScoreData(int[] judgementCount)
+			{
+				this.judgementCount = judgementCount;
+			}
+
+			/// <summary>
+			/// The misses, the in-game score (the members' scores together) and 1 when every
+			/// judgement was SPerfect, else 0.
+			/// </summary>
 			public void CalcIngameScore(out int missCount, out int perfectCount, out int gradeSSS)
 			{
-				throw new NotImplementedException();
+				missCount = judgementCount[0];
+				double score = 0;
+				foreach (double memberScore in MemberScores) {
+					score += memberScore;
+				}
+				perfectCount = (int)Math.Round(score);
+				gradeSSS = (judgementCount[0] + judgementCount[1] + judgementCount[2] == 0) ? 1 : 0;
 			}
 		}
 
-		// Play options, set before the loading scene opens.
+		// Judgement windows: a tap this many seconds from its note, or nearer, is SPerfect,
+		// Perfect or Good; a tap farther than Good is not judged.
+		public const float SPerfectWindow = 0.05f;
+		public const float PerfectWindow = 0.1f;
+		public const float GoodWindow = 0.2f;
+
+		// What a note judged SPerfect scores for each member, before the judgement's weight.
+		private const float NoteScore = 1000f;
+
+		// The life gauge, and what a miss takes from it at each difficulty.
+		private const int LifeMax = 100;
+		private static readonly int[] LifeMissDrain = { 15, 20, 25 };
+
+		private static readonly string[] JudgementNames = { "Miss", "Good", "Perfect", "S-Perfect" };
+
+		// Play options, set before the loading scene opens; Unload sets back those of a normal play.
 		public static bool EnableHud;
 		public static bool EnableMiss;
 		public static bool EnableJudgement;
@@ -72,10 +106,10 @@ namespace com.quaretra.superstar.app.view.main
 		public static bool IsTutorialNext;
 
 		// Score weights.
-		public static int GemGradeBonus;
-		public static float JudgementScoreGood;
-		public static float JudgementScorePerfect;
-		public static float JudgementScoreSuperPerfect;
+		public static int GemGradeBonus = 100;
+		public static float JudgementScoreGood = 0.5f;
+		public static float JudgementScorePerfect = 0.8f;
+		public static float JudgementScoreSuperPerfect = 1f;
 
 		public CommonButton BtnGameOverLobby;
 		public CommonButton BtnGameOverSelectMusic;
@@ -88,6 +122,13 @@ namespace com.quaretra.superstar.app.view.main
 		public UICache PopupGameOver;
 		public UIPanel PopupPanel;
 		public UICache PopupPause;
+
+		public GameObject Hud;
+		public UILabel ScoreLabel;
+		public UILabel ComboLabel;
+		public UILabel JudgementLabel;
+		// The lanes to tap, in the chart's lane order.
+		public GameObject[] Lanes;
 
 		public IngameLoadingDatas LoadingDatas { get; private set; }
 
@@ -105,6 +146,58 @@ namespace com.quaretra.superstar.app.view.main
 
 		public ScoreData Score { get; private set; }
 
+		private DIFFICULT_MODE difficult;
+		private IngameChart chart;
+		// Per note: judged (a long note by its head).
+		private bool[] headDone;
+		// Per lane: the long note held down, or -1.
+		private int[] holding;
+		private int[] cardScores;
+		private int combo;
+		private int life;
+		// The sync play's taps: how late each came (early is negative).
+		private readonly List<float> tapOffsets = new List<float>();
+
+		private bool isPlaying;
+		private bool isPaused;
+		// The clock of the song: Time.time at its start, moved on by each pause.
+		private float startTime;
+		private float pauseTime;
+		private float playTime;
+
+		static IngameView()
+		{
+			ResetOptions();
+		}
+
+		private static void ResetOptions()
+		{
+			EnableHud = true;
+			EnableMiss = true;
+			EnableJudgement = true;
+			EnableCoolbomb = true;
+			EnableCoolbombLong = true;
+			EnableNoteGuide = false;
+			EnableCardData = true;
+			EnableCardBonus = true;
+			EnableCardAction = true;
+			EnableCardChange = true;
+			EnableTopScore = true;
+			EnableMission = true;
+			EnableRaveAndGauge = true;
+			EnableRaveFx = true;
+			EnableRaveParticle = true;
+			EnableThemeBonus = true;
+			EnableAnalytics = true;
+			EnableNetwork = true;
+			IsSyncMode = false;
+			IsInvincible = false;
+			IsTutorialPlay = false;
+			IsCustomMode = false;
+			IsLogin = false;
+			IsTutorialNext = false;
+		}
+
 		public void SetLoadingDatas(IngameLoadingDatas datas)
 		{
 			LoadingDatas = datas;
@@ -112,47 +205,295 @@ namespace com.quaretra.superstar.app.view.main
 
 		public void SetDifficult(DIFFICULT_MODE mode)
 		{
-			throw new NotImplementedException();
+			difficult = mode;
 		}
 
+		/// <summary>
+		/// Starts the song: the chart's notes reach the line at their times from now.
+		/// </summary>
 		public void Load()
 		{
-			throw new NotImplementedException();
+			chart = LoadingDatas.Chart;
+			headDone = new bool[chart.notes.Length];
+			holding = new int[Lanes.Length];
+			for (int i = 0; i < holding.Length; i++) {
+				holding[i] = -1;
+			}
+
+			JudgementCount = new int[4];
+			PlayNoteCount = 0;
+			foreach (IngameChart.Note note in chart.notes) {
+				PlayNoteCount += note.IsLong ? 2 : 1;
+			}
+
+			// Each member scores with the card held for it, when cards count in this play.
+			GroupControl.Data group = GameControl.SelectedMusic.Group;
+			InventoryControl.GroupItem groupItem = InventoryControl.FindToGroupItem(group.Code);
+			Score = new ScoreData(JudgementCount);
+			cardScores = new int[group.Artists.Length];
+			for (int i = 0; i < cardScores.Length; i++) {
+				Score.MemberScores.Add(0);
+				if (EnableCardBonus && groupItem.CardItemList[i] != null) {
+					cardScores[i] = groupItem.CardItemList[i].Score;
+				}
+			}
+			life = LifeMax;
+
+			Hud.SetActive(EnableHud);
+			JudgementLabel.text = string.Empty;
+			RefreshHud();
+			PopupPanel.gameObject.SetActive(false);
+
+			LoadingDatas.Sound.Play(1f, 0f, 0f, false);
+			startTime = Time.time;
+			playTime = 0f;
+			isPlaying = true;
+			isPaused = false;
 		}
 
 		public void Unload()
 		{
-			throw new NotImplementedException();
+			isPlaying = false;
+			LoadingDatas.Sound.Close();
+			ResetOptions();
 		}
 
+		/// <summary>
+		/// Judges the notes passed by, the long notes held to their end, the fail and the end of
+		/// the chart.
+		/// </summary>
+		void Update()
+		{
+			if (!isPlaying || isPaused) {
+				return;
+			}
+			playTime = Time.time - startTime;
+			float chartTime = playTime - Setting.Calibration;
+
+			for (int i = 0; i < chart.notes.Length; i++) {
+				IngameChart.Note note = chart.notes[i];
+				if (!headDone[i] && GoodWindow < chartTime - note.time) {
+					headDone[i] = true;
+					Judge(0, note);
+					if (note.IsLong) {
+						Judge(0, note);
+					}
+				}
+			}
+			for (int lane = 0; lane < holding.Length; lane++) {
+				if (0 <= holding[lane] && chart.notes[holding[lane]].end <= chartTime) {
+					EndLong(lane, true);
+				}
+			}
+
+			if (life <= 0 && !IsInvincible) {
+				Fail();
+			} else if (chart.length <= playTime) {
+				isPlaying = false;
+				if (IsSyncMode) {
+					// The sync play sets the calibration to how late the taps came on average.
+					if (0 < tapOffsets.Count) {
+						float sum = 0f;
+						foreach (float offset in tapOffsets) {
+							sum += offset;
+						}
+						Setting.Calibration = Math.Max(Setting.CALI_MIN, Math.Min(Setting.CALI_MAX, sum / tapOffsets.Count));
+					}
+					DoEvent((int)EVENT_TYPE.DeprecatedInterface_TutorialClear, gameObject);
+				} else {
+					DoEvent((int)EVENT_TYPE.StageClear, gameObject);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A lane pressed: the nearest note of the lane not yet judged is judged by how far in
+		/// time the press is from it; a long note is then held.
+		/// </summary>
+		void OnLanePress(GameObject go)
+		{
+			if (!isPlaying || isPaused) {
+				return;
+			}
+			int lane = Array.IndexOf(Lanes, go);
+			float chartTime = playTime - Setting.Calibration;
+			int nearest = -1;
+			for (int i = 0; i < chart.notes.Length; i++) {
+				if (!headDone[i] && chart.notes[i].lane == lane && (nearest < 0 || Math.Abs(chartTime - chart.notes[i].time) < Math.Abs(chartTime - chart.notes[nearest].time))) {
+					nearest = i;
+				}
+			}
+			if (nearest < 0) {
+				return;
+			}
+			IngameChart.Note note = chart.notes[nearest];
+			float distance = Math.Abs(chartTime - note.time);
+			if (GoodWindow < distance) {
+				return;
+			}
+
+			headDone[nearest] = true;
+			tapOffsets.Add(playTime - note.time);
+			Judge((distance <= SPerfectWindow) ? 3 : (distance <= PerfectWindow) ? 2 : 1, note);
+			switch (note.gem) {
+			case 0:
+				GemNormalTouch++;
+				break;
+			case 1:
+				GemSpecialTouch++;
+				break;
+			case 2:
+				GemEve1Touch++;
+				break;
+			case 3:
+				GemEve2Touch++;
+				break;
+			}
+			if (note.IsLong) {
+				holding[lane] = nearest;
+			}
+		}
+
+		/// <summary>
+		/// A lane let go: a long note let go near its end is done, one let go before is missed.
+		/// </summary>
+		void OnLaneRelease(GameObject go)
+		{
+			int lane = Array.IndexOf(Lanes, go);
+			if (!isPlaying || isPaused || holding[lane] < 0) {
+				return;
+			}
+			EndLong(lane, chart.notes[holding[lane]].end - GoodWindow <= playTime - Setting.Calibration);
+		}
+
+		/// <summary>
+		/// The end of a long note held to its end counts as a Good that the result leaves out of
+		/// its Goods (LongExceptCount).
+		/// </summary>
+		private void EndLong(int lane, bool isHeld)
+		{
+			IngameChart.Note note = chart.notes[holding[lane]];
+			holding[lane] = -1;
+			if (isHeld) {
+				LongExceptCount++;
+			}
+			Judge(isHeld ? 1 : 0, note);
+		}
+
+		/// <summary>
+		/// Counts a judgement (0 Miss .. 3 SPerfect): the combo, the life a miss takes and each
+		/// member's score.
+		/// </summary>
+		private void Judge(int judgement, IngameChart.Note note)
+		{
+			JudgementCount[judgement]++;
+			if (judgement == 0) {
+				combo = 0;
+				life -= LifeMissDrain[(int)difficult];
+			} else {
+				combo++;
+				ComboCountMax = Math.Max(ComboCountMax, combo);
+				float weight = (judgement == 3) ? JudgementScoreSuperPerfect : (judgement == 2) ? JudgementScorePerfect : JudgementScoreGood;
+				for (int i = 0; i < Score.MemberScores.Count; i++) {
+					Score.MemberScores[i] += weight * (NoteScore + cardScores[i]);
+				}
+			}
+			if (EnableJudgement) {
+				JudgementLabel.text = JudgementNames[judgement];
+			}
+			RefreshHud();
+		}
+
+		private void RefreshHud()
+		{
+			int missCount, score, gradeSSS;
+			Score.CalcIngameScore(out missCount, out score, out gradeSSS);
+			ScoreLabel.text = score.ToCommaSeparatedString();
+			ComboLabel.text = (0 < combo) ? combo.ToCommaSeparatedString() : string.Empty;
+		}
+
+		/// <summary>
+		/// The life ran out: the song stops and the game-over popup opens.
+		/// </summary>
+		private void Fail()
+		{
+			isPlaying = false;
+			LoadingDatas.Sound.Pause();
+			PopupPanel.gameObject.SetActive(true);
+			PopupPause.gameObject.SetActive(false);
+			PopupGameOver.gameObject.SetActive(true);
+			DoEvent((int)EVENT_TYPE.Failed, gameObject);
+		}
+
+		/// <summary>
+		/// Leaving the app pauses the song; it goes on when the player continues.
+		/// </summary>
 		public void AppSuspend()
 		{
-			throw new NotImplementedException();
+			OnPauseButton();
 		}
 
 		public void AppResume()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void OnPauseButton()
 		{
-			throw new NotImplementedException();
+			if (!isPlaying || isPaused) {
+				return;
+			}
+			isPaused = true;
+			pauseTime = Time.time;
+			LoadingDatas.Sound.Pause();
+			PopupPanel.gameObject.SetActive(true);
+			PopupPause.gameObject.SetActive(true);
+			PopupGameOver.gameObject.SetActive(false);
 		}
 
 		public void OnClickContinue()
 		{
-			throw new NotImplementedException();
+			if (!isPaused) {
+				return;
+			}
+			isPaused = false;
+			startTime += Time.time - pauseTime;
+			LoadingDatas.Sound.Resume();
+			PopupPanel.gameObject.SetActive(false);
 		}
 
+		void OnClickLeave()
+		{
+			DoEvent((int)EVENT_TYPE.LeaveButton, gameObject);
+		}
+
+		void OnClickForceClear()
+		{
+			DoEvent((int)EVENT_TYPE.BuyButton, gameObject);
+		}
+
+		void OnClickLobby()
+		{
+			DoEvent((int)EVENT_TYPE.LobbyButton, gameObject);
+		}
+
+		void OnClickSelectMusic()
+		{
+			DoEvent((int)EVENT_TYPE.RetryButton, gameObject);
+		}
+
+		/// <summary>
+		/// The game-over popup offers the force clear in place of the lobby.
+		/// </summary>
 		public void ShowForceClearButton()
 		{
-			throw new NotImplementedException();
+			BtnGameOverForceClear.gameObject.SetActive(true);
+			BtnGameOverLobby.gameObject.SetActive(false);
 		}
 
 		public void ShowLobbyButton()
 		{
-			throw new NotImplementedException();
+			BtnGameOverForceClear.gameObject.SetActive(false);
+			BtnGameOverLobby.gameObject.SetActive(true);
 		}
 	}
 }

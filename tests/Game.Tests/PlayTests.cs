@@ -1,0 +1,187 @@
+using System.Linq;
+using com.quaretra.superstar.app;
+using com.quaretra.superstar.app.control;
+using com.quaretra.superstar.app.control.contents;
+using com.quaretra.superstar.app.scene;
+using com.quaretra.superstar.app.view.main;
+using com.quaretra.superstar.client.model.type;
+using Server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Game")]
+    public class PlayTests
+    {
+        const string GameOver = "IngameScene/PopupPanel/PopupGameOver/";
+
+        /// <summary>
+        /// Every note of First Light's Hard chart tapped on time (its two long notes held to their
+        /// ends): a clear with every note S-Perfect, each member's 16 notes at 1000 and the two
+        /// long-note ends at the Good weight, 0.5; then the result scene.
+        /// </summary>
+        [Fact]
+        public void ChartTappedOnTimeClearsWithTheExpectedScore()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                TestGame.PlaySong(51, Difficult.HARD, true);
+                Host.Settle(0.5f);
+
+                Assert.Equal(SceneControl.SCENE_TYPE.Result, SceneControl.SceneId);
+                GameControl.Results result = GameControl.ResultsInstance;
+                Assert.True(result.IsStageClear);
+                Assert.Equal(new[] { 16, 0, 0, 0, 2, 2 }, new[] { result.SPerfectCount, result.PerfectCount, result.MissCount, result.NoneCount, result.GoodCount, result.LongExceptCount });
+                Assert.Equal(18, result.MaxCombo);
+                Assert.Equal(3 * (16 * 1000 + 2 * 500), result.IngameScore);
+                Assert.Equal(result.IngameScore, result.TotalScore);
+                Assert.Equal(3, result.StarCount);
+                Assert.Equal(301, result.GemEvent1Code);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A song not touched fails: the game-over popup offers the lobby and the song list; the
+        /// second fail of the stage offers the force clear in place of the lobby.
+        /// </summary>
+        [Fact]
+        public void NoTapsFailsWithTheGameOverPopup()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                TestGame.PlaySong(53, Difficult.EASY, false);
+                var screen = Host.Screen();
+                Assert.Equal(SceneControl.SCENE_TYPE.Ingame, SceneControl.SceneId);
+                Assert.Contains("[" + GameOver + "btn_gameover_lobby]", screen);
+                Assert.Contains("[" + GameOver + "btn_gameover_selectmusic]", screen);
+                Assert.DoesNotContain("[" + GameOver + "btn_gameover_clear]", screen);
+
+                Host.Tap("btn_gameover_selectmusic");
+                Host.Settle(1f);
+                Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
+                Host.Tap("BtnBack");
+                Host.Settle(0.5f);
+                TestGame.PlaySong(53, Difficult.EASY, false);
+                screen = Host.Screen();
+                Assert.Contains("[" + GameOver + "btn_gameover_clear]", screen);
+                Assert.DoesNotContain("[" + GameOver + "btn_gameover_lobby]", screen);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The back key pauses the song (no note passes by while paused) and resumes it; Leave in
+        /// the pause popup goes back to the lobby.
+        /// </summary>
+        [Fact]
+        public void PauseResumeAndLeaveReturnToTheLobby()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                var view = TestGame.StartSong(51, Difficult.EASY);
+                Host.Back();
+                Host.Wait(3f);
+                Assert.Contains("[IngameScene/PopupPanel/PopupPause/BtnLeave]", Host.Screen());
+                Assert.Equal(0, view.JudgementCount.Sum());
+
+                Host.Back();
+                Host.Wait(1.5f);
+                Assert.Equal(1, view.JudgementCount[0]);
+                Host.Tap("BtnPause");
+                Host.Tap("BtnLeave");
+                Host.Settle(2f);
+                Assert.Equal(SceneControl.SCENE_TYPE.Lobby, SceneControl.SceneId);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The profile's touch sync plays the sync song; taps 2 frames late set the calibration
+        /// to that lateness, and the play goes back to the lobby.
+        /// </summary>
+        [Fact]
+        public void SyncPlaySetsTheCalibrationFromTheTaps()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                Host.Tap("BtnProfile");
+                Host.Settle(0.5f);
+                Host.Tap("BtnTouchSync");
+                TestGame.WaitForPlay();
+                var view = (IngameView)SceneControl.SceneInstance.MainViewComponent;
+                Assert.Equal(Define.MUSIC_AUTOSYNC, GameControl.SelectedMusicCode);
+                float now = 0f;
+                foreach (var note in IngameLoadingScene.Datas.Chart.notes)
+                {
+                    Host.Wait(note.time + 2 / 30f - now);
+                    now = note.time + 2 / 30f;
+                    Host.Tap(view.Lanes[note.lane]);
+                }
+                Host.Settle(3f);
+                Assert.Equal(SceneControl.SCENE_TYPE.Lobby, SceneControl.SceneId);
+                Assert.Equal(2 / 30f, Setting.Calibration, 3);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The judgement windows, on each side of each boundary: a tap within 0.05 s of its note
+        /// is S-Perfect, within 0.1 s Perfect, within 0.2 s Good; farther it is not judged and the
+        /// note is missed. The calibration moves the taps off the notes.
+        /// </summary>
+        [Fact]
+        public void JudgementWindows()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                var view = TestGame.StartSong(51, Difficult.NORMAL);
+                var notes = IngameLoadingScene.Datas.Chart.notes;
+                float[] lateness = { 0.049f, -0.049f, 0.051f, -0.051f, 0.099f, -0.099f, 0.101f, -0.101f, 0.199f, -0.199f, 0.201f, -0.201f };
+                float now = 0f;
+                for (int i = 0; i < lateness.Length; i++)
+                {
+                    Setting.Calibration = -lateness[i];
+                    Host.Wait(notes[i].time - now);
+                    now = notes[i].time;
+                    Host.Tap(view.Lanes[notes[i].lane]);
+                }
+                Host.Wait(0.5f);
+                // Miss, Good, Perfect, S-Perfect.
+                Assert.Equal(new[] { 2, 4, 4, 2 }, view.JudgementCount);
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
