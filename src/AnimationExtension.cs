@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -20,10 +19,11 @@ public static class AnimationExtension
     }
 
     /// <summary>
-    /// Plays the current clip from the given time in seconds.
+    /// Plays the current clip from the given time in seconds: from the start when the time is 0 or
+    /// less, else on from where it is.
     /// </summary>
     public static void ForcePlay(this Animation animation, float time)
     {
-        throw new NotImplementedException();
+        ForcePlay(animation, time <= 0f);
     }
 }

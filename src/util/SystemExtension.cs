@@ -14,17 +14,14 @@ namespace System
 
         /// <summary>
         /// The prefix number, then the number zero filled so that the whole is width characters,
-        /// as order ids are: 12 with width 16 and prefix 1 gives "1000000000000012".
+        /// as order ids are: 12 with width 16 and prefix 1 gives "1000000000000012", and 0 gives
+        /// the order base 1000000000000000. prefixFirst false puts the prefix after the number.
         /// </summary>
-        public static string ToZeroFilledString(this long value, int width, long prefix)
+        public static string ToZeroFilledString(this long value, int width, long prefix, bool prefixFirst = true)
         {
             string head = prefix.ToString();
-            return head + value.ToString().PadLeft(width - head.Length, '0');
-        }
-
-        public static string ToZeroFilledString(this long value, int width, long prefix, bool fillPrefix)
-        {
-            throw new NotImplementedException();
+            string number = value.ToString().PadLeft(width - head.Length, '0');
+            return prefixFirst ? head + number : number + head;
         }
 
         public static Stream ToStream(this byte[] bytes)

@@ -153,12 +153,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] found = GetComponentsInChildren<T>();
-            return found.Length > 0 ? found[0] : default(T);
-        }
-
         // Components of this object and its descendants, skipping inactive objects.
         public T[] GetComponentsInChildren<T>()
         {
@@ -196,20 +190,6 @@ namespace UnityEngine
             if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        // Calls the method so named on every component of this object and its active descendants.
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (GameObject go in Host.ActiveTree(this))
-            {
-                received |= go.Send(methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
             }
         }
 

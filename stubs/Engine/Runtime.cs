@@ -102,11 +102,6 @@ namespace UnityEngine
             return operation;
         }
 
-        public static void LoadLevel(string name)
-        {
-            LoadLevelAsync(name);
-        }
-
         // The host ends the program when it sees this. As in Unity, quitting writes the PlayerPrefs.
         public static void Quit()
         {

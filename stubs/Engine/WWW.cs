@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW and WWWForm: real HTTP through the host's HttpClient, and file:// reads. A request runs in
+// Stand-in for UnityEngine's WWW: real HTTP through the host's HttpClient, and file:// reads. A request runs in
 // the background; its result shows at the start of the next frame, which waits for it.
 using System;
 using System.Collections.Generic;
@@ -19,10 +19,6 @@ namespace UnityEngine
         private Dictionary<string, string> resultHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null)
-        {
-        }
-
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
         {
         }
 
@@ -129,32 +125,6 @@ namespace UnityEngine
         // The request is left to finish; the next frame waits for it as for any.
         public void Dispose()
         {
-        }
-    }
-
-    public class WWWForm
-    {
-        private readonly List<string> fields = new List<string>();
-
-        public void AddField(string fieldName, string value)
-        {
-            fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value));
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
-
-        // The fields url-encoded.
-        public byte[] data
-        {
-            get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); }
-        }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
         }
     }
 }

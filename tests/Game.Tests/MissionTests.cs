@@ -80,6 +80,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AClaimTheServerRefusesShowsTheFailurePopup()
+        {
+            var server = TestServer.Start();
+            var account = OpenMissions(server, a => Missions.Count(a, Missions.Type.MUSIC_CLEAR, 3));
+            // The server no longer counts it as cleared: not claimable (-8012), no code of its own.
+            account.missions.Single(m => m.type == Missions.Type.MUSIC_CLEAR).value = 0;
+
+            Assert.True(Host.Tap("ObjectsContainer/0"));
+            Host.Settle(1f);
+
+            Assert.True(OnScreen("Popup_Exception_2Btn/MessageBase/Message0: " + LocaleControl.GetString(121303001)));
+            Assert.True(OnScreen("Popup_Exception_2Btn/MessageBase/Message1: 0"));
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
         public void BuyingACardPackRaisesTheBadgeAndClearsItsMission()
         {
             var server = TestServer.Start();

@@ -56,8 +56,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Starts the game on a new data folder (TestServer.Start first) and takes a new player to
-        /// the Lobby: agrees to the terms, starts a new game (a guest account on the server) and
-        /// touches the title. Returns the data folder.
+        /// the Lobby: agrees to the terms, starts a new game (a guest account on the server),
+        /// touches the title and lets the tutorial's sync song play out. Returns the data folder.
         /// </summary>
         public static string StartToLobby()
         {
@@ -68,7 +68,8 @@ namespace Game.Tests
             // The first download takes a few seconds of game time.
             Host.Settle(5f);
             Host.Tap("BtnTutorial");
-            Host.Settle(0.5f);
+            // The fade and the sync song (5.5 s) before the Lobby.
+            Host.Settle(8f);
             return dataFolder;
         }
 

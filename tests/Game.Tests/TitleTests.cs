@@ -39,7 +39,8 @@ namespace Game.Tests
             Assert.Equal(account.rhythmPoint, UserControl.RhythmPoint);
             Assert.True(OnScreen("TextTouch/Label"));
             Assert.True(Host.Tap("BtnTutorial"));
-            Host.Settle(0.5f);
+            // The tutorial's sync song first.
+            Host.Settle(8f);
             Assert.Equal(SceneControl.SCENE_TYPE.Lobby, SceneControl.SceneId);
             Assert.Empty(Host.Errors);
             server.Stop();

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace com.quaretra.superstar.app.control
@@ -26,9 +25,32 @@ namespace com.quaretra.superstar.app.control
             SendErrorDuplicated.Clear();
         }
 
+        /// <summary>
+        /// Shows the popup that fits the code of a failed call: the wrong game time, a session
+        /// replaced by a login elsewhere (the title logs in again), an outdated client, else the
+        /// network failure with the code (0 when the call got no answer from the server).
+        /// </summary>
         public static void Except(int code = 0)
         {
-            throw new NotImplementedException();
+            if (SendErrorDuplicated.Contains(code))
+            {
+                return;
+            }
+            switch (code)
+            {
+                case -7005:
+                    ViewControl.OpenGameWrongTimePopup(null);
+                    break;
+                case -2001:
+                    ViewControl.OpenDuplicateLoginPopup((pop, btn) => SystemControl.Reset());
+                    break;
+                case -2003:
+                    ViewControl.OpenClientUpdatedPopup();
+                    break;
+                default:
+                    ViewControl.OpenNetworkFailedPopup(code, null);
+                    break;
+            }
         }
     }
 }

@@ -259,9 +259,12 @@ namespace com.quaretra.superstar.app.control
             PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// Forgets the channel's account. The channel sign-in logs in with the account kept on the
+        /// device, which ClearAccount forgets, and the channel SDK keeps none here: nothing is left.
+        /// </summary>
         public static void ClearChannelAccount()
         {
-            throw new NotImplementedException();
         }
 
         /// <summary>

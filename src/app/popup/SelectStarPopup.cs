@@ -3,6 +3,7 @@ using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.client;
+using com.quaretra.superstar.client.model.type;
 
 namespace com.quaretra.superstar.app.popup
 {
@@ -40,6 +41,11 @@ namespace com.quaretra.superstar.app.popup
                 {
                     ViewControl.OpenNetworkFailedPopup(Client.NetworkHandler.lastErrorCode, null);
                     return;
+                }
+                // The star chosen is the tutorial's step after the sync play.
+                if (TutorialControl.Step == TutorialStep.NoSelectedStar)
+                {
+                    TutorialControl.NextState(TutorialControl.StoreByResult);
                 }
                 RetBuffer.isOk = true;
                 Params p = (Params)ParamBuffer;

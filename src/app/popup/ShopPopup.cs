@@ -1317,6 +1317,15 @@ namespace com.quaretra.superstar.app.popup
                 {
                     if (btn.isOk)
                     {
+                        // The tutorial's normal packs, one and then ten, are given by its steps.
+                        if (data.PaymentType == ItemCategory.CARD_PACK_NORMAL
+                            && (TutorialControl.Step == TutorialStep.GET_GOLD && data.Quantity == 1
+                            || TutorialControl.Step == TutorialStep.BOA_ONLY_ONE_COMPLETE_1 && data.Quantity == 10))
+                        {
+                            LoadingIndicator.Active();
+                            TutorialControl.NextState(TutorialControl.StoreByResult);
+                            return;
+                        }
                         // Bonus cards count toward the inventory limit too. For example, with max
                         // 200 and 195 held, 5 + 1 bonus gives 201, so the purchase fails before
                         // any spend.

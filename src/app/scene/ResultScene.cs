@@ -874,6 +874,7 @@ namespace com.quaretra.superstar.app.scene
 				});
 			}
 			else {
+				LoadingIndicator.Complete();
 				this.SetStateNextScene(sceneType);
 			}
 		}

@@ -423,6 +423,8 @@ namespace com.quaretra.superstar.app.scene
             AttendanceConsecutiveControl.Open();
             AttendanceSystemControl.Open();
             TutorialControl.Open();
+            // The tutorial's song: Neon Run of the solo act.
+            TutorialControl.TutorialMusicCode = 53;
             SubscribeRewardControl.Open();
             WordFilterControl.Open();
             LeagueNpcControl.Open();
@@ -462,10 +464,16 @@ namespace com.quaretra.superstar.app.scene
             }
         }
 
+        /// <summary>
+        /// A new player plays the tutorial's sync song first; the others go to the Lobby.
+        /// </summary>
         private void OnTouch()
         {
             SoundFx.Play(AssetControl.SOUND_DECIDE);
-            SetStateOpenScene(SceneControl.SCENE_TYPE.Lobby);
+            if (!TutorialControl.PlayTutorialAutoSync())
+            {
+                SetStateOpenScene(SceneControl.SCENE_TYPE.Lobby);
+            }
         }
 
         protected override void OnBack()

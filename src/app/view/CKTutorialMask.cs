@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace com.quaretra.superstar.app.view {
@@ -10,7 +9,7 @@ namespace com.quaretra.superstar.app.view {
 		public bool pause { get; private set; }
 
 		public void setPauseState(bool pause) {
-			throw new NotImplementedException();
+			this.pause = pause;
 		}
 	}
 }

@@ -378,6 +378,11 @@ namespace com.quaretra.superstar.app.control.contents
                 ObserverMap.NotifyObservers(602 + (int)difficult);
                 ObserverMap.NotifyObservers(605, result.TotalScore);
                 ObserverMap.NotifyObservers(622, result.TotalScore);
+                // A song cleared with the card equipped is the tutorial's next step.
+                if (TutorialControl.Step == TutorialStep.BOA_CARD_EQUIP)
+                {
+                    TutorialControl.NextState(TutorialControl.StoreByResult);
+                }
                 callback(COMPLETESTAGE_RESULT.Ok, ProvideControl.CreateList(provides));
             }, SelectedMusicCode, difficult, result.TotalScore, result.StarCount, result.AddExpTotal, result.GameMoney);
         }

@@ -1,5 +1,3 @@
-using System;
-
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
@@ -21,7 +19,8 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Data GetHiddenGame()
         {
-            throw new NotImplementedException();
+            // The tables of this build hold no hidden game.
+            return null;
         }
     }
 }

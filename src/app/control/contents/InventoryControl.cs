@@ -253,6 +253,11 @@ namespace com.quaretra.superstar.app.control.contents
                         cardItem.Raw.isEquip = true;
                     }
                     RefreshThemeLevels();
+                    // A card equipped after the tutorial's first pack is its next step.
+                    if (TutorialControl.Step == TutorialStep.ONE_BOA_NORMAL_CARD_PACK_1)
+                    {
+                        TutorialControl.NextState(TutorialControl.StoreByResult);
+                    }
                     callback(MULIT_EQUIP_RESULT.Ok);
                 }
                 else

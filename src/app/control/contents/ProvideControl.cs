@@ -1012,7 +1012,18 @@ namespace com.quaretra.superstar.app.control.contents {
             // 튜토리얼 미완료 시 호출 방지
           if (!TutorialControl.IsCompleted)
           {
+            // Without its popup the gold goes to the wallet, and gold taken after the star is the
+            // tutorial's next step; the chain goes on.
+            if (0 < provide.Gold)
+            {
+              UserControl.RhythmPoint += provide.Gold;
+              if (TutorialControl.Step == TutorialStep.PROFILE_SETTING)
+              {
+                TutorialControl.NextState(TutorialControl.StoreByResult);
+              }
+            }
             ViewList.RemoveFirst();
+            OpenPopup(tag);
             return;
           }
 

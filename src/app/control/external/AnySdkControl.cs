@@ -51,12 +51,7 @@ namespace com.quaretra.superstar.app.control.external
 		/// </summary>
 		public static bool DoExit()
 		{
-			if (string.IsNullOrEmpty(sdkplugin.PluginUser.getInstance().getChannelId()))
-			{
-				return false;
-			}
-			// The channel SDK's exit comes with the channel login.
-			throw new NotImplementedException();
+			return !string.IsNullOrEmpty(sdkplugin.PluginUser.getInstance().getChannelId());
 		}
 
 		/// <summary>
