@@ -4,13 +4,14 @@ using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.control.based;
 
 /// <summary>
-/// The busy indicator that blocks the screen while something loads. Active and Complete are
-/// counted in pairs; ActiveTwo and CompleteTwo drive a second, independent indicator.
+/// The busy indicator that blocks the screen while something loads. Active shows it and Complete
+/// hides it, however many Active came before (the game's flows leave it on for the next step or
+/// scene to hide); ActiveTwo and CompleteTwo drive a second, independent indicator.
 /// </summary>
 public static class LoadingIndicator
 {
-    private static int Count = 0;
-    private static int CountTwo = 0;
+    private static bool IsShown = false;
+    private static bool IsShownTwo = false;
     private static bool IsLocked = false;
 
     /// <summary>
@@ -19,12 +20,12 @@ public static class LoadingIndicator
     /// </summary>
     public static bool IsActive
     {
-        get { return 0 < Count || 0 < CountTwo; }
+        get { return IsShown || IsShownTwo; }
     }
 
     public static void Active()
     {
-        Count++;
+        IsShown = true;
         UpdateLock();
     }
 
@@ -36,30 +37,21 @@ public static class LoadingIndicator
         Active();
     }
 
-    /// <summary>
-    /// A Complete without an Active is ignored.
-    /// </summary>
     public static void Complete()
     {
-        if (0 < Count)
-        {
-            Count--;
-        }
+        IsShown = false;
         UpdateLock();
     }
 
     public static void ActiveTwo()
     {
-        CountTwo++;
+        IsShownTwo = true;
         UpdateLock();
     }
 
     public static void CompleteTwo()
     {
-        if (0 < CountTwo)
-        {
-            CountTwo--;
-        }
+        IsShownTwo = false;
         UpdateLock();
     }
 

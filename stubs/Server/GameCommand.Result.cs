@@ -15,8 +15,8 @@ namespace Server
         /// the grade of the stars: difficulty * 3 + stars - 1), adds the experience (the level
         /// follows Tables/LevelData.json and each level reached gives its reward), gives the
         /// rhythm points with the bonus of the level played at (and as much again to a
-        /// subscriber), adds the score to the week's and the day's league and counts the missions
-        /// of a clear. Answers the rewards given.
+        /// subscriber), adds the score to the week's and the day's league (keeping the song's best
+        /// of each) and counts the missions of a clear. Answers the rewards given.
         /// </summary>
         public static object completeStage(Request request)
         {
@@ -59,6 +59,8 @@ namespace Server
             long day = LeagueCommand.Day(now);
             a.weekScores[week] = LeagueCommand.Score(a.weekScores, week) + score;
             a.dayScores[day] = LeagueCommand.Score(a.dayScores, day) + score;
+            foreach (var bests in new[] { LeagueCommand.Bests(a.weekBests, week), LeagueCommand.Bests(a.dayBests, day) })
+                bests[musicCode] = Math.Max(bests.TryGetValue(musicCode, out int best) ? best : 0, score);
 
             Missions.Count(a, Missions.Type.MUSIC_CLEAR, 1);
             Missions.Count(a, Missions.Type.MUSIC_EASY_CLEAR + difficult, 1);

@@ -58,6 +58,13 @@ namespace Server
             return scores.TryGetValue(key, out score) ? score : 0;
         }
 
+        internal static Dictionary<short, int> Bests(Dictionary<long, Dictionary<short, int>> bests, long key)
+        {
+            if (!bests.ContainsKey(key))
+                bests[key] = new Dictionary<short, int>();
+            return bests[key];
+        }
+
         /// <summary>
         /// The class an account played the week in: a class taken with that week's reward is the
         /// next week's.
@@ -75,7 +82,10 @@ namespace Server
             return accounts.OrderByDescending(score).ThenBy(a => a.userObjectID).ToList();
         }
 
-        static object Row(UserAccount a, int rank, int score)
+        /// <summary>
+        /// The best score of each song the account played in the period (Record), best first.
+        /// </summary>
+        static object Row(UserAccount a, int rank, int score, Func<UserAccount, Dictionary<short, int>> bests)
         {
             return new
             {
@@ -85,16 +95,16 @@ namespace Server
                 a.isSpecial,
                 emblemGroupCode = -1,
                 user = new { objectID = a.userObjectID, a.nickname, a.profileImage, a.level },
-                list = new object[0],
+                list = bests(a).OrderByDescending(p => p.Value).Select(p => new { musicID = p.Key, score = p.Value }),
             };
         }
 
         /// <summary>
         /// The board: the ranked accounts, then free rows up to Slots.
         /// </summary>
-        static List<object> Board(List<UserAccount> ranked, Func<UserAccount, int> score)
+        static List<object> Board(List<UserAccount> ranked, Func<UserAccount, int> score, Func<UserAccount, Dictionary<short, int>> bests)
         {
-            var rows = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))).ToList();
+            var rows = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)).ToList();
             while (rows.Count < Slots)
                 rows.Add(new { rank = rows.Count, score = 0, user = (object)null, list = new object[0] });
             return rows;
@@ -106,6 +116,7 @@ namespace Server
             var now = request.Server.Now;
             long week = Week(now);
             Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.weekBests, week);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => a.leagueClass == me.leagueClass), score);
             return new
             {
@@ -114,8 +125,8 @@ namespace Server
                 degrade = Degrade,
                 endTime = Ms(new DateTime(1970, 1, 1).AddDays((week + 1) * 7 - 3)),
                 isReward = me.rewardedWeek < week - 1 && 0 < Score(me.weekScores, week - 1),
-                myRanking = Row(me, ranked.IndexOf(me), score(me)),
-                rankings = Board(ranked, score),
+                myRanking = Row(me, ranked.IndexOf(me), score(me), bests),
+                rankings = Board(ranked, score, bests),
             };
         }
 
@@ -139,6 +150,7 @@ namespace Server
 
             short cls = me.leagueClass;
             Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.weekBests, week);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => ClassOf(a, week) == cls && 0 < score(a)), score);
             int rank = ranked.IndexOf(me);
             short update = cls;
@@ -154,8 +166,8 @@ namespace Server
             me.leagueClass = update;
             return new
             {
-                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))),
-                myRanking = Row(me, rank, score(me)),
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)),
+                myRanking = Row(me, rank, score(me), bests),
                 leagueClass = cls,
                 updateClass = update,
                 provides,
@@ -168,13 +180,14 @@ namespace Server
             var now = request.Server.Now;
             long day = Day(now);
             Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.dayBests, day);
             var ranked = Rank(request.Server.Accounts.Values, score);
             return new
             {
                 endTime = Ms(now.Date.AddDays(1)),
                 isReward = me.rewardedDay < day - 1 && 0 < Score(me.dayScores, day - 1),
-                myRanking = Row(me, ranked.IndexOf(me), score(me)),
-                rankings = Board(ranked, score),
+                myRanking = Row(me, ranked.IndexOf(me), score(me), bests),
+                rankings = Board(ranked, score, bests),
             };
         }
 
@@ -195,6 +208,7 @@ namespace Server
             }
 
             Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.dayBests, day);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => 0 < score(a)), score);
             int rank = ranked.IndexOf(me);
             var provides = DailyRewards.Where(r => (int)r["grade"] == rank)
@@ -202,8 +216,8 @@ namespace Server
             me.rewardedDay = day;
             return new
             {
-                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a))),
-                myRanking = Row(me, rank, score(me)),
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)),
+                myRanking = Row(me, rank, score(me), bests),
                 provides,
             };
         }

@@ -56,8 +56,6 @@ namespace Server
                 case CardPackNormal:
                 case CardPackPremium:
                     context = new JArray(Enumerable.Range(0, quantity).Select(i => JObject.FromObject(account.AddCard(Draw(icon)))));
-                    if (icon == CardPackNormal)
-                        Missions.Count(account, Missions.Type.BUY_CARD_NORMAL, quantity);
                     break;
                 case CardInventoryExpand:
                     account.cardInvenExpandCount += quantity;

@@ -55,6 +55,9 @@ namespace Server
             var provided = new List<object> { Rewards.Give(a, CardPackIcon, category, quantity, "cardPack") };
             if (0 < bonusQuantity)
                 provided.Add(Rewards.Give(a, CardPackIcon, category, bonusQuantity, "cardPack"));
+            // A pack bought, whatever its cards.
+            if (category == CardPackNormal)
+                Missions.Count(a, Missions.Type.BUY_CARD_NORMAL, 1);
             Announce(request, provided);
             return provided;
         }
@@ -92,7 +95,8 @@ namespace Server
             return a.cardInvenMaxCount - a.cardInvenExpandCount + Missions.Table("CardInvenExpandStoreData").Sum(row => (int)row["quantity"] + (int)row["bonusQuantity"]);
         }
 
-        // The game's ItemCategory of a premium card pack and IconType of a card pack.
+        // The game's ItemCategory of the card packs and IconType of a card pack.
+        const int CardPackNormal = 3;
         const int CardPackPremium = 4;
         const int CardPackIcon = 2;
 

@@ -16,6 +16,11 @@ namespace Server
         public Dictionary<long, int> weekScores = new Dictionary<long, int>();
         public Dictionary<long, int> dayScores = new Dictionary<long, int>();
         /// <summary>
+        /// The best score of each song by week number and by day number.
+        /// </summary>
+        public Dictionary<long, Dictionary<short, int>> weekBests = new Dictionary<long, Dictionary<short, int>>();
+        public Dictionary<long, Dictionary<short, int>> dayBests = new Dictionary<long, Dictionary<short, int>>();
+        /// <summary>
         /// The last week whose reward was taken, and the class the account played it in.
         /// </summary>
         public long rewardedWeek;

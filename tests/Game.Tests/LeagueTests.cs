@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Server;
 using UnityEngine;
@@ -77,6 +78,7 @@ namespace Game.Tests
         {
             var server = TestServer.Start();
             server.Accounts[100001].weekScores[LeagueCommand.Week(server.Now)] = 300;
+            server.Accounts[100001].weekBests[LeagueCommand.Week(server.Now)] = new Dictionary<short, int> { { 53, 200 }, { 51, 100 } };
             TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
 
             Assert.False(OnScreen("Popup_"));
@@ -84,6 +86,8 @@ namespace Game.Tests
             Assert.True(Host.Tap("WeeklyRank/WorldRankingObjects/5"));
             Host.Settle(0.5f);
             Assert.True(OnScreen("Popup_Info/UserName: Player"));
+            Assert.True(OnScreen("TopWeeklyRank/Slots/0/MusicName: Neon Run"));
+            Assert.True(OnScreen("TopWeeklyRank/Slots/1/Score: 100"));
             Assert.Empty(Host.Errors);
             server.Stop();
         }

@@ -54,12 +54,20 @@ namespace Game.Tests
                 Assert.Equal((int)ScoreGrade.HARD_THREE_STAR, record.grades[2]);
                 Assert.Equal(1, account.missions.Single(m => m.type == Missions.Type.MUSIC_CLEAR).value);
 
+                // The lobby's offer shows again.
+                UserControl.Prefs.SetString("PurchasePopupConfirmTimeMs0", "-1", false);
                 Host.Tap("BtnMenu");
                 Host.Settle(0.5f);
                 Assert.Contains(Popups + "Popup_Ranking_Reversal/HighRanking/NickName: Player", Host.Screen());
                 Host.Tap("BtnOk");
                 Host.Settle(1f);
                 Assert.Equal(SceneControl.SCENE_TYPE.Lobby, SceneControl.SceneId);
+                // Nothing is left loading in the Lobby past its offer: back asks to quit.
+                Assert.True(Host.Tap("Popup_PurchaseInduction/BtnClose"));
+                Host.Settle(0.5f);
+                Host.Back();
+                Host.Settle(0.5f);
+                Assert.Contains(Popups + "Popup_Exit/TitleBase/TitleLabel: Exit", Host.Screen());
                 Assert.Empty(Host.Errors);
             }
             finally

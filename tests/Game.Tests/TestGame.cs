@@ -41,7 +41,7 @@ namespace Game.Tests
             ViewControl.Close();
             NetworkControl.Close();
             WWWFile.StopTasks();
-            foreach (var (type, name) in new[] { (typeof(LoadingIndicator), "Count"), (typeof(LoadingIndicator), "CountTwo"),
+            foreach (var (type, name) in new[] { (typeof(LoadingIndicator), "IsShown"), (typeof(LoadingIndicator), "IsShownTwo"),
                 (typeof(LoadingIndicator), "IsLocked"), (typeof(Wait), "LockCount"), (typeof(Fade), "IsActive_") })
             {
                 FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);

@@ -204,7 +204,6 @@ namespace com.quaretra.superstar.app.scene
                             // result leaves the game-over popup in place.
                             StoreControl.BuyForceClear(forceClearData, GameControl.SelectedMusic, GameControl.SelectedDifficult, msgState, delegate (StoreControl.IAP_RESULT result, List<ProvideControl.Data> list) {
                                 LoadingIndicator.Complete();
-                                LoadingIndicator.Complete();
                                 bool isStartup = false;
                                 switch(result) {
                                 case StoreControl.IAP_RESULT.Ok: {

@@ -874,7 +874,6 @@ namespace com.quaretra.superstar.app.scene
 				});
 			}
 			else {
-				LoadingIndicator.Complete();
 				this.SetStateNextScene(sceneType);
 			}
 		}
