@@ -10,7 +10,7 @@ public static class Program
 {
     public static void Main()
     {
-        // Scene Game names the game's types, so its assembly must be loaded first.
+        // ViewFile finds the types a view file names only in assemblies already loaded; this line loads the game's.
         _ = typeof(Startup).Assembly;
         Host.LoadFirstScene("Game");
         Host.Settle(0.5f);

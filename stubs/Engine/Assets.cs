@@ -47,25 +47,18 @@ namespace UnityEngine
         // A prefab is Resources/<path>.prefab, built as a template: not in the scene, no messages; Instantiate makes live copies.
         public static Object Load(string path)
         {
-            return Load<Object>(path);
+            return Load<GameObject>(path);
         }
 
         // A TextAsset is Resources/<path>.<any extension but prefab>, null when there is none; art is a blank placeholder.
         public static T Load<T>(string path) where T : Object
         {
             string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(Object))
+            if (typeof(T) == typeof(GameObject))
             {
-                if (File.Exists(full + ".prefab"))
-                {
-                    return (T)(Object)ViewFile.Read(full + ".prefab")[0];
-                }
-                if (typeof(T) == typeof(GameObject))
-                {
-                    return null;
-                }
+                return File.Exists(full + ".prefab") ? (T)(Object)ViewFile.Read(full + ".prefab")[0] : null;
             }
-            else if (typeof(T) != typeof(TextAsset))
+            if (typeof(T) != typeof(TextAsset))
             {
                 T art = (T)Activator.CreateInstance(typeof(T), true);
                 art.name = Path.GetFileName(path);

@@ -153,7 +153,7 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
+        internal void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in Host.coroutines)
             {

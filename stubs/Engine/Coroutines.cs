@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's coroutines, yield instructions and AsyncOperation: what a coroutine may wait on, and how it is resumed.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,11 +8,11 @@ namespace UnityEngine
     {
     }
 
-    // A running coroutine: a stack of routines (a yielded IEnumerator runs nested) and what the top one waits on.
+    // A running coroutine: its routine and what it waits on.
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        private readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
+        private readonly IEnumerator routine;
         private object wait;
         private int readyFrame;
         private float readyTime;
@@ -24,47 +23,35 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            routines.Push(routine);
+            this.routine = routine;
         }
 
         // Runs the routine to its next yield and notes what it waits on.
         internal void Step()
         {
-            while (!done)
+            bool more;
+            try
             {
-                IEnumerator top = routines.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Host.Report(e);
-                    done = true;
-                    return;
-                }
-                if (!more)
-                {
-                    routines.Pop();
-                    done = routines.Count == 0;
-                    continue;
-                }
-                IEnumerator nested = top.Current as IEnumerator;
-                if (nested != null)
-                {
-                    routines.Push(nested);
-                    continue;
-                }
-                wait = top.Current;
-                // WaitForEndOfFrame yielded before the end of this frame resumes at its end; anything else in a later frame.
-                readyFrame = wait is WaitForEndOfFrame && !Host.inEndOfFrame ? Host.frame : Host.frame + 1;
-                WaitForSeconds seconds = wait as WaitForSeconds;
-                if (seconds != null)
-                {
-                    readyTime = Time.time + seconds.seconds;
-                }
+                more = routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Host.Report(e);
+                done = true;
                 return;
+            }
+            if (!more)
+            {
+                done = true;
+                return;
+            }
+            wait = routine.Current;
+            // WaitForEndOfFrame yielded before the end of this frame resumes at its end; anything else in a later frame.
+            readyFrame = wait is WaitForEndOfFrame && !Host.inEndOfFrame ? Host.frame : Host.frame + 1;
+            WaitForSeconds seconds = wait as WaitForSeconds;
+            if (seconds != null)
+            {
+                readyTime = Time.time + seconds.seconds;
             }
         }
 
@@ -80,17 +67,9 @@ namespace UnityEngine
                 // The clock counts in thirtieths, so a small margin keeps a whole number of frames.
                 return Time.time + 0.0001f >= readyTime;
             }
-            if (wait is AsyncOperation)
-            {
-                return ((AsyncOperation)wait).isDone;
-            }
             if (wait is WWW)
             {
                 return ((WWW)wait).isDone;
-            }
-            if (wait is Coroutine)
-            {
-                return ((Coroutine)wait).done;
             }
             return true;
         }
@@ -116,10 +95,5 @@ namespace UnityEngine
         internal string scene;
 
         public bool isDone { get; internal set; }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 }

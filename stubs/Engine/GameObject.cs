@@ -42,7 +42,7 @@ namespace UnityEngine
             get { return activeSelf_; }
         }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get
             {
@@ -128,7 +128,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components)
             {
@@ -140,7 +140,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
+        internal T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             foreach (Component c in components)
@@ -157,7 +157,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            foreach (GameObject go in Host.ActiveTree(this))
+            foreach (GameObject go in Host.Tree(this, true))
             {
                 list.AddRange(go.GetComponents<T>());
             }
@@ -185,22 +185,12 @@ namespace UnityEngine
         }
 
         // Calls the method so named on every component of this object.
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        internal void SendMessage(string methodName, object value)
         {
-            if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        private bool Send(string methodName, object value)
-        {
-            bool received = false;
             foreach (Component c in components.ToArray())
             {
-                received |= Messages.Send(c, methodName, value);
+                Messages.Send(c, methodName, value);
             }
-            return received;
         }
 
         // Finds an active object by name, or by a path of names ("A/B/C"; a leading "/" starts at a root).

@@ -115,11 +115,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static List<GameObject> ActiveTree(GameObject go)
-        {
-            return Tree(go, true);
-        }
-
         // What the camera shows and hits: active objects, leaving out subtrees scaled to zero.
         private static List<GameObject> ShownTree(GameObject go)
         {

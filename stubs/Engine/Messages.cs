@@ -5,12 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver,
-    }
-
     internal static class Messages
     {
         private static readonly Dictionary<(Type, string), List<MethodInfo>> Cache = new Dictionary<(Type, string), List<MethodInfo>>();
@@ -48,8 +42,8 @@ namespace UnityEngine
             Send(target, name, null, false);
         }
 
-        // Calls the method that takes the value, else the one that takes nothing; false when there is neither.
-        internal static bool Send(Component target, string name, object value, bool withValue = true)
+        // Calls the method that takes the value, else the one that takes nothing.
+        internal static void Send(Component target, string name, object value, bool withValue = true)
         {
             foreach (MethodInfo m in Find(target.GetType(), name))
             {
@@ -70,9 +64,8 @@ namespace UnityEngine
                 {
                     Host.Report(e.InnerException);
                 }
-                return true;
+                return;
             }
-            return false;
         }
     }
 }

@@ -15,7 +15,7 @@ public class UICamera : MonoBehaviour
     {
         if (go && go.activeInHierarchy)
         {
-            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage(funcName, obj);
         }
     }
 }
@@ -62,7 +62,7 @@ public class UIButtonMessage : MonoBehaviour
         {
             target = gameObject;
         }
-        target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage(functionName, gameObject);
     }
 }
 
@@ -121,7 +121,7 @@ public class UICheckbox : MonoBehaviour
         mChecked = state;
         if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
         {
-            eventReceiver.SendMessage(functionName, flag, SendMessageOptions.DontRequireReceiver);
+            eventReceiver.SendMessage(functionName, flag);
         }
     }
 }

@@ -1,12 +1,12 @@
 // Stand-in for the native plug-ins (MiniAudioCS audio, VideoTexCS video, SystemBridgeCS, WeChatBridgeCS, SleepTimeoutWrapper): a device without sound, video or secrets.
 using System;
-using UnityEngine;
+using System.Collections.Generic;
 
 // A silent sound handle: it lives from its creation until Close or Reset; a sound that does not
 // loop ends at once, since every clip is blank.
 public class MiniAudioCS
 {
-    private static readonly System.Collections.Generic.Dictionary<int, MiniAudioCS> Live = new System.Collections.Generic.Dictionary<int, MiniAudioCS>();
+    private static readonly Dictionary<int, MiniAudioCS> Live = new Dictionary<int, MiniAudioCS>();
     private static int lastHandle;
 
     public int Handle;
@@ -71,30 +71,19 @@ public class MiniAudioCS
     }
 }
 
-// The video decoder: it keeps whether it is open and how far it was advanced; nothing is decoded
-// or drawn.
+// The video decoder: nothing is decoded or drawn.
 public static class VideoTexCS
 {
-    public static bool IsOpened { get; private set; }
-    public static double PlayTime { get; private set; }
-
     public static void Open(int id)
     {
-        IsOpened = true;
-        PlayTime = 0;
     }
 
     public static void Update(double deltaTime)
     {
-        if (IsOpened)
-        {
-            PlayTime += deltaTime;
-        }
     }
 
     public static void Close()
     {
-        IsOpened = false;
     }
 }
 
@@ -117,32 +106,28 @@ public static class SystemBridgeCS
     }
 }
 
-// The WeChat SDK: nothing is posted; a share of an app that registered its id is reported done.
+// The WeChat SDK: nothing is posted; a share is reported done.
 public static class WeChatBridgeCS
 {
-    private static string appId;
-
     public static void InitWithAppID(string appId)
     {
-        WeChatBridgeCS.appId = appId;
     }
 
-    // Calls back with 0 when the image was sent, -1 when no app id was registered.
+    // Calls back with 0, as for an image sent.
     public static void SendImageMoments(Action<int> onResult)
     {
-        onResult(appId == null ? -1 : 0);
+        onResult(0);
     }
 }
 
+// The screen's sleep setting: this device has none to set.
 public static class SleepTimeoutWrapper
 {
     public static void SetNeverSleep()
     {
-        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public static void SetSystemSetting()
     {
-        Screen.sleepTimeout = SleepTimeout.SystemSetting;
     }
 }

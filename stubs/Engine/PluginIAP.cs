@@ -12,11 +12,9 @@ namespace sdkplugin
             CANCEL,
         }
 
-        /// <summary>
-        /// Set by tests only, never by the game or the host: plays the store that takes the
-        /// payment of the order (and tells the game server of it), answering true when paid.
-        /// Unset, every payment is cancelled.
-        /// </summary>
+        // Set by tests only, never by the game or the host: plays the store that takes the
+        // payment of the order (and tells the game server of it), answering true when paid.
+        // Unset, every payment is cancelled.
         public static Func<string, bool> Pay;
 
         private static PluginIAP instance;

@@ -110,16 +110,8 @@ namespace UnityEngine
         }
     }
 
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
     public static class Screen
     {
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
         // The stand-in device has a 1280x720 screen held in landscape; SetResolution changes the size it renders at.
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;

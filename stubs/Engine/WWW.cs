@@ -16,34 +16,20 @@ namespace UnityEngine
         // Filled by the request, shown by Publish.
         private byte[] result = new byte[0];
         private string resultError;
-        private Dictionary<string, string> resultHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null)
-        {
-        }
-
-        public WWW(string url, byte[] postData) : this(url, postData, null)
         {
         }
 
         // A POST when there is data, else a GET.
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
-            responseHeaders = new Dictionary<string, string>();
             bytes = new byte[0];
-            task = Task.Run(() => Fetch(postData, headers));
+            task = Task.Run(() => Fetch(url, postData, headers));
             Host.requests.Add(this);
         }
 
-        public string url { get; private set; }
-
         public bool isDone { get; private set; }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
 
         public byte[] bytes { get; private set; }
 
@@ -55,10 +41,7 @@ namespace UnityEngine
         // Null after a 2xx answer; else "404 Not Found" and the like, or why the request failed.
         public string error { get; private set; }
 
-        // Upper-case names, as Unity gives them, and "STATUS" with the status line.
-        public Dictionary<string, string> responseHeaders { get; private set; }
-
-        private void Fetch(byte[] postData, Dictionary<string, string> headers)
+        private void Fetch(string url, byte[] postData, Dictionary<string, string> headers)
         {
             try
             {
@@ -91,15 +74,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = Host.http.Send(request))
                 {
                     result = response.Content.ReadAsByteArrayAsync().Result;
-                    resultHeaders["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers)
-                    {
-                        resultHeaders[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
-                    }
-                    foreach (KeyValuePair<string, IEnumerable<string>> header in response.Content.Headers)
-                    {
-                        resultHeaders[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
-                    }
                     if (!response.IsSuccessStatusCode)
                     {
                         resultError = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -118,7 +92,6 @@ namespace UnityEngine
             task.Wait();
             bytes = result;
             error = resultError;
-            responseHeaders = resultHeaders;
             isDone = true;
         }
 

@@ -87,7 +87,7 @@ namespace Game.Tests
                 Host.Settle(1f);
                 Assert.Contains(Host.Screen(), line => line.Contains("Popup_Attendance/TitleBase/TitleLabel"));
                 Assert.Equal(6, account.tutorialStep);
-                Assert.Equal(6, PlayerPrefs.GetInt("TUTORIAL_STEP"));
+                Assert.Equal(6, PlayerPrefs.GetInt("TUTORIAL_STEP", 0));
                 Assert.Equal(11, account.cards.Count);
                 Assert.Equal(rhythmPoint, account.rhythmPoint);
                 Assert.Empty(Host.Errors);
