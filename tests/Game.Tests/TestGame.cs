@@ -11,6 +11,7 @@ using com.quaretra.superstar.client.model.type;
 using com.quaretra.superstar.app;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
+using com.quaretra.superstar.client.storage;
 using UnityEngine;
 using Xunit;
 
@@ -114,7 +115,7 @@ namespace Game.Tests
             Host.Tap("BtnNext");
             Host.Settle(0.5f);
             // A song's slot is named after its place in the list, past the 6 slot objects.
-            Host.Tap("Slots/" + (MusicControl.Map.Keys.ToList().IndexOf(musicCode) + 6));
+            Host.Tap("Slots/" + (Storage<short, MusicControl.Data>.KeyValues.Select(pair => pair.Key).ToList().IndexOf(musicCode) + 6));
             Host.Tap("Difficult/" + (int)difficult);
             Host.Tap("BtnNext");
             WaitForPlay();

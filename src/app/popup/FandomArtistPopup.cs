@@ -40,7 +40,7 @@ namespace com.quaretra.superstar.app.popup
         {
             foreach (CommonButton group in Groups)
             {
-                group.Text = GroupControl.Map[short.Parse(group.name)].Name;
+                group.Text = GroupControl.Find(short.Parse(group.name)).Name;
             }
             SelectLabel.text = string.Empty;
             // OK needs a group picked.
@@ -51,7 +51,7 @@ namespace com.quaretra.superstar.app.popup
         {
             SoundFx.Play(DefaultSoundSelect);
             State.selectGroupID = short.Parse(go.name);
-            SelectLabel.text = GroupControl.Map[State.selectGroupID].Name;
+            SelectLabel.text = GroupControl.Find(State.selectGroupID).Name;
             BtnOkEnable = true;
         }
     }

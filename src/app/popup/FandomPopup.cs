@@ -19,7 +19,7 @@ namespace com.quaretra.superstar.app.popup
         {
             FandomControl.FandomInfo info = FandomControl.Information;
             NameLabel.text = info.Name;
-            GroupLabel.text = GroupControl.Map[info.GroupID].Name;
+            GroupLabel.text = GroupControl.Find(info.GroupID).Name;
             MasterLabel.text = info.Master.Nickname;
             MemberCountLabel.text = info.Members.Count.ToString();
             for (int i = 0; i < info.Members.Count; i++)

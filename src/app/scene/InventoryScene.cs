@@ -9,6 +9,7 @@ using com.quaretra.superstar.app.popup;
 using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.view.main;
 using com.quaretra.superstar.client;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.scene
 {
@@ -96,7 +97,7 @@ namespace com.quaretra.superstar.app.scene
         /// </summary>
         private void RefreshLists()
         {
-            Groups = GroupControl.Map.Values.Select(group => InventoryControl.FindToGroupItem(group.Code)).ToList();
+            Groups = Storage<short, GroupControl.Data>.Values.Select(group => InventoryControl.FindToGroupItem(group.Code)).ToList();
             MainView.PageCount = Page + 1;
             MainView.PageMaxCount = Groups.Count;
             MainView.GroupListPanel.SetItemCount(Groups.Count, MainView.GroupListPanel.CalcCenterScrollPos(Page), true);

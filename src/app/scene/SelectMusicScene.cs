@@ -10,6 +10,7 @@ using com.quaretra.superstar.app.view.selectmusic;
 using com.quaretra.superstar.client;
 using com.quaretra.superstar.client.model.account;
 using com.quaretra.superstar.client.model.type;
+using com.quaretra.superstar.client.storage;
 
 namespace com.quaretra.superstar.app.scene
 {
@@ -102,7 +103,7 @@ namespace com.quaretra.superstar.app.scene
                 Musics.Clear();
                 if (TutorialControl.IsCompleted)
                 {
-                    Musics.AddRange(MusicControl.Map.Values);
+                    Musics.AddRange(Storage<short, MusicControl.Data>.Values);
                 }
                 else
                 {

@@ -410,11 +410,7 @@ namespace com.quaretra.superstar.app.scene
         private void OpenTables()
         {
             LevelControl.Open();
-            ArtistControl.Open();
-            GroupControl.Open();
-            CardControl.Open();
             ThemeControl.Open();
-            MusicControl.Open();
             MusicRankingControl.Open();
             ResultControl.Open();
             MissionDailyControl.Open();

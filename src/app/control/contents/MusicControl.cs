@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using com.quaretra.superstar.client.model.type;
 using com.quaretra.superstar.client.storage;
@@ -59,42 +58,12 @@ namespace com.quaretra.superstar.app.control.contents
             }
         }
 
-        public static Dictionary<short, Data> Map { get; private set; }
-
-        public static bool IsOpened { get; private set; }
-
-        public static void Open()
-        {
-            Close();
-            IsOpened = true;
-
-            Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
-            foreach (var pair in Storage<short, Data>.KeyValues)
-            {
-                Map.Add(pair.Key, pair.Value);
-            }
-        }
-
-        public static void Close()
-        {
-            if (IsOpened)
-            {
-                IsOpened = false;
-                Map = null;
-            }
-        }
-
         /// <summary>
-        /// Returns null while closed or for an unknown code.
+        /// Returns null for an unknown code.
         /// </summary>
         public static Data GetData(short code)
         {
-            Data data;
-            if (IsOpened && Map.TryGetValue(code, out data))
-            {
-                return data;
-            }
-            return null;
+            return Storage<short, Data>.Find(code);
         }
     }
 }
