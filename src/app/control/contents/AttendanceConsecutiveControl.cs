@@ -27,10 +27,5 @@ namespace com.quaretra.superstar.app.control.contents
                 DisplayList.Add(data);
             }
         }
-
-        public static void Close()
-        {
-            DisplayList = null;
-        }
     }
 }

@@ -39,13 +39,8 @@ namespace com.quaretra.superstar.app.control.contents
 
         public static Dictionary<short, Data> Map { get; private set; }
 
-        public static bool IsOpened { get; private set; }
-
         public static void Open()
         {
-            Close();
-            IsOpened = true;
-
             Map = new Dictionary<short, Data>(Storage<short, Data>.Count);
             foreach (var pair in Storage<short, Data>.KeyValues)
             {
@@ -54,25 +49,16 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
-        /// Returns null while closed or for a day without a reward.
+        /// Returns null for a day without a reward.
         /// </summary>
         public static Data Find(short day)
         {
             Data data;
-            if (IsOpened && Map.TryGetValue(day, out data))
+            if (Map.TryGetValue(day, out data))
             {
                 return data;
             }
             return null;
-        }
-
-        public static void Close()
-        {
-            if (IsOpened)
-            {
-                IsOpened = false;
-                Map = null;
-            }
         }
     }
 }

@@ -31,10 +31,5 @@ namespace com.quaretra.superstar.app.control.contents
                 Map.Add(pair.Key, pair.Value);
             }
         }
-
-        public static void Close()
-        {
-            Map = null;
-        }
     }
 }

@@ -5,9 +5,6 @@ using com.quaretra.superstar.client.model.type;
 
 namespace com.quaretra.superstar.app.control.contents
 {
-	//--------------------------------------------------------------------------------
-	// カードインベントリ拡張購入
-	//--------------------------------------------------------------------------------
 	/// <summary>
 	/// The steps of the card inventory expansion, bought with diamonds, keyed by the expansions
 	/// already bought.
@@ -66,8 +63,6 @@ namespace com.quaretra.superstar.app.control.contents
 
 		public static Dictionary<short, Data>	Map { get; private set; }
 
-		public static bool IsOpened { get; private set; }
-
 		/// <summary>
 		/// Number of slots the expansion shows in the shop: the next step only.
 		/// </summary>
@@ -80,8 +75,7 @@ namespace com.quaretra.superstar.app.control.contents
 
 		public static void Open ()
 		{
-			Close();
-			IsOpened = true;
+			First = null;
 
 			Map = new Dictionary<short, Data>(Storage<short, CardInvenExpandStoreData>.Count);
 
@@ -105,22 +99,11 @@ namespace com.quaretra.superstar.app.control.contents
 		public static Data Find (int expandCount)
 		{
 			Data value;
-			if (IsOpened == true && Map.TryGetValue((short)expandCount, out value) == true)
+			if (Map.TryGetValue((short)expandCount, out value) == true)
 			{
 				return value;
 			}
 			return null;
-		}
-
-		public static void Close ()
-		{
-			if (IsOpened == true)
-			{
-				IsOpened = false;
-				Map = null;
-				First = null;
-				DisplayCount = 0;
-			}
 		}
 	}
 }

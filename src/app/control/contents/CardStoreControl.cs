@@ -1,13 +1,9 @@
-using System.Collections.Generic;
 using com.quaretra.superstar.client.storage;
 using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
 
 namespace com.quaretra.superstar.app.control.contents
 {
-	//--------------------------------------------------------------------------------
-	// カードパック購入
-	//--------------------------------------------------------------------------------
 	/// <summary>
 	/// The card packs, bought with diamonds (premium) or rhythm points (normal).
 	/// </summary>
@@ -49,56 +45,28 @@ namespace com.quaretra.superstar.app.control.contents
 			private CardStoreData Asset;
 		}
 
-		public static Dictionary<short, Data>	Map { get; private set; }
+		/// <summary>
+		/// Every pack of the channel, in Index order.
+		/// </summary>
 		public static FastArray<Data>			DisplayList { get; private set; }
-
-		public static bool IsOpened { get; private set; }
 
 		public static void Open ()
 		{
-			Close();
-			IsOpened = true;
 			int channelId = LoginControl.ChannelIdNumber;
 
-			Map = new Dictionary<short, Data>(Storage<short, CardStoreData>.Count);
+			DisplayList = new FastArray<Data>(Storage<short, CardStoreData>.Count);
 
-			foreach (KeyValuePair<short, CardStoreData> entry in Storage<short, CardStoreData>.KeyValues)
+			foreach (CardStoreData asset in Storage<short, CardStoreData>.Values)
 			{
-				if (entry.Value.targetChannel == channelId)
+				if (asset.targetChannel == channelId)
 				{
-					Data data	= new Data(entry.Value);
-					Map.Add(entry.Key, data);
+					Data data	= new Data(asset);
+					DisplayList.Add(data);
 					AssetControl.AddDownloadPath(data.ProductImageDownloadPath);
 				}
 			}
 
-			UpdateDisplayList();
-		}
-
-		/// <summary>
-		/// DisplayList holds every pack in Index order.
-		/// </summary>
-		public static void UpdateDisplayList ()
-		{
-			if (IsOpened == true)
-			{
-				DisplayList = new FastArray<Data>(Map.Count);
-				foreach (Data data in Map.Values)
-				{
-					DisplayList.Add(data);
-				}
-				DisplayList.Sort((l, r) => l.Index.CompareTo(r.Index));
-			}
-		}
-
-		public static void Close ()
-		{
-			if (IsOpened == true)
-			{
-				IsOpened = false;
-				Map = null;
-				DisplayList = null;
-			}
+			DisplayList.Sort((l, r) => l.Index.CompareTo(r.Index));
 		}
 	}
 }

@@ -43,13 +43,8 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static Dictionary<int, Data> Map { get; private set; }
 
-        public static bool IsOpened { get; private set; }
-
         public static void Open()
         {
-            Close();
-            IsOpened = true;
-
             Map = new Dictionary<int, Data>(Storage<short, ForceClearData>.Count);
             foreach (ForceClearData asset in Storage<short, ForceClearData>.Values)
             {
@@ -65,20 +60,11 @@ namespace com.quaretra.superstar.app.control.contents
         public static Data FindToChannel(int channelIdNumber)
         {
             Data data;
-            if (IsOpened && Map.TryGetValue(channelIdNumber, out data))
+            if (Map.TryGetValue(channelIdNumber, out data))
             {
                 return data;
             }
             return null;
-        }
-
-        public static void Close()
-        {
-            if (IsOpened)
-            {
-                IsOpened = false;
-                Map = null;
-            }
         }
     }
 }

@@ -41,28 +41,13 @@ namespace com.quaretra.superstar.app.control.contents
         #region Storage
         public static Dictionary<short, Data> Map { get; private set; }
 
-        public static bool IsOpened { get; private set; }
-
         public static void Open()
         {
-            Close();
-
-            IsOpened = true;
-
             Map = new Dictionary<short, Data>(Storage<short, LeagueDailyRewardData>.Count);
 
             foreach (var pair in Storage<short, LeagueDailyRewardData>.KeyValues)
             {
                 Map.Add(pair.Key, new Data(pair.Value));
-            }
-        }
-
-        public static void Close()
-        {
-            if (IsOpened)
-            {
-                IsOpened = false;
-                Map = null;
             }
         }
         #endregion

@@ -6,9 +6,6 @@ using com.quaretra.superstar.app.util;
 
 namespace com.quaretra.superstar.app.control.contents
 {
-	//--------------------------------------------------------------------------------
-	// リズムポイント購入
-	//--------------------------------------------------------------------------------
 	/// <summary>
 	/// The rhythm point (gold) products of the channel, bought by in-app purchase.
 	/// </summary>
@@ -25,8 +22,6 @@ namespace com.quaretra.superstar.app.control.contents
 			public short				Code				{ get { return Asset.code; } }
 			public Term					DisplayTerm			{ get { return TypeUtility.ToTerm(Asset, 5, -5); } }
 			public int					Index				{ get { return Asset.index; } }
-			public int					Quantity			{ get { return Asset.quantity; } }
-			public int					BonusQuantity		{ get { return Asset.bonusQuantity; } }
 			public double				Price				{ get { return Asset.price; } }
 			public string				ProductCode			{ get { return Asset.productCode; } }
 			public string				ProductName			{ get { return LocaleControl.GetString(Asset.productName); } }
@@ -63,17 +58,18 @@ namespace com.quaretra.superstar.app.control.contents
 		}
 
 		public static Dictionary<short, Data>	Map { get; private set; }
+		/// <summary>
+		/// The items whose display term contained the time of Open, in Index order.
+		/// </summary>
 		public static FastArray<Data>			DisplayList { get; private set; }
-
-		public static bool IsOpened { get; private set; }
 
 		public static void Open ()
 		{
-			Close();
-			IsOpened = true;
 			int channelId = LoginControl.ChannelIdNumber;
+			DateTime now = TimeControl.CurrentTime;
 
 			Map = new Dictionary<short, Data>(Storage<short, RhythmPointStoreData>.Count);
+			DisplayList = new FastArray<Data>(Storage<short, RhythmPointStoreData>.Count);
 
 			foreach (KeyValuePair<short, RhythmPointStoreData> entry in Storage<short, RhythmPointStoreData>.KeyValues)
 			{
@@ -82,10 +78,14 @@ namespace com.quaretra.superstar.app.control.contents
 					Data data	= new Data(entry.Value);
 					Map.Add(entry.Key, data);
 					AssetControl.AddDownloadPath(data.ProductImageDownloadPath);
+					if (data.IsDisplayed(now) == true)
+					{
+						DisplayList.Add(data);
+					}
 				}
 			}
 
-			UpdateDisplayList();
+			DisplayList.Sort((l, r) => l.Index.CompareTo(r.Index));
 		}
 
 		/// <summary>
@@ -94,41 +94,11 @@ namespace com.quaretra.superstar.app.control.contents
 		public static Data Find (short code)
 		{
 			Data value;
-			if (IsOpened == true && Map.TryGetValue(code, out value) == true)
+			if (Map.TryGetValue(code, out value) == true)
 			{
 				return value;
 			}
 			return null;
-		}
-
-		/// <summary>
-		/// DisplayList holds the items whose display term contains now, in Index order.
-		/// </summary>
-		public static void UpdateDisplayList ()
-		{
-			if (IsOpened == true)
-			{
-				DateTime now = TimeControl.CurrentTime;
-				DisplayList = new FastArray<Data>(Map.Count);
-				foreach (Data data in Map.Values)
-				{
-					if (data.IsDisplayed(now) == true)
-					{
-						DisplayList.Add(data);
-					}
-				}
-				DisplayList.Sort((l, r) => l.Index.CompareTo(r.Index));
-			}
-		}
-
-		public static void Close ()
-		{
-			if (IsOpened == true)
-			{
-				IsOpened = false;
-				Map = null;
-				DisplayList = null;
-			}
 		}
 	}
 }
