@@ -113,7 +113,7 @@ namespace com.quaretra.superstar.app.popup
         // Button message of a row's receive button.
         private void OnReceive(GameObject go)
         {
-            MessageControl.Receive(MessageControl.DisplayList[int.Parse(go.transform.parent.name)], result => { Refresh(); });
+            MessageControl.Receive(MessageControl.DisplayList[int.Parse(go.transform.parent.name)], Refresh);
         }
     }
 }

@@ -35,12 +35,9 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public class CardScore
         {
-            private MusicControl.Data music;
-
             public CardScore(int score, MusicControl.Data music, ArtistControl.Data artistData, InventoryControl.CardItem cardItem)
             {
                 this.Score = score;
-                this.music = music;
                 this.ArtistData = artistData;
                 this.CardItem = cardItem;
             }
@@ -138,15 +135,15 @@ namespace com.quaretra.superstar.app.control.contents
         private static HashSet<short> LockedMusics = new HashSet<short>();
 
         // Play rules.
-        public static int RPBonus { get; private set; } = 50;
-        public static int RPBonusEasy { get; private set; } = 20;
-        public static int RPBonusNormal { get; private set; } = 40;
-        public static int RPBonusHard { get; private set; } = 60;
-        public static int RPBonusRevision { get; private set; } = 100;
-        public static int Star1_Exp { get; private set; } = 10;
-        public static int Star2_Exp { get; private set; } = 20;
-        public static int Star3_Exp { get; private set; } = 30;
-        public static int ExpEventRatio { get; private set; } = 1;
+        public const int RPBonus = 50;
+        public const int RPBonusEasy = 20;
+        public const int RPBonusNormal = 40;
+        public const int RPBonusHard = 60;
+        public const int RPBonusRevision = 100;
+        public const int Star1_Exp = 10;
+        public const int Star2_Exp = 20;
+        public const int Star3_Exp = 30;
+        public const int ExpEventRatio = 1;
 
         /// <summary>
         /// The fails of a stage after which its force clear is offered.
@@ -234,7 +231,6 @@ namespace com.quaretra.superstar.app.control.contents
                 return false;
             }
             record.score = score;
-            record.recordTime = timeMs;
             return true;
         }
 

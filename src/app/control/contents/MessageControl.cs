@@ -18,12 +18,6 @@ namespace com.quaretra.superstar.app.control.contents
             Except,
         }
 
-        public enum RECEIVE_RESULT
-        {
-            Ok,
-            Except,
-        }
-
         public class Data
         {
             private MessageInfo Info;
@@ -111,9 +105,9 @@ namespace com.quaretra.superstar.app.control.contents
 
         /// <summary>
         /// Receives the message: the server gives its item, which the reward popups show and add
-        /// to the wallet; callback runs once they are closed.
+        /// to the wallet; done runs once they are closed, or at once on a failure.
         /// </summary>
-        public static void Receive(Data data, Action<RECEIVE_RESULT> callback)
+        public static void Receive(Data data, Action done)
         {
             LoadingIndicator.Active();
             Message.receive((handle, provides) =>
@@ -121,7 +115,7 @@ namespace com.quaretra.superstar.app.control.contents
                 LoadingIndicator.Complete();
                 if (!handle.isSucceed)
                 {
-                    callback(RECEIVE_RESULT.Except);
+                    done();
                     return;
                 }
                 List.Remove(data);
@@ -130,7 +124,7 @@ namespace com.quaretra.superstar.app.control.contents
                 ProvideControl.Clear();
                 ProvideControl.AddRewards(ProvideControl.CreateList(provides));
                 ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, LocaleControl.GetString(70401001), LocaleControl.GetString(70402001), LocaleControl.GetString(100304001)));
-                ProvideControl.Open(() => { callback(RECEIVE_RESULT.Ok); });
+                ProvideControl.Open(done);
             }, data.ObjectID);
         }
     }

@@ -52,34 +52,18 @@ namespace com.quaretra.superstar.app.control.contents
         }
 
         /// <summary>
-        /// Downloads the version file, then the news list unless its local copy has that version
-        /// (force: even then), then calls done; on a failure the local copy stays.
+        /// Downloads the version file, then the news list unless its local copy has that version,
+        /// then calls done; on a failure the local copy stays. versionSavePath, useIndicator and
+        /// force are not used (the game passes false for both flags).
         /// </summary>
         public static void Update(string versionUrl, string versionSavePath, string url, string savePath, bool useIndicator, bool force, Action done)
         {
-            if (useIndicator)
-            {
-                LoadingIndicator.Active();
-            }
-            Action finish = () =>
-            {
-                if (useIndicator)
-                {
-                    LoadingIndicator.Complete();
-                }
-                done();
-            };
-
             WWWFile.LoadFrom_Location(WWWFile.TYPE.Text, WWWFile.Location.CreateNet(versionUrl), 0, WWWFile.ORDER.INFO, ver =>
             {
                 if (!ver.Value.IsSucceed)
                 {
-                    finish();
+                    done();
                     return;
-                }
-                if (force)
-                {
-                    File.Delete(versionSavePath);
                 }
                 WWWFile.DownloadPath list = new WWWFile.DownloadPath(url, savePath, ver.Value.Ascii.Trim(), false);
                 WWWFile.LoadFrom_DownloadPath(WWWFile.TYPE.Text, list, WWWFile.ORDER.INFO, ret =>
@@ -88,7 +72,7 @@ namespace com.quaretra.superstar.app.control.contents
                     {
                         LastUpdateTime = TimeControl.CurrentTime;
                     }
-                    finish();
+                    done();
                 });
             });
         }

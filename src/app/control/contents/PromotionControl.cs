@@ -61,12 +61,11 @@ namespace com.quaretra.superstar.app.control.contents
 
                 public StepItem(PromotionEventStep raw)
                 {
-                    string url = string.Format(AssetControl.PATH_URL_IMAGE_ICON, AssetControl.CdnAddress, raw.iconType, raw.icon);
                     Data = new StepData();
                     Data.StepDescription = raw.description;
                     Data.HeaderIconType = raw.iconType;
                     Data.HeaderQuantity = raw.quantity;
-                    Data.HeaderIconDownloadPath = new WWWFile.DownloadPath(url, AssetControl.MakeIconImageFilePath(raw.iconType, raw.icon), UriQuery.ExtractQueryText(url));
+                    Data.HeaderIconDownloadPath = new PackageItem(raw.iconType, raw.icon, raw.quantity).IconDownloadPath;
                     Target = raw.target;
                     IsTakeReward = raw.isTakeReward;
                 }

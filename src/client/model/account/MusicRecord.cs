@@ -10,7 +10,6 @@ namespace com.quaretra.superstar.client.model.account
     {
         public short musicCode;
         public int score;
-        public long recordTime;
         public ScoreGrade[] grades;
         public int gemStat;
     }
