@@ -1,6 +1,4 @@
 using System.Linq;
-using com.quaretra.superstar.app.control;
-using com.quaretra.superstar.app.control.contents;
 using UnityEngine;
 using Xunit;
 
@@ -62,27 +60,6 @@ namespace Game.Tests
             Assert.Equal(8, account.headphone);
             Assert.Empty(account.messages);
             Assert.True(OnScreen("User/HeadphoneLabel: 8"));
-            Assert.Empty(Host.Errors);
-            server.Stop();
-        }
-
-        [Fact]
-        public void InventoryAndNextOpenTheirScenes()
-        {
-            var server = TestServer.Start();
-            TestGame.StartToLobbyAfterTutorial(server, account => TestGame.SkipDailyPopups());
-
-            Assert.True(Host.Tap("BtnInventory"));
-            Host.Settle(0.5f);
-            Assert.Equal(SceneControl.SCENE_TYPE.Inventory, SceneControl.SceneId);
-
-            SceneControl.OpenScene(SceneControl.SCENE_TYPE.Lobby);
-            Host.Settle(0.5f);
-            GameControl.SelectedMusicCode = 51;
-            Assert.True(Host.Tap("BtnNext"));
-            Assert.Equal(-1, GameControl.SelectedMusicCode);
-            Host.Settle(0.5f);
-            Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
             Assert.Empty(Host.Errors);
             server.Stop();
         }

@@ -133,6 +133,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMissionInProgressOpensTheScreenOfItsLink()
+        {
+            var server = TestServer.Start();
+            OpenMissions(server);
+
+            // Clear 3 songs: its link is ss://selectmusic.
+            Assert.True(Host.Tap("ObjectsContainer/0"));
+            Host.Settle(1f);
+
+            Assert.Null(Popup.Get("Popup_Daily_Mission"));
+            Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
         public void ALockedSubscriberRowOpensTheSubscriptionShop()
         {
             var server = TestServer.Start();

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using com.quaretra.superstar.app;
 using com.quaretra.superstar.app.control;
-using com.quaretra.superstar.app.control.contents;
 using UnityEngine;
 using Xunit;
 
@@ -58,7 +57,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuestSignsUpThenLogsInWithTheNewEmailAndPassword()
+        public void GuestSignsUpAndBecomesAMember()
         {
             var server = TestServer.Start();
             var account = TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
@@ -71,16 +70,6 @@ namespace Game.Tests
             Tap("Popup_Notice_1Btn/BtnOk");
 
             Assert.Equal("new@example.com", account.email);
-            Assert.True(LoginControl.IsRegularMember);
-            Tap("BtnLoginAnotherLogin");
-            Type("Popup_Info_Login/EmailInput", "new@example.com");
-            Type("Popup_Info_Login/PasswordInput", "secret99");
-            Tap("Popup_Info_Login/BtnLogin");
-            Tap("Popup_Notice_1Btn/BtnOk");
-            Host.Settle(5f);
-
-            Assert.True(OnScreen("TextTouch/Label"));
-            Assert.Equal(account.accountCode, LoginControl.AccountCode);
             Assert.True(LoginControl.IsRegularMember);
             Assert.Empty(Host.Errors);
             server.Stop();

@@ -30,6 +30,7 @@ namespace Game.Tests
                     a.musicRecords.Add(new UserAccount.MusicRecord { musicCode = 53, score = 123456, grades = new[] { -1, -1, 7 } });
                 });
                 Host.Tap("BtnNext");
+                Assert.Equal(-1, GameControl.SelectedMusicCode);
                 Host.Settle(0.5f);
                 Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
 

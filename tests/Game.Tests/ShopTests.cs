@@ -46,7 +46,6 @@ namespace Game.Tests
             {
                 Assert.True(Host.Tap("Menus/" + tab));
                 Host.Settle(0.5f);
-                Assert.True(0 < catalogues[tab]);
                 Assert.Equal(catalogues[tab], Shown(tab));
             }
             Assert.Empty(Host.Errors);

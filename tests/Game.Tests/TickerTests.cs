@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using com.quaretra.superstar.app.control;
-using com.quaretra.superstar.app.view;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -32,18 +31,13 @@ namespace Game.Tests
             Assert.True(done());
         }
 
-        // A new player logged in at the title, with the bar shown as the Lobby's layout shows it
+        // A new player in the Lobby after the tutorial, whose layout shows the bar
         // (ViewControl.UpdateScene).
         private static UserAccount StartLoggedIn(GameServer server)
         {
-            TestGame.Start();
-            Host.Tap("BtnCheck");
-            Host.Tap("AgreeCommonBtn");
-            Host.Tap("BtnNewGame");
-            Host.Settle(0.5f);
-            GamePanels.Instance.Noti.gameObject.SetActive(true);
+            var account = TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
             RunUntil(() => NotificationControl.IsConnected);
-            return server.Accounts.Values.Single(a => a.accountCode == LoginControl.AccountCode);
+            return account;
         }
 
         [Fact]

@@ -88,6 +88,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoginPopupWithAWrongPasswordGivesTheLoginFailedPopup()
+        {
+            var server = TestServer.Start();
+            TestGame.Start();
+            Host.Tap("BtnCheck");
+            Host.Tap("AgreeCommonBtn");
+
+            Assert.True(Host.Tap("BtnLogin"));
+            Host.Settle(0.5f);
+            Host.Find("Popup_Info_Login/EmailInput").GetComponent<UIInput>().text = "player@example.com";
+            Host.Find("Popup_Info_Login/PasswordInput").GetComponent<UIInput>().text = "wrong";
+            Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
+            Host.Settle(0.5f);
+
+            Assert.True(OnScreen("Popup_Notice_1Btn/MessageBase/Message: " + LocaleControl.GetString(LocaleCode._110303001)));
+            Assert.True(OnScreen("Popup_Info_Login"));
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
+        [Fact]
         public void ServerDownGivesTheNetworkFailedPopupAndRetryGoesOn()
         {
             var server = TestServer.Start();

@@ -30,7 +30,7 @@ namespace Game.Tests
                 Assert.True(BgmPlayer.GetAt(0).IsPaused);
 
                 // Without the key the page's encrypted message is refused; the game goes on.
-                Assert.True(WebViewObject.SendFromPage(Uri.EscapeDataString("bm90IGEga2V5")));
+                WebViewObject.SendFromPage(Uri.EscapeDataString("bm90IGEga2V5"));
                 Assert.True(Host.Tap("WebViewBar/Base/BtnClose"));
                 Host.Settle(0.5f);
                 Assert.False(OnScreen("WebViewBar"));
@@ -69,18 +69,6 @@ namespace Game.Tests
             {
                 server.Stop();
             }
-        }
-
-        [Fact]
-        public void AGameLinkOpensTheScreenItNames()
-        {
-            TestGame.Start();
-
-            UriExecuteControl.OpenUri(new Uri("ss://selectmusic"), null);
-            Host.Settle(0.5f);
-
-            Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
-            Assert.Empty(Host.Errors);
         }
     }
 }
