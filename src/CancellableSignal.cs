@@ -6,28 +6,20 @@ using System;
 public class CancellableSignal
 {
     private Func<bool> isCanceled;
-    private CancellableSignal parent;
-    private int count;
 
     /// <summary>
-    /// isCanceled is polled by IsCanceled; parent and count are kept for it too.
+    /// isCanceled is polled by IsCanceled; parent and count are not used.
     /// </summary>
     public CancellableSignal(Func<bool> isCanceled = null, CancellableSignal parent = null, int count = 0)
     {
         this.isCanceled = isCanceled;
-        this.parent = parent;
-        this.count = count;
     }
 
     /// <summary>
-    /// True when the signal's test says so, or its parent's does; no signal is never canceled.
+    /// True when the signal's test says so; no signal is never canceled.
     /// </summary>
     public static bool IsCanceled(CancellableSignal signal)
     {
-        if (signal == null)
-        {
-            return false;
-        }
-        return (signal.isCanceled != null && signal.isCanceled()) || IsCanceled(signal.parent);
+        return signal != null && signal.isCanceled != null && signal.isCanceled();
     }
 }

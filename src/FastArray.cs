@@ -19,10 +19,6 @@ public class FastArray<T>
     {
         get
         {
-            if (index < 0 || index >= Count)
-            {
-                throw new ArgumentOutOfRangeException("index");
-            }
             return items[index];
         }
     }
@@ -37,10 +33,6 @@ public class FastArray<T>
     /// </summary>
     public void AddAt(T item, int index)
     {
-        if (index < 0 || index > Count)
-        {
-            throw new ArgumentOutOfRangeException("index");
-        }
         if (Count == items.Length)
         {
             Array.Resize(ref items, Math.Max(4, items.Length * 2));

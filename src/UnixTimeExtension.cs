@@ -10,7 +10,7 @@ public static class UnixTimeExtension
     /// </summary>
     public static DateTime MsToDateTime(this long ms)
     {
-        return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime();
+        return DateTimeOffset.FromUnixTimeMilliseconds(ms).LocalDateTime;
     }
 
     /// <summary>

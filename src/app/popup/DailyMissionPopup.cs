@@ -346,13 +346,13 @@ public class DailyMissionPopup : Popup
         SoundFx.Play(AssetControl.SOUND_SELECT);
 
         int index = int.Parse(go.name);
-        // Only Active, Lock and Clear states react to a click; any other state just plays the
+        // Only InProgress, Lock and Clear states react to a click; any other state just plays the
         // sound.
         if (DailyMissionObjects[index].MissionState == DailyMissionObject.MISSION_STATE.InProgress)
         {
             // 対象へいく
             Close();
-            // Only reached for mission slots, because reward slots are never built in the Active
+            // Only reached for mission slots, because reward slots are never built in the InProgress
             // state and so never index DisplayList out of range.
             UriExecuteControl.OpenUri(MissionControl.DisplayList[index].Uri, null);
         }

@@ -3,7 +3,7 @@ using com.quaretra.superstar.app.control;
 namespace com.quaretra.superstar.app.scene
 {
     /// <summary>
-    /// The first scene after Game: it starts the network and goes on to the Title scene.
+    /// The first scene after Game: it goes on to the Title scene.
     /// </summary>
     public class EntryScene : Scene
     {

@@ -10,12 +10,10 @@ namespace com.quaretra.superstar.app.util
     {
         public class ResolutionInfo
         {
-            private readonly int width;
             public readonly int height;
 
             public ResolutionInfo(int width, int height)
             {
-                this.width = width;
                 this.height = height;
             }
         }

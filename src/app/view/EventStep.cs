@@ -19,7 +19,7 @@ namespace com.quaretra.superstar.app.view
 		public UILabel DescLabel;
 		public UILabel ProgressLabel;
 		public UIFilledSprite ProgressGauge;
-		// The step's reward state: one sprite a PromotionControl.EventItem reward state.
+		// The sprite of the step's reward state (PromotionControl.EventItem).
 		public UISprite StateSprite;
 		public UICache TakeMark;
 		public UISprite GiftFrame;

@@ -47,9 +47,8 @@ namespace com.quaretra.superstar.app.view {
 		}
 
 		private GameObject AddPage(string prefab, string name) {
-			GameObject page = (GameObject)Instantiate(Resources.Load<GameObject>(prefab));
+			GameObject page = InvenCardInfo.Build(prefab, transform);
 			page.name = name;
-			page.transform.parent = transform;
 			return page;
 		}
 

@@ -1,9 +1,9 @@
 namespace com.quaretra.superstar.app.view
 {
 	/// <summary>
-	/// One page of the lobby's group panel.
+	/// The kinds of page of the lobby's group panel (GroupPanelView).
 	/// </summary>
-	public class InfoDisplayObject : View
+	public class InfoDisplayObject
 	{
 		public enum NewsType
 		{

@@ -8,19 +8,19 @@ namespace com.quaretra.superstar.app.control.based
         /// </summary>
         public enum Event
         {
-            UPDATE_PROFILE_ALL = 201,
-            UPDATE_DIAMONDS = 202,
-            UPDATE_RHYTHM_POINTS = 203,
-            UPDATE_HEADPHONE = 205,
-            UPDATE_HEADPHONE_TIME = 206,
-            UPDATE_EXP = 208,
-            UPDATE_LEVEL = 209,
-            UPDATE_NICKNAME = 212,
-            UPDATE_PROFILE_IMAGE = 213,
-            UPDATE_MARK = 215,
-            UPDATE_EMBLEM = 218,
-            UPDATE_LEAGUE = 219,
-            UPDATE_NOTIFICATION = 701,
+            UPDATE_PROFILE_ALL = (int)Define.VIEW_EVENT.User,
+            UPDATE_DIAMONDS = (int)Define.VIEW_EVENT.Diamond,
+            UPDATE_RHYTHM_POINTS = (int)Define.VIEW_EVENT.RhythmPoint,
+            UPDATE_HEADPHONE = (int)Define.VIEW_EVENT.Headphone,
+            UPDATE_HEADPHONE_TIME = (int)Define.VIEW_EVENT.HeadphoneTime,
+            UPDATE_EXP = (int)Define.VIEW_EVENT.Exp,
+            UPDATE_LEVEL = (int)Define.VIEW_EVENT.Level,
+            UPDATE_NICKNAME = (int)Define.VIEW_EVENT.Nickname,
+            UPDATE_PROFILE_IMAGE = (int)Define.VIEW_EVENT.ProfileImage,
+            UPDATE_MARK = (int)Define.VIEW_EVENT.Mark,
+            UPDATE_EMBLEM = (int)Define.VIEW_EVENT.Emblem,
+            UPDATE_LEAGUE = (int)Define.VIEW_EVENT.League,
+            UPDATE_NOTIFICATION = (int)Define.VIEW_EVENT.Notification,
         }
     }
 }

@@ -76,58 +76,32 @@ namespace com.quaretra.superstar.app.control.external
 		}
 
 		/// <summary>
-		/// The SDK floating button.
+		/// The channel SDK's floating button: there is none here, so its calls do nothing.
 		/// </summary>
 		public static class FBtn
 		{
-			private static bool IsEnabled;
-
 			public static void Enable(bool enable)
 			{
-				IsEnabled = enable;
 			}
 
-			/// <summary>
-			/// Back to its first state: off the screen.
-			/// </summary>
 			public static void Reset()
 			{
-				IsShown = false;
 			}
 
-			/// <summary>
-			/// Puts the button on the screen if it is enabled.
-			/// </summary>
 			public static void Show()
 			{
-				IsShown = IsEnabled;
 			}
-
-			/// <summary>
-			/// Whether the button is on the screen.
-			/// </summary>
-			public static bool IsShown { get; private set; }
 
 			public static void Clear()
 			{
-				IsShown = false;
 			}
 
-			private static bool IsShownBeforeLock;
-
-			/// <summary>
-			/// Takes the button off the screen while a popup (the shop) holds it; Unlock puts it
-			/// back as it was.
-			/// </summary>
 			public static void Lock()
 			{
-				IsShownBeforeLock = IsShown;
-				IsShown = false;
 			}
 
 			public static void Unlock()
 			{
-				IsShown = IsShownBeforeLock;
 			}
 		}
 	}

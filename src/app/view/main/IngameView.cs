@@ -66,9 +66,9 @@ namespace com.quaretra.superstar.app.view.main
 
 		// Judgement windows: a tap this many seconds from its note, or nearer, is SPerfect,
 		// Perfect or Good; a tap farther than Good is not judged.
-		public const float SPerfectWindow = 0.05f;
-		public const float PerfectWindow = 0.1f;
-		public const float GoodWindow = 0.2f;
+		private const float SPerfectWindow = 0.05f;
+		private const float PerfectWindow = 0.1f;
+		private const float GoodWindow = 0.2f;
 
 		// What a note judged SPerfect scores for each member, before the judgement's weight.
 		private const float NoteScore = 1000f;

@@ -2,7 +2,7 @@ namespace com.quaretra.superstar.client.model.asset
 {
     /// <summary>
     /// Card rule table row, keyed by CardGrade: a card's score and energy at level 1 and what each
-    /// level adds, the highest level, and the rhythm points a level of the card sells for.
+    /// level adds, and the highest level. The row's sellPrice is read by the server only.
     /// </summary>
     public class CardGradeData
     {
@@ -12,6 +12,5 @@ namespace com.quaretra.superstar.client.model.asset
         public int scoreUp;
         public int energy;
         public int energyUp;
-        public int sellPrice;
     }
 }
