@@ -36,7 +36,8 @@ namespace com.quaretra.superstar.client
         public static string accessToken { get; set; }
 
         /// <summary>
-        /// Set when the server reports unread messages.
+        /// When set, the reward popups (ProvideControl.Open) reload the post box first. No answer
+        /// of the server sets it: it puts no reward in the post box once an account is made.
         /// </summary>
         public static bool IsNewMessage { get; set; }
 

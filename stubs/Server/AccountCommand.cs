@@ -1,5 +1,6 @@
 // Stand-in game server: the Account commands (guest sign-up, login, access token, profile).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 
@@ -19,7 +20,7 @@ namespace Server
             account.accountCode = "SS" + id;
             account.password = NewSecret();
             accounts.Add(id, account);
-            return new { account.userObjectID, account.accountCode, account.password };
+            return new { account.accountCode, account.password };
         }
 
         /// <summary>
@@ -50,14 +51,15 @@ namespace Server
 
         /// <summary>
         /// The profile, wallet and cards of the session's account; user is the profile as others
-        /// see it.
+        /// see it, with the week's leader card.
         /// </summary>
         public static object getProfile(Request request)
         {
             var a = request.Account;
+            var now = request.Server.Now;
             return new
             {
-                user = new { objectID = a.userObjectID, a.nickname, a.profileImage, a.level },
+                user = a.ToUser(a.weekLeaderCards.GetValueOrDefault(LeagueCommand.Week(now))),
                 a.accrueExp,
                 a.rhythmPoint,
                 a.diamond,
@@ -65,14 +67,15 @@ namespace Server
                 a.maxRechargeableHeadphone,
                 a.headphoneRechargeTime,
                 a.tutorialStep,
-                a.isSuper,
-                a.isSpecial,
+                isSuper = a.IsSubscribed(UserAccount.Super, now),
+                isSpecial = a.IsSubscribed(UserAccount.Special, now),
                 isCouponVisible = PromotionCommand.Coupons.Count > 0 ? 1 : 0,
                 replenishCost = AttendanceCommand.ReplenishCost,
                 a.cards,
                 a.cardInvenExpandCount,
                 a.cardInvenMaxCount,
                 maxCardInvenExpandCount = StoreCommand.MaxCardInvenCount(a),
+                availableBeginnerProducts = StoreCommand.AvailableBeginnerProducts(a),
             };
         }
 

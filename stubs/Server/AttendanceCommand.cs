@@ -80,8 +80,9 @@ namespace Server
         }
 
         /// <summary>
-        /// Marks the date attended and gives its reward (doubled on a double event), and the reward
-        /// of each streak milestone that the longest run reaches for the first time.
+        /// Marks the date attended and gives its reward (doubled on a double event, or on a
+        /// subscriber's one for an account subscribed on the date), and the reward of each streak
+        /// milestone that the longest run reaches for the first time.
         /// </summary>
         static object Attend(UserAccount a, DateTime date)
         {
@@ -93,7 +94,8 @@ namespace Server
             var provided = new List<object>();
             JToken row = DayRewards.First(r => (int)r["code"] == date.Day);
             int type = (int)row["type"];
-            int times = (type == Double || type == DoubleForSubscribe && (a.isSuper || a.isSpecial)) ? 2 : 1;
+            bool subscribed = a.IsSubscribed(UserAccount.Super, date) || a.IsSubscribed(UserAccount.Special, date);
+            int times = (type == Double || type == DoubleForSubscribe && subscribed) ? 2 : 1;
             Give(a, provided, "attendanceReward", (int)row["headerIconType"], (int)row["headerIcon"], (int)row["headerQuantity"] * times, row["item"]);
             foreach (JToken streak in StreakRewards)
             {

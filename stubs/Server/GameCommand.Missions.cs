@@ -45,7 +45,7 @@ namespace Server
         /// </summary>
         public static object getSubscribeStatus(Request request)
         {
-            long now = new DateTimeOffset(request.Server.Now).ToUnixTimeMilliseconds();
+            long now = GameServer.Ms(request.Server.Now);
             return request.Account.subscribes.Where(s => s.expireAt > now);
         }
 
@@ -58,11 +58,11 @@ namespace Server
             var account = request.Account;
             int type = request.Param<int>("type");
             DateTime now = request.Server.Now;
-            long today = (long)(now.Date - new DateTime(1970, 1, 1)).TotalDays;
+            long today = LeagueCommand.Day(now);
             var subscribe = account.subscribes.FirstOrDefault(s => s.type == type);
             if (subscribe == null || subscribe.rewardDay >= today)
                 throw new ApiException(InvalidSubscribe);
-            if (subscribe.expireAt <= new DateTimeOffset(now).ToUnixTimeMilliseconds())
+            if (subscribe.expireAt <= GameServer.Ms(now))
                 throw new ApiException(ExpireSubscribe);
             subscribe.rewardDay = today;
             var row = Missions.FindRow("SubscribeRewardData", "type", type);

@@ -4,7 +4,6 @@ namespace Server
 {
     public static partial class GameCommand
     {
-        const int NotEnoughDiamond = -6001;
         // Not a locked song of the table, or unlocked already.
         const int NotLocked = -6007;
 
@@ -24,12 +23,9 @@ namespace Server
             var a = request.Account;
             short code = request.Param<short>("musicCode");
             var row = Missions.FindRow("MusicControl.Data", "code", code);
-            if (row == null || (int)row["musicType"] == 0 || a.unlockedMusics.Contains(code))
+            if (row == null || !a.IsLocked(row))
                 throw new ApiException(NotLocked);
-            int price = (int)row["unlockPrice"];
-            if (a.diamond < price)
-                throw new ApiException(NotEnoughDiamond);
-            a.diamond -= price;
+            StoreCommand.Pay(a, true, (int)row["unlockPrice"]);
             a.unlockedMusics.Add(code);
             return null;
         }

@@ -16,7 +16,8 @@ namespace Server
         /// follows Tables/LevelData.json and each level reached gives its reward), gives the
         /// rhythm points with the bonus of the level played at (and as much again to a
         /// subscriber), adds the score to the week's and the day's league (keeping the song's best
-        /// of each) and counts the missions of a clear. Answers the rewards given.
+        /// of each, and the leader card sent, leaderCardObjectID (0 for none), when the play is the
+        /// best of the period) and counts the missions of a clear. Answers the rewards given.
         /// </summary>
         public static object completeStage(Request request)
         {
@@ -27,6 +28,8 @@ namespace Server
             int score = request.Param<int>("score");
             int exp = request.Param<int>("exp");
             int gameMoney = request.Param<int>("gameMoney");
+            long leaderCardObjectID = request.Param<long>("leaderCardObjectID");
+            var leaderCard = a.cards.FirstOrDefault(c => c.objectID == leaderCardObjectID);
 
             var record = a.musicRecords.FirstOrDefault(r => r.musicCode == musicCode);
             if (record == null)
@@ -37,7 +40,7 @@ namespace Server
             if (record.score < score)
             {
                 record.score = score;
-                record.recordTime = new DateTimeOffset(now).ToUnixTimeMilliseconds();
+                record.recordTime = GameServer.Ms(now);
             }
             record.grades[difficult] = Math.Max(record.grades[difficult], difficult * 3 + request.Param<int>("starCount") - 1);
 
@@ -45,7 +48,7 @@ namespace Server
             int levelBonus = (int)Math.Ceiling(gameMoney * (float)Missions.FindRow("LevelData", "code", a.level)["goldBonus"]);
             if (0 < levelBonus)
                 provides.Add(Rewards.Give(a, 0, RhythmPoint, levelBonus, "rpLevelBonus"));
-            if (a.isSuper || a.isSpecial)
+            if (a.IsSubscribed(UserAccount.Super, now) || a.IsSubscribed(UserAccount.Special, now))
                 provides.Add(Rewards.Give(a, 0, RhythmPoint, gameMoney, "rpSubscribeBonus"));
 
             a.accrueExp += exp;
@@ -57,15 +60,25 @@ namespace Server
 
             long week = LeagueCommand.Week(now);
             long day = LeagueCommand.Day(now);
-            a.weekScores[week] = LeagueCommand.Score(a.weekScores, week) + score;
-            a.dayScores[day] = LeagueCommand.Score(a.dayScores, day) + score;
-            foreach (var bests in new[] { LeagueCommand.Bests(a.weekBests, week), LeagueCommand.Bests(a.dayBests, day) })
-                bests[musicCode] = Math.Max(bests.TryGetValue(musicCode, out int best) ? best : 0, score);
+            a.weekScores[week] = a.weekScores.GetValueOrDefault(week) + score;
+            a.dayScores[day] = a.dayScores.GetValueOrDefault(day) + score;
+            var periods = new[]
+            {
+                (LeagueCommand.Bests(a.weekBests, week), a.weekLeaderCards, week),
+                (LeagueCommand.Bests(a.dayBests, day), a.dayLeaderCards, day),
+            };
+            foreach (var (bests, leaderCards, key) in periods)
+            {
+                // The game keeps this play's card when it matches or beats the period's best.
+                if (bests.Values.DefaultIfEmpty().Max() <= score)
+                    leaderCards[key] = leaderCard;
+                bests[musicCode] = Math.Max(bests.GetValueOrDefault(musicCode), score);
+            }
 
             Missions.Count(a, Missions.Type.MUSIC_CLEAR, 1);
             Missions.Count(a, Missions.Type.MUSIC_EASY_CLEAR + difficult, 1);
             Missions.Count(a, Missions.Type.TAKE_SCORE, score);
-            var dayRanked = LeagueCommand.Rank(request.Server.Accounts.Values, x => LeagueCommand.Score(x.dayScores, day));
+            var dayRanked = LeagueCommand.Rank(request.Server.Accounts.Values, x => x.dayScores.GetValueOrDefault(day));
             // A rank mission counts the rank as the player reads it, from 1.
             Missions.Count(a, Missions.Type.ACHIEVE_DAILY_LEAGUE_RANK, dayRanked.IndexOf(a) + 1);
             return provides;

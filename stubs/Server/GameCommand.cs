@@ -1,6 +1,4 @@
 // Stand-in game server: the Game commands.
-using System;
-
 namespace Server
 {
     public static partial class GameCommand
@@ -10,7 +8,7 @@ namespace Server
         /// </summary>
         public static object getServerTime(Request request)
         {
-            return new DateTimeOffset(request.Server.Now).ToUnixTimeMilliseconds();
+            return GameServer.Ms(request.Server.Now);
         }
     }
 }

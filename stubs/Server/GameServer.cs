@@ -84,9 +84,20 @@ namespace Server
             listener.Close();
         }
 
-        internal static T ReadData<T>(string name)
+        /// <summary>
+        /// The file folder/name.json: Data/ holds the stand-in's own data, Tables/ the game's tables.
+        /// </summary>
+        internal static T ReadData<T>(string name, string folder = "Data")
         {
-            return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")));
+            return JsonConvert.DeserializeObject<T>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, folder, name + ".json")));
+        }
+
+        /// <summary>
+        /// A local time of the server in Unix milliseconds, as the game reads times.
+        /// </summary>
+        internal static long Ms(DateTime time)
+        {
+            return new DateTimeOffset(time).ToUnixTimeMilliseconds();
         }
 
         // Answers one request at a time, so the handlers need no locks.

@@ -7,7 +7,7 @@ namespace Server
     public static class InventoryCommand
     {
         // The card is not held, or not for that use (equipped, or no material slot left).
-        public const int CardUnusable = -8001;
+        internal const int CardUnusable = -8001;
         // The game's CardGrade S, the top grade.
         const int TopGrade = 3;
 

@@ -5,7 +5,6 @@
 // a class up and the bottom Degrade ranks of the board a class down.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -22,14 +21,9 @@ namespace Server
         const int RewardPeriodOver = -9002;
         const int HaveReward = -9003;
 
-        static readonly JArray WeeklyRewards = ReadTable("LeagueWeeklyRewardData");
-        static readonly JArray DailyRewards = ReadTable("LeagueDailyRewardData");
-        static readonly int TopClass = ReadTable("LeagueWeeklyInfoData").Count - 1;
-
-        static JArray ReadTable(string name)
-        {
-            return JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", name + ".json")));
-        }
+        static readonly JArray WeeklyRewards = Missions.Table("LeagueWeeklyRewardData");
+        static readonly JArray DailyRewards = Missions.Table("LeagueDailyRewardData");
+        static readonly int TopClass = Missions.Table("LeagueWeeklyInfoData").Count - 1;
 
         /// <summary>
         /// Day number of the date: days since 1970-01-01.
@@ -47,22 +41,12 @@ namespace Server
             return (Day(time) + 3) / 7;
         }
 
-        static long Ms(DateTime time)
-        {
-            return new DateTimeOffset(time).ToUnixTimeMilliseconds();
-        }
-
-        internal static int Score(Dictionary<long, int> scores, long key)
-        {
-            int score;
-            return scores.TryGetValue(key, out score) ? score : 0;
-        }
-
         internal static Dictionary<short, int> Bests(Dictionary<long, Dictionary<short, int>> bests, long key)
         {
-            if (!bests.ContainsKey(key))
-                bests[key] = new Dictionary<short, int>();
-            return bests[key];
+            var songs = bests.GetValueOrDefault(key);
+            if (songs == null)
+                bests[key] = songs = new Dictionary<short, int>();
+            return songs;
         }
 
         /// <summary>
@@ -83,18 +67,20 @@ namespace Server
         }
 
         /// <summary>
-        /// The best score of each song the account played in the period (Record), best first.
+        /// The best score of each song the account played in the period (Record), best first; the
+        /// period's leader card and the emblem of its group (-1 for none).
         /// </summary>
-        static object Row(UserAccount a, int rank, int score, Func<UserAccount, Dictionary<short, int>> bests)
+        static object Row(UserAccount a, int rank, int score, Func<UserAccount, Dictionary<short, int>> bests, Func<UserAccount, UserAccount.Card> leaderCard, DateTime now)
         {
+            var card = leaderCard(a);
             return new
             {
                 rank,
                 score,
-                a.isSuper,
-                a.isSpecial,
-                emblemGroupCode = -1,
-                user = new { objectID = a.userObjectID, a.nickname, a.profileImage, a.level },
+                isSuper = a.IsSubscribed(UserAccount.Super, now),
+                isSpecial = a.IsSubscribed(UserAccount.Special, now),
+                emblemGroupCode = card == null ? -1 : (int)Missions.FindRow("CardControl.Data", "code", card.code)["groupCode"],
+                user = a.ToUser(card),
                 list = bests(a).OrderByDescending(p => p.Value).Select(p => new { musicID = p.Key, score = p.Value }),
             };
         }
@@ -102,9 +88,9 @@ namespace Server
         /// <summary>
         /// The board: the ranked accounts, then free rows up to Slots.
         /// </summary>
-        static List<object> Board(List<UserAccount> ranked, Func<UserAccount, int> score, Func<UserAccount, Dictionary<short, int>> bests)
+        static List<object> Board(List<UserAccount> ranked, Func<UserAccount, int> score, Func<UserAccount, Dictionary<short, int>> bests, Func<UserAccount, UserAccount.Card> leaderCard, DateTime now)
         {
-            var rows = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)).ToList();
+            var rows = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests, leaderCard, now)).ToList();
             while (rows.Count < Slots)
                 rows.Add(new { rank = rows.Count, score = 0, user = (object)null, list = new object[0] });
             return rows;
@@ -115,18 +101,19 @@ namespace Server
             var me = request.Account;
             var now = request.Server.Now;
             long week = Week(now);
-            Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            Func<UserAccount, int> score = a => a.weekScores.GetValueOrDefault(week);
             Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.weekBests, week);
+            Func<UserAccount, UserAccount.Card> leaderCard = a => a.weekLeaderCards.GetValueOrDefault(week);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => a.leagueClass == me.leagueClass), score);
             return new
             {
                 me.leagueClass,
                 promote = Promote,
                 degrade = Degrade,
-                endTime = Ms(new DateTime(1970, 1, 1).AddDays((week + 1) * 7 - 3)),
-                isReward = me.rewardedWeek < week - 1 && 0 < Score(me.weekScores, week - 1),
-                myRanking = Row(me, ranked.IndexOf(me), score(me), bests),
-                rankings = Board(ranked, score, bests),
+                endTime = GameServer.Ms(new DateTime(1970, 1, 1).AddDays((week + 1) * 7 - 3)),
+                isReward = me.rewardedWeek < week - 1 && 0 < me.weekScores.GetValueOrDefault(week - 1),
+                myRanking = Row(me, ranked.IndexOf(me), score(me), bests, leaderCard, now),
+                rankings = Board(ranked, score, bests, leaderCard, now),
             };
         }
 
@@ -137,20 +124,14 @@ namespace Server
         public static object getWeeklyReward(Request request)
         {
             var me = request.Account;
-            long week = Week(request.Server.Now) - 1;
-            if (week <= me.rewardedWeek)
-                throw new ApiException(HaveReward);
-            if (Score(me.weekScores, week) == 0)
-            {
-                // Only the week just ended can be claimed.
-                if (me.weekScores.Any(p => me.rewardedWeek < p.Key && p.Key < week && 0 < p.Value))
-                    throw new ApiException(RewardPeriodOver);
-                throw new ApiException(NotRewardTiming);
-            }
+            var now = request.Server.Now;
+            long week = Week(now) - 1;
+            CheckReward(me.weekScores, week, me.rewardedWeek);
 
             short cls = me.leagueClass;
-            Func<UserAccount, int> score = a => Score(a.weekScores, week);
+            Func<UserAccount, int> score = a => a.weekScores.GetValueOrDefault(week);
             Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.weekBests, week);
+            Func<UserAccount, UserAccount.Card> leaderCard = a => a.weekLeaderCards.GetValueOrDefault(week);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => ClassOf(a, week) == cls && 0 < score(a)), score);
             int rank = ranked.IndexOf(me);
             short update = cls;
@@ -166,12 +147,29 @@ namespace Server
             me.leagueClass = update;
             return new
             {
-                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)),
-                myRanking = Row(me, rank, score(me), bests),
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests, leaderCard, now)),
+                myRanking = Row(me, rank, score(me), bests, leaderCard, now),
                 leagueClass = cls,
                 updateClass = update,
                 provides,
             };
+        }
+
+        /// <summary>
+        /// Refuses the reward of the period (a week or a day number) when it was taken, or when the
+        /// account has no score in it: -9002 when an earlier period not rewarded has one (only the
+        /// period just ended can be claimed), else -9001.
+        /// </summary>
+        static void CheckReward(Dictionary<long, int> scores, long period, long rewarded)
+        {
+            if (period <= rewarded)
+                throw new ApiException(HaveReward);
+            if (scores.GetValueOrDefault(period) == 0)
+            {
+                if (scores.Any(p => rewarded < p.Key && p.Key < period && 0 < p.Value))
+                    throw new ApiException(RewardPeriodOver);
+                throw new ApiException(NotRewardTiming);
+            }
         }
 
         public static object getDailyRank(Request request)
@@ -179,15 +177,16 @@ namespace Server
             var me = request.Account;
             var now = request.Server.Now;
             long day = Day(now);
-            Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            Func<UserAccount, int> score = a => a.dayScores.GetValueOrDefault(day);
             Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.dayBests, day);
+            Func<UserAccount, UserAccount.Card> leaderCard = a => a.dayLeaderCards.GetValueOrDefault(day);
             var ranked = Rank(request.Server.Accounts.Values, score);
             return new
             {
-                endTime = Ms(now.Date.AddDays(1)),
-                isReward = me.rewardedDay < day - 1 && 0 < Score(me.dayScores, day - 1),
-                myRanking = Row(me, ranked.IndexOf(me), score(me), bests),
-                rankings = Board(ranked, score, bests),
+                endTime = GameServer.Ms(now.Date.AddDays(1)),
+                isReward = me.rewardedDay < day - 1 && 0 < me.dayScores.GetValueOrDefault(day - 1),
+                myRanking = Row(me, ranked.IndexOf(me), score(me), bests, leaderCard, now),
+                rankings = Board(ranked, score, bests, leaderCard, now),
             };
         }
 
@@ -197,18 +196,13 @@ namespace Server
         public static object getDailyReward(Request request)
         {
             var me = request.Account;
-            long day = Day(request.Server.Now) - 1;
-            if (day <= me.rewardedDay)
-                throw new ApiException(HaveReward);
-            if (Score(me.dayScores, day) == 0)
-            {
-                if (me.dayScores.Any(p => me.rewardedDay < p.Key && p.Key < day && 0 < p.Value))
-                    throw new ApiException(RewardPeriodOver);
-                throw new ApiException(NotRewardTiming);
-            }
+            var now = request.Server.Now;
+            long day = Day(now) - 1;
+            CheckReward(me.dayScores, day, me.rewardedDay);
 
-            Func<UserAccount, int> score = a => Score(a.dayScores, day);
+            Func<UserAccount, int> score = a => a.dayScores.GetValueOrDefault(day);
             Func<UserAccount, Dictionary<short, int>> bests = a => Bests(a.dayBests, day);
+            Func<UserAccount, UserAccount.Card> leaderCard = a => a.dayLeaderCards.GetValueOrDefault(day);
             var ranked = Rank(request.Server.Accounts.Values.Where(a => 0 < score(a)), score);
             int rank = ranked.IndexOf(me);
             var provides = DailyRewards.Where(r => (int)r["grade"] == rank)
@@ -216,8 +210,8 @@ namespace Server
             me.rewardedDay = day;
             return new
             {
-                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests)),
-                myRanking = Row(me, rank, score(me), bests),
+                rankingList = ranked.Take(Slots).Select((a, i) => Row(a, i, score(a), bests, leaderCard, now)),
+                myRanking = Row(me, rank, score(me), bests, leaderCard, now),
                 provides,
             };
         }

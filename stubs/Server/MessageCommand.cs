@@ -21,7 +21,7 @@ namespace Server
         public static object getList(Request request)
         {
             var a = request.Account;
-            long now = new DateTimeOffset(request.Server.Now).ToUnixTimeMilliseconds();
+            long now = GameServer.Ms(request.Server.Now);
             foreach (var m in a.messages.Where(m => m.objectID == 0))
             {
                 m.objectID = ++lastObjectID;
@@ -36,7 +36,7 @@ namespace Server
         public static object receive(Request request)
         {
             var a = request.Account;
-            long now = new DateTimeOffset(request.Server.Now).ToUnixTimeMilliseconds();
+            long now = GameServer.Ms(request.Server.Now);
             var m = a.messages.FirstOrDefault(x => x.objectID == request.Param<long>("objectID") && now < x.expireAt);
             if (m == null)
                 throw new ApiException(NotExistMessage);

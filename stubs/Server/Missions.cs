@@ -3,7 +3,6 @@
 // requests that do what a mission asks.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -49,7 +48,7 @@ namespace Server
         /// </summary>
         internal static JArray Table(string name)
         {
-            return JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", name + ".json")));
+            return GameServer.ReadData<JArray>(name, "Tables");
         }
 
         /// <summary>
@@ -73,7 +72,7 @@ namespace Server
         {
             if (account.missions.Count == 0 || !IsToday(account.missions[0].createdAt, now))
             {
-                long createdAt = new DateTimeOffset(now).ToUnixTimeMilliseconds();
+                long createdAt = GameServer.Ms(now);
                 account.missions = Table("MissionDailyData").Where(row => account.level <= (int)row["levelBelow"]).Select(row => new Status
                 {
                     missionID = (short)row["code"],

@@ -1,8 +1,6 @@
 // Stand-in game server: the Music commands.
-using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 
 namespace Server
 {
@@ -15,18 +13,18 @@ namespace Server
         public static object getMusicList(Request request)
         {
             var a = request.Account;
-            var table = JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", "MusicControl.Data.json")));
-            var locked = table.Where(row => (int)row["musicType"] != 0 && !a.unlockedMusics.Contains((short)row["code"])).Select(row => (short)row["code"]);
+            var locked = Missions.Table("MusicControl.Data").Where(a.IsLocked).Select(row => (short)row["code"]);
             return new { records = a.musicRecords, lockedMusics = locked };
         }
 
         /// <summary>
-        /// The first of the song's ranking: the best score of the song over every account; null
-        /// when no account has a record of it.
+        /// The first of the song's ranking: the best score of the song over every account, with the
+        /// account's leader card of the week; null when no account has a record of it.
         /// </summary>
         public static object getWorldRanker(Request request)
         {
             var me = request.Account;
+            var now = request.Server.Now;
             short code = request.Param<short>("musicCode");
             var best = request.Server.Accounts.Values
                 .Select(a => new { a, record = a.musicRecords.FirstOrDefault(r => r.musicCode == code) })
@@ -40,8 +38,8 @@ namespace Server
                 rank = 0,
                 best.record.score,
                 isMe = best.a == me,
-                best.a.isSuper,
-                user = new { objectID = best.a.userObjectID, best.a.nickname, best.a.profileImage, best.a.level },
+                isSuper = best.a.IsSubscribed(UserAccount.Super, now),
+                user = best.a.ToUser(best.a.weekLeaderCards.GetValueOrDefault(LeagueCommand.Week(now))),
             };
         }
     }

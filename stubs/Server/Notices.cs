@@ -3,8 +3,6 @@
 // 2 upgrade [nickname, card, grade].
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.WebSockets;
 using System.Text;
@@ -68,12 +66,12 @@ namespace Server
         /// </summary>
         public void Acquire(UserAccount account, int card)
         {
-            var row = Table("CardControl.Data").First(c => (int)c["code"] == card);
+            var row = Missions.FindRow("CardControl.Data", "code", card);
             int grade = (int)row["grade"];
             if (grade < AnnouncedGrade)
                 return;
-            var theme = Table("ThemeData").First(t => (int)t["code"] == (int)row["themeCode"]);
-            var locale = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", "locale.json")));
+            var theme = Missions.FindRow("ThemeData", "code", (int)row["themeCode"]);
+            var locale = GameServer.ReadData<JObject>("locale", "Tables");
             Push(3, account.nickname, card, grade, (string)locale[(string)theme["localeName"]]);
         }
 
@@ -93,11 +91,6 @@ namespace Server
         {
             if (grade >= AnnouncedGrade)
                 Push(2, account.nickname, card, grade);
-        }
-
-        static JArray Table(string name)
-        {
-            return JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Tables", name + ".json")));
         }
 
         void Push(int type, params object[] values)

@@ -63,19 +63,14 @@ namespace Server
             {
                 e.index,
                 e.titleDesc,
-                startTime = Ms(e.startTime),
-                endTime = Ms(e.endTime),
+                startTime = GameServer.Ms(e.startTime),
+                endTime = GameServer.Ms(e.endTime),
                 e.targetText,
                 e.isDaily,
                 value = e.counts == "level" ? a.level : Missions.Today(a, now).Count(m => m.isTakeReward),
-                refreshTime = e.isDaily ? Ms(now.Date.AddDays(1)) : 0,
+                refreshTime = e.isDaily ? GameServer.Ms(now.Date.AddDays(1)) : 0,
                 e.steps,
             }).ToList();
-        }
-
-        static long Ms(DateTime local)
-        {
-            return new DateTimeOffset(local).ToUnixTimeMilliseconds();
         }
     }
 }

@@ -12,11 +12,10 @@ namespace Server
         const int Diamond = 0;
         const int RhythmPoint = 1;
         const int Headphone = 2;
-        // ... of the cards and the card slots.
+        // ... of the cards.
         const int CardPackNormal = 3;
         const int CardPackPremium = 4;
         const int CardPackSpecial = 7;
-        const int CardInventoryExpand = 8;
 
         // The game's IconType numbers.
         const int NormalIcon = 0;
@@ -27,8 +26,8 @@ namespace Server
 
         /// <summary>
         /// iconType 0 (NORMAL) or 2 (CARD_PACK) names the item by its ItemCategory in icon: an item
-        /// of the wallet, card slots, or a card pack of `quantity` cards drawn by the grade weights
-        /// of its card store rows; iconType 1 (CARD) gives `quantity` of the card whose code is
+        /// of the wallet, or a card pack of `quantity` cards drawn by the grade weights of its card
+        /// store rows; iconType 1 (CARD) gives `quantity` of the card whose code is
         /// icon, answered as a special card pack. The cards come in the context.
         /// </summary>
         public static object Give(UserAccount account, int iconType, int icon, int quantity, string tag)
@@ -56,10 +55,6 @@ namespace Server
                 case CardPackNormal:
                 case CardPackPremium:
                     context = new JArray(Enumerable.Range(0, quantity).Select(i => JObject.FromObject(account.AddCard(Draw(icon)))));
-                    break;
-                case CardInventoryExpand:
-                    account.cardInvenExpandCount += quantity;
-                    account.cardInvenMaxCount += quantity;
                     break;
                 default:
                     throw new NotSupportedException("reward item " + icon);

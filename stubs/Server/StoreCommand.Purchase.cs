@@ -64,7 +64,7 @@ namespace Server
         }
 
         /// <summary>
-        /// The force clear of the channel for a song (code) at a difficulty.
+        /// The force clear of the channel for a song (code).
         /// </summary>
         public static object buyStageForceClearBegin(Request request)
         {
@@ -111,6 +111,15 @@ namespace Server
         }
 
         /// <summary>
+        /// The codes of the beginner packages the account has not bought yet.
+        /// </summary>
+        internal static List<short> AvailableBeginnerProducts(UserAccount a)
+        {
+            return Missions.Table("BeginnerStoreData").Select(row => (short)row["code"])
+                .Where(code => !a.purchases.Any(p => p.itemCategory == BeginnerPackage && p.code == code && p.status == Completed)).ToList();
+        }
+
+        /// <summary>
         /// Makes a purchase of the product code of the channel (else -6007); answers its id.
         /// </summary>
         static object Begin(Request request, int category, JObject row = null)
@@ -120,7 +129,7 @@ namespace Server
             if (row == null || (int)row["targetChannel"] != request.Param<int>("channel"))
                 throw new ApiException(ItemUpdated);
             var a = request.Account;
-            var purchase = new UserAccount.Purchase { objectID = a.purchases.Count + 1, itemCategory = category, code = code, difficulty = request.Param<short>("difficulty") };
+            var purchase = new UserAccount.Purchase { objectID = a.purchases.Count + 1, itemCategory = category, code = code };
             a.purchases.Add(purchase);
             return purchase.objectID;
         }
@@ -166,7 +175,7 @@ namespace Server
                     var subscription = a.subscribes.FirstOrDefault(s => s.type == type);
                     if (subscription == null)
                         a.subscribes.Add(subscription = new UserAccount.Subscription { type = type });
-                    subscription.expireAt = Math.Max(subscription.expireAt, new DateTimeOffset(now).ToUnixTimeMilliseconds()) + (long)TimeSpan.FromDays((int)row["quantity"]).TotalMilliseconds;
+                    subscription.expireAt = Math.Max(subscription.expireAt, GameServer.Ms(now)) + (long)TimeSpan.FromDays((int)row["quantity"]).TotalMilliseconds;
                     return new List<object> { new { tag = "purchase", item = Subscribe, quantity = (int)row["quantity"] } };
                 default:
                     if (!a.firstPurchases.Any(f => f.itemCategory == purchase.itemCategory && f.storeCode == purchase.code))

@@ -90,7 +90,7 @@ namespace Server
         /// The most cards the account can come to hold: its slots without the ones added, and
         /// every step of the slot table.
         /// </summary>
-        public static int MaxCardInvenCount(UserAccount a)
+        internal static int MaxCardInvenCount(UserAccount a)
         {
             return a.cardInvenMaxCount - a.cardInvenExpandCount + Missions.Table("CardInvenExpandStoreData").Sum(row => (int)row["quantity"] + (int)row["bonusQuantity"]);
         }
@@ -100,7 +100,7 @@ namespace Server
         const int CardPackPremium = 4;
         const int CardPackIcon = 2;
 
-        static void Pay(UserAccount a, bool inDiamonds, int price)
+        internal static void Pay(UserAccount a, bool inDiamonds, int price)
         {
             if (inDiamonds)
             {

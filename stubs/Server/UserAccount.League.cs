@@ -21,6 +21,12 @@ namespace Server
         public Dictionary<long, Dictionary<short, int>> weekBests = new Dictionary<long, Dictionary<short, int>>();
         public Dictionary<long, Dictionary<short, int>> dayBests = new Dictionary<long, Dictionary<short, int>>();
         /// <summary>
+        /// The leader card by week number and by day number: the card sent with the account's best
+        /// play of the period (none when that play sent none).
+        /// </summary>
+        public Dictionary<long, Card> weekLeaderCards = new Dictionary<long, Card>();
+        public Dictionary<long, Card> dayLeaderCards = new Dictionary<long, Card>();
+        /// <summary>
         /// The last week whose reward was taken, and the class the account played it in.
         /// </summary>
         public long rewardedWeek;

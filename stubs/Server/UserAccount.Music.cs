@@ -1,5 +1,6 @@
 // Stand-in game server: the songs of an account, as the Music commands keep them.
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace Server
 {
@@ -15,7 +16,6 @@ namespace Server
             public int score;
             public long recordTime;
             public int[] grades = { -1, -1, -1 };
-            public int gemStat;
         }
 
         /// <summary>
@@ -24,5 +24,14 @@ namespace Server
         public List<short> unlockedMusics = new List<short>();
 
         public List<MusicRecord> musicRecords = new List<MusicRecord>();
+
+        /// <summary>
+        /// Whether the song of that row of the game's song table is locked for the account: of a
+        /// locked type (not FREE, 0) and not unlocked.
+        /// </summary>
+        public bool IsLocked(JToken row)
+        {
+            return (int)row["musicType"] != 0 && !unlockedMusics.Contains((short)row["code"]);
+        }
     }
 }

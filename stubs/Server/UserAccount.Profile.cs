@@ -22,8 +22,15 @@ namespace Server
         /// The last tutorial step done; -1 before the first.
         /// </summary>
         public short tutorialStep;
-        public bool isSuper;
-        public bool isSpecial;
+
+        /// <summary>
+        /// The account as other players see it (the game's User), with the leader card of the
+        /// period the answer is about; null for none.
+        /// </summary>
+        public object ToUser(Card leaderCard)
+        {
+            return new { objectID = userObjectID, nickname, profileImage, level, leaderCard };
+        }
 
         /// <summary>
         /// A new account: the state of Data/newAccount.json.

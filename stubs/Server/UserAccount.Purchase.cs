@@ -9,15 +9,14 @@ namespace Server
 
         /// <summary>
         /// An in-app purchase begun by the game: the product (the game's ItemCategory and store
-        /// code; for a force clear the song and the difficulty), whether the store took the
-        /// payment, and its status as the game's PurchaseStatus (BEGIN 0 until a check settles it).
+        /// code; for a force clear the song), whether the store took the payment, and its status
+        /// as the game's PurchaseStatus (BEGIN 0 until a check settles it).
         /// </summary>
         public class Purchase
         {
             public long objectID;
             public int itemCategory;
             public short code;
-            public short difficulty;
             public bool paid;
             public int status;
         }

@@ -79,6 +79,7 @@ namespace Game.Tests
             var server = TestServer.Start();
             server.Accounts[100001].weekScores[LeagueCommand.Week(server.Now)] = 300;
             server.Accounts[100001].weekBests[LeagueCommand.Week(server.Now)] = new Dictionary<short, int> { { 53, 200 }, { 51, 100 } };
+            server.Accounts[100001].weekLeaderCards[LeagueCommand.Week(server.Now)] = new UserAccount.Card { objectID = 1, code = 1101, level = 1 };
             TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
 
             Assert.False(OnScreen("Popup_"));
@@ -88,6 +89,7 @@ namespace Game.Tests
             Assert.True(OnScreen("Popup_Info/UserName: Player"));
             Assert.True(OnScreen("TopWeeklyRank/Slots/0/MusicName: Neon Run"));
             Assert.True(OnScreen("TopWeeklyRank/Slots/1/Score: 100"));
+            Assert.True(OnScreen("Popup_Info/LeaderCardName: Mira"));
             Assert.Empty(Host.Errors);
             server.Stop();
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
@@ -117,7 +118,8 @@ namespace Game.Tests
 
         /// <summary>
         /// A stored record above the play's score: no new-record popup and the record stays; the
-        /// player already first of the week passes nobody, so Next goes straight to the songs.
+        /// player already first of the week passes nobody, so Next goes straight to the songs. The
+        /// week's leader card, of a better play, stays the player's.
         /// </summary>
         [Fact]
         public void NoNewRecordBelowTheStoredOneAndNoPassingWithoutARise()
@@ -125,11 +127,15 @@ namespace Game.Tests
             GameServer server = TestServer.Start();
             try
             {
+                long week = LeagueCommand.Week(server.Now);
                 UserAccount account = TestGame.StartToLobbyAfterTutorial(server, a =>
                 {
                     TestGame.SkipDailyPopups();
                     a.musicRecords.Add(new UserAccount.MusicRecord { musicCode = 51, score = 60000, grades = new[] { -1, -1, 8 } });
-                    a.weekScores[LeagueCommand.Week(server.Now)] = 60000;
+                    a.weekScores[week] = 60000;
+                    a.weekBests[week] = new Dictionary<short, int> { { 51, 60000 } };
+                    a.cards.Add(new UserAccount.Card { objectID = 1, code = 1201, level = 1 });
+                    a.weekLeaderCards[week] = a.cards[0];
                 });
                 TestGame.PlaySong(51, Difficult.HARD, true);
                 Host.Settle(5f);
@@ -141,6 +147,11 @@ namespace Game.Tests
                 Host.Tap("BtnNext");
                 Host.Settle(1f);
                 Assert.Equal(SceneControl.SCENE_TYPE.SelectMusic, SceneControl.SceneId);
+                Host.Back();
+                Host.Settle(1f);
+                Host.Tap("WeeklyRank/WorldRankingObjects/5");
+                Host.Settle(0.5f);
+                Assert.Contains(Popups + "Popup_Info/LeaderCardName: Nova", Host.Screen());
                 Assert.Empty(Host.Errors);
             }
             finally

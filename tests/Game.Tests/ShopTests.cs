@@ -49,6 +49,8 @@ namespace Game.Tests
                 Assert.True(0 < catalogues[tab]);
                 Assert.Equal(catalogues[tab], Shown(tab));
             }
+            // The beginner package, not bought yet, takes taps.
+            Assert.True(GameObject.Find("Popup_Shop/DraggablePanel/Menus/7/ItemBase/Items").transform.GetChild(0).GetComponent<Collider>().enabled);
             Assert.Empty(Host.Errors);
             server.Stop();
         }

@@ -9,7 +9,7 @@ namespace com.quaretra.superstar.client.command
     public static class Account
     {
         /// <summary>
-        /// Makes a guest account; answers its userObjectID, accountCode and password.
+        /// Makes a guest account; answers its accountCode and password.
         /// </summary>
         public static Client.NetworkHandler createGuest(Action<Client.NetworkHandler, AccountInfo> callback)
         {

@@ -60,11 +60,12 @@ namespace com.quaretra.superstar.client.command
 
         /// <summary>
         /// Sends a cleared stage: the total score, the stars, the experience and the rhythm points
-        /// earned; answers the rewards given.
+        /// earned, and the object id of the play's leader card (0 for none); answers the rewards
+        /// given.
         /// </summary>
-        public static Client.NetworkHandler completeStage(Action<Client.NetworkHandler, List<RecentProvide>> callback, short musicCode, Difficult difficult, int score, int starCount, int exp, int gameMoney)
+        public static Client.NetworkHandler completeStage(Action<Client.NetworkHandler, List<RecentProvide>> callback, short musicCode, Difficult difficult, int score, int starCount, int exp, int gameMoney, long leaderCardObjectID)
         {
-            return Client.instance.send("Game/completeStage", new { musicCode, difficult, score, starCount, exp, gameMoney }, handle => callback(handle, handle.result<List<RecentProvide>>()));
+            return Client.instance.send("Game/completeStage", new { musicCode, difficult, score, starCount, exp, gameMoney, leaderCardObjectID }, handle => callback(handle, handle.result<List<RecentProvide>>()));
         }
 
         /// <summary>

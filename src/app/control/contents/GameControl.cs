@@ -384,7 +384,7 @@ namespace com.quaretra.superstar.app.control.contents
                     TutorialControl.NextState(TutorialControl.StoreByResult);
                 }
                 callback(COMPLETESTAGE_RESULT.Ok, ProvideControl.CreateList(provides));
-            }, SelectedMusicCode, difficult, result.TotalScore, result.StarCount, result.AddExpTotal, result.GameMoney);
+            }, SelectedMusicCode, difficult, result.TotalScore, result.StarCount, result.AddExpTotal, result.GameMoney, result.LeaderCard?.Raw.objectID ?? 0);
         }
     }
 }

@@ -128,12 +128,39 @@ namespace com.quaretra.superstar.app.control.contents
 
         private static CardItem Add(Card card)
         {
+            CardItem cardItem = ToCardItem(card);
+            CardMap[card.objectID] = cardItem;
+            return cardItem;
+        }
+
+        /// <summary>
+        /// The item of a server's card, outside the inventory.
+        /// </summary>
+        private static CardItem ToCardItem(Card card)
+        {
             CardItem cardItem = new CardItem();
             cardItem.Card = CardControl.Find(card.code);
             cardItem.Raw = card;
             Refresh(cardItem);
-            CardMap[card.objectID] = cardItem;
             return cardItem;
+        }
+
+        /// <summary>
+        /// The leader card of a ranking row: the player's own item when the row is the player's
+        /// and the card is still held, else an item made from the server's card; null for none.
+        /// </summary>
+        public static CardItem ToLeaderCardItem(Card leaderCard, bool isMe)
+        {
+            if (leaderCard == null)
+            {
+                return null;
+            }
+            CardItem cardItem;
+            if (isMe && CardMap.TryGetValue(leaderCard.objectID, out cardItem))
+            {
+                return cardItem;
+            }
+            return ToCardItem(leaderCard);
         }
 
         /// <summary>
@@ -327,16 +354,13 @@ namespace com.quaretra.superstar.app.control.contents
         /// </summary>
         public static CardItem ToIntensified(CardItem cardItem, int materialCount)
         {
-            CardItem intensified = new CardItem();
-            intensified.Card = cardItem.Card;
-            intensified.Raw = new Card() { objectID = cardItem.Raw.objectID, code = cardItem.Raw.code, grade = cardItem.Grade, level = cardItem.Level + materialCount };
+            Card raw = new Card() { objectID = cardItem.Raw.objectID, code = cardItem.Raw.code, grade = cardItem.Grade, level = cardItem.Level + materialCount };
             if (cardItem.Level == Storage<short, CardGradeData>.Find((short)cardItem.Grade).maxLevel)
             {
-                intensified.Raw.grade++;
-                intensified.Raw.level = 1;
+                raw.grade++;
+                raw.level = 1;
             }
-            Refresh(intensified);
-            return intensified;
+            return ToCardItem(raw);
         }
 
         /// <summary>

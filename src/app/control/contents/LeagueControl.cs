@@ -58,6 +58,7 @@ namespace com.quaretra.superstar.app.control.contents
                 IsSuper = info.isSuper;
                 IsSpecial = info.isSpecial;
                 EmblemGroupCode = info.emblemGroupCode;
+                CardItem = InventoryControl.ToLeaderCardItem(User?.leaderCard, IsMe);
                 List = info.list.ConvertAll(record => new Record { MusicID = record.musicID, Score = record.score });
                 TopRecord = (0 < List.Count) ? List[0] : null;
             }

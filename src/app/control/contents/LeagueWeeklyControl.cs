@@ -36,6 +36,7 @@ namespace com.quaretra.superstar.app.control.contents
                 Name = info.user.nickname;
                 ProfileArtistCode = info.user.profileImage;
                 EmblemGroupCode = info.emblemGroupCode;
+                CardItem = InventoryControl.ToLeaderCardItem(info.user.leaderCard, IsMe);
             }
 
             /// <summary>

@@ -1,16 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using Newtonsoft.Json;
-using UnityEngine;
 using com.quaretra.superstar.client.command;
 using com.quaretra.superstar.client.model.account;
 
 namespace com.quaretra.superstar.app.control.contents
 {
     /// <summary>
-    /// The world ranking of each music, cached on the device.
+    /// The world ranking of each music, cached while the game runs.
     /// </summary>
     public static class MusicRankingControl
     {
@@ -58,17 +55,14 @@ namespace com.quaretra.superstar.app.control.contents
             }
 
             /// <summary>
-            /// Writes the ranking to the device cache, then calls done.
+            /// Calls done on the next frame, unless the signal is canceled by then; the ranking
+            /// stays in the cache, which Get reads.
             /// </summary>
             public void SaveCacheAsync(CancellableSignal signal, Action done)
             {
                 CoroutineTaskManager.AddTask(SaveCache(signal, done));
             }
 
-            /// <summary>
-            /// On the next frame, unless canceled: the rankings cached go to the device file, with
-            /// this one.
-            /// </summary>
             private static IEnumerator SaveCache(CancellableSignal signal, Action done)
             {
                 yield return null;
@@ -76,7 +70,6 @@ namespace com.quaretra.superstar.app.control.contents
                 {
                     yield break;
                 }
-                File.WriteAllText(Path.Combine(Application.persistentDataPath, CacheFileName), JsonConvert.SerializeObject(Cache));
                 done();
             }
         }
@@ -84,8 +77,6 @@ namespace com.quaretra.superstar.app.control.contents
         public static bool IsOpened { get; private set; }
 
         private static Dictionary<short, Data> Cache;
-
-        private const string CacheFileName = "music_ranking.json";
 
         /// <summary>
         /// Starts with no ranking loaded.
@@ -108,7 +99,7 @@ namespace com.quaretra.superstar.app.control.contents
 
         /// <summary>
         /// The cached ranking of the music; the server's, cached then, when none is cached or force
-        /// is set; null when the server could not be reached.
+        /// is set; an empty one, not cached, when the server could not be reached.
         /// </summary>
         public static void LoadRankData(short musicCode, bool force, Action<Data> callback)
         {
@@ -120,15 +111,15 @@ namespace com.quaretra.superstar.app.control.contents
             }
             Music.getWorldRanker((handle, ranker) =>
             {
+                Data data = new Data();
                 if (!handle.isSucceed)
                 {
-                    callback(null);
+                    callback(data);
                     return;
                 }
-                Data data = new Data();
                 if (ranker != null)
                 {
-                    data.WorldRanker = new Ranking { Rank = ranker.rank, Score = ranker.score, IsMe = ranker.isMe, IsSuper = ranker.isSuper, Name = ranker.user.nickname, ProfileArtistCode = ranker.user.profileImage };
+                    data.WorldRanker = new Ranking { Rank = ranker.rank, Score = ranker.score, IsMe = ranker.isMe, IsSuper = ranker.isSuper, Name = ranker.user.nickname, ProfileArtistCode = ranker.user.profileImage, CardItem = InventoryControl.ToLeaderCardItem(ranker.user.leaderCard, ranker.isMe) };
                 }
                 Cache[musicCode] = data;
                 callback(data);

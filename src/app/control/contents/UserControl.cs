@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using com.quaretra.superstar.app.control.based;
 using com.quaretra.superstar.client.command;
@@ -207,7 +208,7 @@ namespace com.quaretra.superstar.app.control.contents
         /// <summary>
         /// Codes of the beginner packages the player may still buy.
         /// </summary>
-        public static Hashtable AvaliableBeginnerProducts { get; private set; } = new Hashtable();
+        public static Hashtable AvaliableBeginnerProducts { get; private set; }
 
         public static Texture2D EmptyFaceTexture { get; private set; }
 
@@ -251,6 +252,7 @@ namespace com.quaretra.superstar.app.control.contents
                     CardInvenExpandCount = profile.cardInvenExpandCount;
                     CardInvenMaxCount = profile.cardInvenMaxCount;
                     MaxCardInvenExpandCount = profile.maxCardInvenExpandCount;
+                    AvaliableBeginnerProducts = new Hashtable(profile.availableBeginnerProducts.ToDictionary(code => code));
                     InventoryControl.Open(profile.cards);
                     ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.User);
                     callback(GET_PROFILE_RESULT.Ok);

@@ -35,5 +35,9 @@ namespace com.quaretra.superstar.client.model.account
         public int cardInvenExpandCount;
         public int cardInvenMaxCount;
         public int maxCardInvenExpandCount;
+        /// <summary>
+        /// Codes of the beginner packages the player has not bought yet.
+        /// </summary>
+        public List<short> availableBeginnerProducts;
     }
 }
