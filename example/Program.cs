@@ -1,6 +1,6 @@
-// The host: loads scene Game, then runs one command a line from stdin (tap <name or path>, back, wait <seconds>, pause,
-// resume, page <message>, screen, quit), lets the game settle and prints the screen. End of input or Application.Quit
-// ends it.
+// The host: loads scene Game, then runs one command a line from stdin (tap <name or path>, type <name or path> <text>,
+// back, wait <seconds>, pause, resume, page <message>, screen, quit), lets the game settle and prints the screen. End of
+// input or Application.Quit ends it.
 using System;
 using System.Globalization;
 using com.quaretra.superstar.app;
@@ -28,6 +28,15 @@ public static class Program
                 if (!Host.Tap(line.Substring(4).Trim()))
                 {
                     Console.WriteLine("nothing to tap: " + line.Substring(4).Trim());
+                }
+            }
+            else if (line.StartsWith("type "))
+            {
+                // type <name or path> <text>: the text is the rest of the line, after one space.
+                string[] parts = line.Substring(5).Trim().Split(new[] { ' ' }, 2);
+                if (!Host.Type(parts[0], parts.Length > 1 ? parts[1] : ""))
+                {
+                    Console.WriteLine("no field to type in: " + parts[0]);
                 }
             }
             else if (line == "back")

@@ -1,5 +1,5 @@
-// The host's entry points into the engine stand-in (not Unity API): load the first scene, run frames, tap, back, pause,
-// and read the screen. It also holds the engine's world: the behaviours, coroutines, pending loads, destroys and requests.
+// The host's entry points into the engine stand-in (not Unity API): load the first scene, run frames, tap, type, back,
+// pause, and read the screen. It also holds the engine's world: the behaviours, coroutines, pending loads, destroys and requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -225,12 +225,18 @@ namespace UnityEngine
 
         public static GameObject Find(string nameOrPath)
         {
+            return Find(nameOrPath, Tappable);
+        }
+
+        // The first shown object so named that fits.
+        private static GameObject Find(string nameOrPath, Func<GameObject, bool> fits)
+        {
             string[] names = nameOrPath.Split('/');
             foreach (GameObject root in GameObject.roots.ToArray())
             {
                 foreach (GameObject go in ShownTree(root))
                 {
-                    if (Named(go, names) && Tappable(go))
+                    if (Named(go, names) && fits(go))
                     {
                         return go;
                     }
@@ -286,6 +292,18 @@ namespace UnityEngine
                 return false;
             }
             Tap(go);
+            return true;
+        }
+
+        // Puts the text into the shown field so named, as the keyboard would; false when there is none.
+        public static bool Type(string nameOrPath, string text)
+        {
+            GameObject go = Find(nameOrPath, g => g.GetComponent<UIInput>() != null);
+            if (go == null)
+            {
+                return false;
+            }
+            go.GetComponent<UIInput>().text = text;
             return true;
         }
 

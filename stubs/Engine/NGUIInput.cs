@@ -1,5 +1,6 @@
 // Stand-in for NGUI's input parts (UICamera, UIButtonMessage, UIButtonColor, UICheckbox, UIInput): what a tap reaches.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -128,6 +129,24 @@ public class UICheckbox : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    // The text typed in; a test sets it, as the keyboard would.
-    public string text { get; set; } = "";
+    private string mText = "";
+    // What the label under the field shows while it is empty.
+    private string defaultText;
+
+    // The text typed in; the host's type command or a test sets it, as the keyboard would, and the label under the
+    // field shows it.
+    public string text
+    {
+        get { return mText; }
+        set
+        {
+            mText = value ?? "";
+            UILabel label = gameObject.GetComponentsInChildren<UILabel>().FirstOrDefault();
+            if (label != null)
+            {
+                defaultText = defaultText ?? label.text;
+                label.text = mText == "" ? defaultText : mText;
+            }
+        }
+    }
 }

@@ -9,7 +9,8 @@ namespace Server
     public static partial class AccountCommand
     {
         /// <summary>
-        /// Makes a guest account; answers the code and password the client logs in with.
+        /// Makes a guest account for the device id it is sent; answers the code and password the client
+        /// logs in with.
         /// </summary>
         public static object createGuest(Request request)
         {
@@ -19,6 +20,7 @@ namespace Server
             account.userObjectID = id;
             account.accountCode = "SS" + id;
             account.password = NewSecret();
+            account.deviceId = request.Param<string>("deviceId");
             accounts.Add(id, account);
             return new { account.accountCode, account.password };
         }

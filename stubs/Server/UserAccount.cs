@@ -8,5 +8,7 @@ namespace Server
         public string email;
         public string password;
         public string accessToken;
+        // The device the guest account was made for.
+        public string deviceId;
     }
 }

@@ -38,7 +38,7 @@ namespace Game.Tests
             Tap("Popup_Fandom_Artist/BtnOk");
             Assert.True(OnScreen("FandomList/1/Name: Starlight Garden"));
             Assert.True(OnScreen("FandomList/2/Master: SoraKeeper"));
-            Host.Find("Popup_Fandom_First/NameInput").GetComponent<UIInput>().text = "Mira Forever";
+            Assert.True(Host.Type("Popup_Fandom_First/NameInput", "Mira Forever"));
             Tap("Popup_Fandom_First/BtnCreate");
 
             Assert.Equal(account.userObjectID, account.fandomId);

@@ -151,6 +151,38 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The slowest music sync (4) delays the chart by a fifth of a second: a tap that late is
+        /// on time, where with the default sync (0) it is not.
+        /// </summary>
+        [Fact]
+        public void NoteSyncDelaysTheChart()
+        {
+            GameServer server = TestServer.Start();
+            try
+            {
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                Setting.NoteSync = 4;
+                var view = TestGame.StartSong(51, Difficult.NORMAL);
+                var notes = IngameLoadingScene.Datas.Chart.notes;
+                Host.Wait(notes[0].time + 0.2f);
+                Host.Tap(view.Lanes[notes[0].lane]);
+                Assert.Equal(new[] { 0, 0, 0, 1 }, view.JudgementCount);
+
+                Setting.NoteSync = 0;
+                Host.Wait(notes[1].time - notes[0].time);
+                Host.Tap(view.Lanes[notes[1].lane]);
+                Host.Wait(0.1f);
+                Assert.Equal(1, view.JudgementCount[3]);
+                Assert.Equal(2, view.JudgementCount.Sum());
+                Assert.Empty(Host.Errors);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        /// <summary>
         /// The judgement windows, on each side of each boundary: a tap within 0.05 s of its note
         /// is S-Perfect, within 0.1 s Perfect, within 0.2 s Good; farther it is not judged and the
         /// note is missed. The calibration moves the taps off the notes.

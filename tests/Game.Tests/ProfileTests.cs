@@ -15,10 +15,9 @@ namespace Game.Tests
             return Host.Screen().Any(line => line.Contains(text));
         }
 
-        // The player's typing: the host has no keyboard.
         private static void Type(string input, string text)
         {
-            Host.Find(input).GetComponent<UIInput>().text = text;
+            Assert.True(Host.Type(input, text), input);
         }
 
         private static void Tap(string name)

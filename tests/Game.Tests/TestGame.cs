@@ -38,15 +38,15 @@ namespace Game.Tests
             _ = typeof(Startup).Assembly;
             // As in a new process: no control of the last run is open. ViewControl.Open would close
             // it itself, and with it the new run's panels. An open NetworkControl would check the
-            // time sync of the last run's login against the new run's clock.
+            // time sync of the last run's login against the new run's clock. Nor is the device id read.
             ViewControl.Close();
             NetworkControl.Close();
             WWWFile.StopTasks();
             foreach (var (type, name) in new[] { (typeof(LoadingIndicator), "IsShown"), (typeof(LoadingIndicator), "IsShownTwo"),
-                (typeof(LoadingIndicator), "IsLocked"), (typeof(Wait), "LockCount"), (typeof(Fade), "IsActive_") })
+                (typeof(LoadingIndicator), "IsLocked"), (typeof(Wait), "LockCount"), (typeof(Fade), "IsActive_"), (typeof(Setting), "UUID_") })
             {
                 FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
-                field.SetValue(null, Activator.CreateInstance(field.FieldType));
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
             }
             dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataFolder);

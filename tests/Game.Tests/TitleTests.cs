@@ -1,4 +1,5 @@
 using System.Linq;
+using com.quaretra.superstar.app;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
 using Server;
@@ -46,12 +47,17 @@ namespace Game.Tests
             server.Stop();
         }
 
+        /// <summary>
+        /// The guest made from the title is the device's: the server keeps the id that the device
+        /// still has after a restart.
+        /// </summary>
         [Fact]
         public void ReturningPlayerLogsInByItself()
         {
             var server = TestServer.Start();
             string dataFolder = TestGame.StartToLobby();
             int accounts = server.Accounts.Count;
+            string deviceId = server.Accounts.Values.Single(a => a.accountCode == LoginControl.AccountCode).deviceId;
 
             TestGame.Start(dataFolder);
             Host.Settle(5f);
@@ -59,6 +65,8 @@ namespace Game.Tests
             Assert.True(OnScreen("TextTouch/Label"));
             Assert.True(LoginControl.IsLogined);
             Assert.Equal(accounts, server.Accounts.Count);
+            Assert.False(string.IsNullOrEmpty(deviceId));
+            Assert.Equal(deviceId, Setting.GetUniqueID());
             Assert.Empty(Host.Errors);
             server.Stop();
         }
@@ -73,8 +81,8 @@ namespace Game.Tests
 
             Assert.True(Host.Tap("BtnLogin"));
             Host.Settle(0.5f);
-            Host.Find("Popup_Info_Login/EmailInput").GetComponent<UIInput>().text = "player@example.com";
-            Host.Find("Popup_Info_Login/PasswordInput").GetComponent<UIInput>().text = "star1234";
+            Assert.True(Host.Type("Popup_Info_Login/EmailInput", "player@example.com"));
+            Assert.True(Host.Type("Popup_Info_Login/PasswordInput", "star1234"));
             Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
             Host.Settle(0.5f);
             Assert.True(Host.Tap("Popup_Notice_1Btn/BtnOk"));
@@ -97,8 +105,8 @@ namespace Game.Tests
 
             Assert.True(Host.Tap("BtnLogin"));
             Host.Settle(0.5f);
-            Host.Find("Popup_Info_Login/EmailInput").GetComponent<UIInput>().text = "player@example.com";
-            Host.Find("Popup_Info_Login/PasswordInput").GetComponent<UIInput>().text = "wrong";
+            Assert.True(Host.Type("Popup_Info_Login/EmailInput", "player@example.com"));
+            Assert.True(Host.Type("Popup_Info_Login/PasswordInput", "wrong"));
             Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
             Host.Settle(0.5f);
 

@@ -103,7 +103,7 @@ namespace com.quaretra.superstar.app.control
         }
 
         /// <summary>
-        /// Makes a guest account on the server and logs in with it.
+        /// Makes a guest account for this device on the server and logs in with it.
         /// </summary>
         public static void CreateGuest(Action<LOGIN_RESULT> callback)
         {
@@ -117,7 +117,7 @@ namespace com.quaretra.superstar.app.control
                 {
                     callback(LOGIN_RESULT.Except);
                 }
-            });
+            }, Setting.UUID);
         }
 
         /// <summary>

@@ -211,6 +211,14 @@ namespace com.quaretra.superstar.app.scene
         {
             SoundFx.Play(AssetControl.SOUND_DECIDE);
             MainView.HideTitleMenu();
+            CreateGuest();
+        }
+
+        /// <summary>
+        /// A guest account of this device, which the device then logs in with by itself.
+        /// </summary>
+        private void CreateGuest()
+        {
             SetState(STATE.Wait);
             LoadingIndicator.Active();
             LoginControl.CreateGuest((result) =>
@@ -240,7 +248,8 @@ namespace com.quaretra.superstar.app.scene
         }
 
         /// <summary>
-        /// The channel's own sign-in; the account it signs in is the one LoginAuto logs in with.
+        /// The channel's own sign-in. Its player plays a guest account of this device, made at the
+        /// sign-in; the title comes to the sign-in only when the device keeps no account.
         /// </summary>
         private void OnKameleon5DSYLogin()
         {
@@ -251,7 +260,7 @@ namespace com.quaretra.superstar.app.scene
             {
                 if (signedIn)
                 {
-                    SetStateLogin();
+                    CreateGuest();
                 }
                 else
                 {

@@ -9,11 +9,11 @@ namespace com.quaretra.superstar.client.command
     public static class Account
     {
         /// <summary>
-        /// Makes a guest account; answers its accountCode and password.
+        /// Makes a guest account for the device id; answers its accountCode and password.
         /// </summary>
-        public static Client.NetworkHandler createGuest(Action<Client.NetworkHandler, AccountInfo> callback)
+        public static Client.NetworkHandler createGuest(Action<Client.NetworkHandler, AccountInfo> callback, string deviceId)
         {
-            return Client.instance.send("Account/createGuest", null, handle => callback(handle, handle.result<AccountInfo>()));
+            return Client.instance.send("Account/createGuest", new { deviceId }, handle => callback(handle, handle.result<AccountInfo>()));
         }
 
         /// <summary>

@@ -29,7 +29,8 @@ namespace com.quaretra.superstar.app.control.external
 
 		/// <summary>
 		/// Reads what the device's SDK offers: an operator edition plays as a guest only, and a
-		/// channel brings its own account; with neither the game's own accounts are used.
+		/// channel brings its own account, with the logout or account switch that it offers; with
+		/// neither the game's own accounts are used.
 		/// </summary>
 		public static void Open()
 		{
@@ -37,6 +38,8 @@ namespace com.quaretra.superstar.app.control.external
 			IsOperator = sdkplugin.PluginBridge.isOpe();
 			UseGuestOnly = IsOperator;
 			UseChannel = !string.IsNullOrEmpty(Channel);
+			IsChannelLogout = UseChannel && sdkplugin.PluginUser.getInstance().isSupportFunction("logout");
+			IsChannelSwitchAccount = UseChannel && sdkplugin.PluginUser.getInstance().isSupportFunction("accountSwitch");
 		}
 
 		public static void Close()
@@ -47,11 +50,17 @@ namespace com.quaretra.superstar.app.control.external
 
 		/// <summary>
 		/// Returns true when the SDK handles the exit itself. Only a channel SDK has an exit dialog
-		/// of its own; on a device without a channel the game asks with its own popup.
+		/// of its own, whose yes quits the game; on a device without a channel the game asks with
+		/// its own popup.
 		/// </summary>
 		public static bool DoExit()
 		{
-			return !string.IsNullOrEmpty(sdkplugin.PluginUser.getInstance().getChannelId());
+			if (string.IsNullOrEmpty(sdkplugin.PluginUser.getInstance().getChannelId()))
+			{
+				return false;
+			}
+			sdkplugin.PluginUser.getInstance().exit(SystemControl.Quit);
+			return true;
 		}
 
 		/// <summary>

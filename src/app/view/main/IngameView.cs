@@ -70,6 +70,13 @@ namespace com.quaretra.superstar.app.view.main
 		private const float PerfectWindow = 0.1f;
 		private const float GoodWindow = 0.2f;
 
+		// The profile's music sync delays the chart against the music by a quarter of CALI_MAX
+		// a step, on top of the calibration: its slowest step (4) is the most the range allows.
+		private static float NoteSyncDelay
+		{
+			get { return Setting.NoteSync * Setting.CALI_MAX / 4f; }
+		}
+
 		// What a note judged SPerfect scores for each member, before the judgement's weight.
 		private const float NoteScore = 1000f;
 
@@ -155,7 +162,7 @@ namespace com.quaretra.superstar.app.view.main
 		private int[] cardScores;
 		private int combo;
 		private int life;
-		// The sync play's taps: how late each came (early is negative).
+		// The sync play's taps: how late each came past the music sync (early is negative).
 		private readonly List<float> tapOffsets = new List<float>();
 
 		private bool isPlaying;
@@ -268,7 +275,7 @@ namespace com.quaretra.superstar.app.view.main
 				return;
 			}
 			playTime = Time.time - startTime;
-			float chartTime = playTime - Setting.Calibration;
+			float chartTime = playTime - NoteSyncDelay - Setting.Calibration;
 
 			for (int i = 0; i < chart.notes.Length; i++) {
 				IngameChart.Note note = chart.notes[i];
@@ -316,7 +323,7 @@ namespace com.quaretra.superstar.app.view.main
 				return;
 			}
 			int lane = Array.IndexOf(Lanes, go);
-			float chartTime = playTime - Setting.Calibration;
+			float chartTime = playTime - NoteSyncDelay - Setting.Calibration;
 			int nearest = -1;
 			for (int i = 0; i < chart.notes.Length; i++) {
 				if (!headDone[i] && chart.notes[i].lane == lane && (nearest < 0 || Math.Abs(chartTime - chart.notes[i].time) < Math.Abs(chartTime - chart.notes[nearest].time))) {
@@ -333,7 +340,7 @@ namespace com.quaretra.superstar.app.view.main
 			}
 
 			headDone[nearest] = true;
-			tapOffsets.Add(playTime - note.time);
+			tapOffsets.Add(playTime - NoteSyncDelay - note.time);
 			Judge((distance <= SPerfectWindow) ? 3 : (distance <= PerfectWindow) ? 2 : 1, note);
 			switch (note.gem) {
 			case 0:
@@ -363,7 +370,7 @@ namespace com.quaretra.superstar.app.view.main
 			if (!isPlaying || isPaused || holding[lane] < 0) {
 				return;
 			}
-			EndLong(lane, chart.notes[holding[lane]].end - GoodWindow <= playTime - Setting.Calibration);
+			EndLong(lane, chart.notes[holding[lane]].end - GoodWindow <= playTime - NoteSyncDelay - Setting.Calibration);
 		}
 
 		/// <summary>
