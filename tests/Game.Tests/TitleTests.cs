@@ -71,20 +71,25 @@ namespace Game.Tests
             server.Stop();
         }
 
+        // A new device agrees to the terms and logs in with the seeded account's e-mail and this password.
+        private static void LogInFromTheTitle(string password)
+        {
+            TestGame.Start();
+            Host.Tap("BtnCheck");
+            Host.Tap("AgreeCommonBtn");
+            Assert.True(Host.Tap("BtnLogin"));
+            Host.Settle(0.5f);
+            Assert.True(Host.Type("Popup_Info_Login/EmailInput", "player@example.com"));
+            Assert.True(Host.Type("Popup_Info_Login/PasswordInput", password));
+            Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
+            Host.Settle(0.5f);
+        }
+
         [Fact]
         public void LoginPopupLogsInWithEmailAndRestartsTheTitle()
         {
             var server = TestServer.Start();
-            TestGame.Start();
-            Host.Tap("BtnCheck");
-            Host.Tap("AgreeCommonBtn");
-
-            Assert.True(Host.Tap("BtnLogin"));
-            Host.Settle(0.5f);
-            Assert.True(Host.Type("Popup_Info_Login/EmailInput", "player@example.com"));
-            Assert.True(Host.Type("Popup_Info_Login/PasswordInput", "star1234"));
-            Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
-            Host.Settle(0.5f);
+            LogInFromTheTitle("star1234");
             Assert.True(Host.Tap("Popup_Notice_1Btn/BtnOk"));
             Host.Settle(5f);
 
@@ -99,16 +104,7 @@ namespace Game.Tests
         public void LoginPopupWithAWrongPasswordGivesTheLoginFailedPopup()
         {
             var server = TestServer.Start();
-            TestGame.Start();
-            Host.Tap("BtnCheck");
-            Host.Tap("AgreeCommonBtn");
-
-            Assert.True(Host.Tap("BtnLogin"));
-            Host.Settle(0.5f);
-            Assert.True(Host.Type("Popup_Info_Login/EmailInput", "player@example.com"));
-            Assert.True(Host.Type("Popup_Info_Login/PasswordInput", "wrong"));
-            Assert.True(Host.Tap("Popup_Info_Login/BtnLogin"));
-            Host.Settle(0.5f);
+            LogInFromTheTitle("wrong");
 
             Assert.True(OnScreen("Popup_Notice_1Btn/MessageBase/Message: " + LocaleControl.GetString(LocaleCode._110303001)));
             Assert.True(OnScreen("Popup_Info_Login"));
