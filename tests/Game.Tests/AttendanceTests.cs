@@ -12,10 +12,10 @@ namespace Game.Tests
     {
         // On 11 July 2026 (the 1st is a Wednesday, so day d is cell d + 2) today gives 2 diamonds;
         // with days 9 and 10 attended, today's claim makes a streak of 3 (500 rhythm points).
-        static Server.UserAccount EnterLobby(Server.GameServer server, int diamond)
+        static void EnterLobby(Server.GameServer server, int diamond)
         {
             server.ClockOffset = new DateTime(2026, 7, 11, 12, 0, 0) - DateTime.Now;
-            return TestGame.StartToLobbyAfterTutorial(server, a =>
+            TestGame.StartToLobbyAfterTutorial(server, a =>
             {
                 a.attendance.Add(new DateTime(2026, 7, 9));
                 a.attendance.Add(new DateTime(2026, 7, 10));
@@ -38,7 +38,7 @@ namespace Game.Tests
         public void ClaimingTodayGivesItsRewardAndTheStreakReward()
         {
             var server = TestServer.Start();
-            var account = EnterLobby(server, 50);
+            EnterLobby(server, 50);
             var popup = (AttendancePopup)Popup.Get("Popup_Attendance");
             Assert.True(popup.FocusBox.gameObject.activeSelf);
             Assert.True(popup.CalendarObjects[13].ButtonReceive.gameObject.activeSelf);
@@ -56,9 +56,8 @@ namespace Game.Tests
             Assert.True(Shows("GoldText: +500"));
             Tap("BtnOk");
 
-            Assert.Equal(52, account.diamond);
-            Assert.Equal(10500, account.rhythmPoint);
             Assert.Equal(52, UserControl.Diamond);
+            Assert.Equal(10500, UserControl.RhythmPoint);
             Assert.True(popup.CalendarObjects[13].CheckBox.gameObject.activeSelf);
             Assert.Equal(3f / 31, popup.ConsGauge.fillAmount, 3);
             Tap("Popup_Attendance/BtnOk");
@@ -71,7 +70,7 @@ namespace Game.Tests
         public void FillingAMissedDaySpendsDiamonds()
         {
             var server = TestServer.Start();
-            var account = EnterLobby(server, 50);
+            EnterLobby(server, 50);
 
             Tap("7/ButtonReceive");
             Assert.True(Shows("BtnUseCostLabel: 10"));
@@ -80,8 +79,7 @@ namespace Game.Tests
             Tap("BtnOk");
             Tap("MsgBoxButton");
 
-            Assert.Contains(new DateTime(2026, 7, 5), account.attendance);
-            Assert.Equal(40, account.diamond);
+            Assert.True(((AttendancePopup)Popup.Get("Popup_Attendance")).CalendarObjects[7].CheckBox.gameObject.activeSelf);
             Assert.Equal(40, UserControl.Diamond);
             Assert.Empty(Host.Errors);
             server.Stop();
@@ -91,16 +89,15 @@ namespace Game.Tests
         public void FillingAMissedDayNeedsEnoughDiamonds()
         {
             var server = TestServer.Start();
-            var account = EnterLobby(server, 5);
+            EnterLobby(server, 5);
 
             Tap("7/ButtonReceive");
             Tap("BtnUseBase");
             Assert.True(Shows("Not enough diamonds."));
             Tap("BtnOk");
 
-            Assert.DoesNotContain(new DateTime(2026, 7, 5), account.attendance);
-            Assert.Equal(5, account.diamond);
-            Assert.NotNull(Popup.Get("Popup_Attendance"));
+            Assert.False(((AttendancePopup)Popup.Get("Popup_Attendance")).CalendarObjects[7].CheckBox.gameObject.activeSelf);
+            Assert.Equal(5, UserControl.Diamond);
             Assert.Empty(Host.Errors);
             server.Stop();
         }

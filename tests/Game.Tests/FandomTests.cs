@@ -1,5 +1,6 @@
 using System.Linq;
 using com.quaretra.superstar.app.control;
+using com.quaretra.superstar.app.popup;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -45,7 +46,7 @@ namespace Game.Tests
             Assert.True(OnScreen("Popup_Fandom/NameLabel: Mira Forever"));
             Assert.True(OnScreen("Popup_Fandom/GroupLabel: Starlight"));
             Assert.True(OnScreen("Popup_Fandom/MasterLabel: MiraFan"));
-            Assert.Null(Host.Find("Popup_Fandom_First"));
+            Assert.Null(Popup.Get("Popup_Fandom_First"));
             Assert.Empty(Host.Errors);
             server.Stop();
         }

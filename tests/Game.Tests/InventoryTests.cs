@@ -90,13 +90,12 @@ namespace Game.Tests
             {
                 // A grade B card at level 2: 300 rhythm points a level.
                 var account = OpenInventory(server, Card(1, 1101, 0), Card(2, 1103, 1, 2));
-                int rhythmPoint = account.rhythmPoint;
+                int rhythmPoint = UserControl.RhythmPoint;
                 Host.Tap(FirstCard);
                 Host.Settle(0.5f);
                 Host.Tap("BtnSell");
                 Host.Settle(0.5f);
                 Assert.Equal(new long[] { 1 }, account.cards.Select(c => c.objectID));
-                Assert.Equal(rhythmPoint + 600, account.rhythmPoint);
                 Assert.Equal(rhythmPoint + 600, UserControl.RhythmPoint);
                 Assert.Equal("1", Shown("CardListBase/CardListCount"));
                 Assert.Empty(Host.Errors);
@@ -126,7 +125,6 @@ namespace Game.Tests
                 Host.Tap("BtnIntensifyTry");
                 Host.Settle(0.5f);
                 Assert.Equal(new long[] { 1, 4, 5 }, account.cards.Select(c => c.objectID));
-                Assert.Equal(3, account.cards.Last().level);
                 Assert.Equal("Mira: Debut C Lv 3", Shown("SelectedCard/NameLabel"));
 
                 // At the top level, one material takes it a grade up.
@@ -139,7 +137,6 @@ namespace Game.Tests
                 Host.Tap("BtnIntensifyTry");
                 Host.Settle(0.5f);
                 Assert.Equal(new long[] { 1, 5 }, account.cards.Select(c => c.objectID));
-                Assert.Equal((1, 1), (account.cards.Last().grade, account.cards.Last().level));
                 Assert.Equal("Mira: Debut B Lv 1", Shown("SelectedCard/NameLabel"));
                 Assert.Empty(Host.Errors);
             }

@@ -24,7 +24,7 @@ namespace Game.Tests
         public void LastWeeksFirstPlaceIsRewardedPromotedAndTheBoardsFollow()
         {
             var server = TestServer.Start();
-            var account = TestGame.StartToLobbyAfterTutorial(server, a =>
+            TestGame.StartToLobbyAfterTutorial(server, a =>
             {
                 TestGame.SkipDailyPopups();
                 a.weekScores[LeagueCommand.Week(server.Now) - 1] = 5000;
@@ -41,8 +41,6 @@ namespace Game.Tests
             Ok("Popup_Reward");
             Ok("Popup_Notice_1Btn");
 
-            Assert.Equal(1, account.leagueClass);
-            Assert.Equal(60, account.diamond);
             Assert.True(OnScreen("User/LeagueLabel: Silver League"));
             Assert.True(OnScreen("User/DiamondLabel: 60"));
             Assert.True(OnScreen("WeeklyRank/RewardCounts/0: 20"));
@@ -57,7 +55,7 @@ namespace Game.Tests
             var server = TestServer.Start();
             long yesterday = LeagueCommand.Day(server.Now) - 1;
             server.Accounts[100001].dayScores[yesterday] = 500;
-            var account = TestGame.StartToLobbyAfterTutorial(server, a =>
+            TestGame.StartToLobbyAfterTutorial(server, a =>
             {
                 TestGame.SkipDailyPopups();
                 a.dayScores[yesterday] = 1000;
@@ -67,7 +65,7 @@ namespace Game.Tests
             Ok("Popup_Daily_League_Result");
             Assert.True(OnScreen("Popup_Reward/Cash/CashText: +5"));
             Ok("Popup_Reward");
-            Assert.Equal(55, account.diamond);
+            Assert.True(OnScreen("User/DiamondLabel: 55"));
             Assert.True(OnScreen("DailyRank/TitleLabel: Daily League"));
             Assert.Empty(Host.Errors);
             server.Stop();

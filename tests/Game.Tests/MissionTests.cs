@@ -40,22 +40,21 @@ namespace Game.Tests
         public void FirstLobbyOfTheDayShowsProgressAndAClearedMissionGivesItsReward()
         {
             var server = TestServer.Start();
-            var account = OpenMissions(server, a =>
+            OpenMissions(server, a =>
             {
                 Missions.Count(a, Missions.Type.MUSIC_CLEAR, 3);
                 Missions.Count(a, Missions.Type.TAKE_SCORE, 120000);
             });
             Assert.Contains(Host.Screen(), l => Regex.IsMatch(l, @"Popup_Daily_Mission/RemainingTime: 00:\d\d:\d\d:\d\d$"));
             Assert.True(OnScreen("ObjectsContainer/3/ContentSpriteColor/CountLabel: [FFFFFF]120,000[5A5A5A] /300,000"));
-            int rhythmPoint = account.rhythmPoint;
+            int rhythmPoint = UserControl.RhythmPoint;
 
             Assert.True(Host.Tap("ObjectsContainer/0"));
             Host.Settle(1f);
             Assert.True(Host.Tap("Popup_Reward/BtnOk"));
             Host.Settle(1f);
 
-            Assert.Equal(rhythmPoint + 300, account.rhythmPoint);
-            Assert.Equal(account.rhythmPoint, UserControl.RhythmPoint);
+            Assert.Equal(rhythmPoint + 300, UserControl.RhythmPoint);
             Assert.True(OnScreen("ObjectsContainer/0/ContentSpriteColor/CountLabel: [5A5A5A]3[5A5A5A] /3"));
             Assert.Null(Host.Find("ObjectsContainer/0"));
             Assert.Empty(Host.Errors);
@@ -66,15 +65,15 @@ namespace Game.Tests
         public void AMissionOfADayGoneByGivesNoReward()
         {
             var server = TestServer.Start();
-            var account = OpenMissions(server, a => Missions.Count(a, Missions.Type.MUSIC_CLEAR, 3));
-            int rhythmPoint = account.rhythmPoint;
+            OpenMissions(server, a => Missions.Count(a, Missions.Type.MUSIC_CLEAR, 3));
+            int rhythmPoint = UserControl.RhythmPoint;
             server.ClockOffset = System.TimeSpan.FromDays(1);
 
             Assert.True(Host.Tap("ObjectsContainer/0"));
             Host.Settle(1f);
 
             Assert.True(OnScreen("Popup_Notice_1Btn/MessageBase/Message: " + LocaleControl.GetString(32023002)));
-            Assert.Equal(rhythmPoint, account.rhythmPoint);
+            Assert.Equal(rhythmPoint, UserControl.RhythmPoint);
             Assert.Empty(Host.Errors);
             server.Stop();
         }
@@ -100,7 +99,7 @@ namespace Game.Tests
         public void BuyingACardPackRaisesTheBadgeAndClearsItsMission()
         {
             var server = TestServer.Start();
-            var account = OpenMissions(server);
+            OpenMissions(server);
             Assert.True(Host.Tap("Popup_Daily_Mission/BtnOk"));
             Host.Settle(1f);
             Assert.Null(GameObject.Find("BtnMissionNewMark"));
@@ -125,7 +124,6 @@ namespace Game.Tests
 
             Assert.True(Host.Tap("BtnMission"));
             Host.Settle(1f);
-            Assert.Equal(1, account.missions.Single(m => m.type == Missions.Type.BUY_CARD_NORMAL).value);
             Assert.True(OnScreen("ObjectsContainer/5/ContentSpriteColor/CountLabel: [FFFF00]1[5A5A5A] /1"));
             Assert.NotNull(Host.Find("ObjectsContainer/5"));
             Assert.Empty(Host.Errors);

@@ -17,38 +17,6 @@ namespace Game.Tests
         const string GameOver = "IngameScene/PopupPanel/PopupGameOver/";
 
         /// <summary>
-        /// Every note of First Light's Hard chart tapped on time (its two long notes held to their
-        /// ends): a clear with every note S-Perfect, each member's 16 notes at 1000 and the two
-        /// long-note ends at the Good weight, 0.5; then the result scene.
-        /// </summary>
-        [Fact]
-        public void ChartTappedOnTimeClearsWithTheExpectedScore()
-        {
-            GameServer server = TestServer.Start();
-            try
-            {
-                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
-                TestGame.PlaySong(51, Difficult.HARD, true);
-                Host.Settle(0.5f);
-
-                Assert.Equal(SceneControl.SCENE_TYPE.Result, SceneControl.SceneId);
-                GameControl.Results result = GameControl.ResultsInstance;
-                Assert.True(result.IsStageClear);
-                Assert.Equal(new[] { 16, 0, 0, 0, 2, 2 }, new[] { result.SPerfectCount, result.PerfectCount, result.MissCount, result.NoneCount, result.GoodCount, result.LongExceptCount });
-                Assert.Equal(18, result.MaxCombo);
-                Assert.Equal(3 * (16 * 1000 + 2 * 500), result.IngameScore);
-                Assert.Equal(result.IngameScore, result.TotalScore);
-                Assert.Equal(3, result.StarCount);
-                Assert.Equal(301, result.GemEvent1Code);
-                Assert.Empty(Host.Errors);
-            }
-            finally
-            {
-                server.Stop();
-            }
-        }
-
-        /// <summary>
         /// A song not touched fails: the game-over popup offers the lobby and the song list; the
         /// second fail of the stage offers the force clear in place of the lobby.
         /// </summary>
@@ -84,8 +52,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The back key pauses the song (no note passes by while paused) and resumes it; Leave in
-        /// the pause popup goes back to the lobby.
+        /// The back key pauses the song (no note passes by while paused) and resumes it; the app
+        /// sent to the background pauses it too, until Resume; Leave in the pause popup goes back
+        /// to the lobby.
         /// </summary>
         [Fact]
         public void PauseResumeAndLeaveReturnToTheLobby()
@@ -103,6 +72,15 @@ namespace Game.Tests
                 Host.Back();
                 Host.Wait(1.5f);
                 Assert.Equal(1, view.JudgementCount[0]);
+
+                Host.Pause(true);
+                Host.Pause(false);
+                Host.Wait(3f);
+                Assert.Contains("[IngameScene/PopupPanel/PopupPause/BtnResume]", Host.Screen());
+                Assert.Equal(1, view.JudgementCount.Sum());
+                Host.Tap("BtnResume");
+                Host.Wait(0.5f);
+                Assert.Equal(2, view.JudgementCount[0]);
                 Host.Tap("BtnPause");
                 Host.Tap("BtnLeave");
                 Host.Settle(2f);

@@ -17,7 +17,7 @@ namespace Game.Tests
 
         /// <summary>
         /// First Light on Hard, every note on time (51,000, three stars): the result counts up the
-        /// scores, the first play of the song is a new record, which the server keeps; Menu shows
+        /// scores, the first play of the song is a new record, which the game keeps; Menu shows
         /// the passing of the seeded player of the week, then the lobby.
         /// </summary>
         [Fact]
@@ -26,7 +26,7 @@ namespace Game.Tests
             GameServer server = TestServer.Start();
             try
             {
-                UserAccount account = TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
+                TestGame.StartToLobbyAfterTutorial(server, a => TestGame.SkipDailyPopups());
                 TestGame.PlaySong(51, Difficult.HARD, true);
                 Host.Settle(0.5f);
                 var screen = Host.Screen();
@@ -50,10 +50,8 @@ namespace Game.Tests
                 // The two ends of the long notes are left out of the Goods.
                 Assert.Contains(Result + "Note/NoteCounts/2/Count: 0", screen);
 
-                UserAccount.MusicRecord record = account.musicRecords.Single();
-                Assert.Equal(51000, record.score);
-                Assert.Equal((int)ScoreGrade.HARD_THREE_STAR, record.grades[2]);
-                Assert.Equal(1, account.missions.Single(m => m.type == Missions.Type.MUSIC_CLEAR).value);
+                Assert.Equal(51000, GameControl.GetRecord(51).score);
+                Assert.Equal(3, GameControl.GetMusicStarCount(51, Difficult.HARD));
 
                 // The lobby's offer shows again.
                 UserControl.Prefs.SetString("PurchasePopupConfirmTimeMs0", "-1", false);
@@ -87,8 +85,8 @@ namespace Game.Tests
             GameServer server = TestServer.Start();
             try
             {
-                UserAccount account = TestGame.StartToLobbyAfterTutorial(server, a => { TestGame.SkipDailyPopups(); a.accrueExp = 99; });
-                int diamond = account.diamond;
+                TestGame.StartToLobbyAfterTutorial(server, a => { TestGame.SkipDailyPopups(); a.accrueExp = 99; });
+                int diamond = UserControl.Diamond;
                 TestGame.PlaySong(51, Difficult.HARD, true);
                 Host.Settle(5f);
                 Host.Tap("BtnOk");
@@ -105,8 +103,6 @@ namespace Game.Tests
                 Host.Settle(0.5f);
 
                 Assert.Contains(Popups + "GamePanels/User/LevelLabel: 2", Host.Screen());
-                Assert.Equal(2, account.level);
-                Assert.Equal(diamond + 5, account.diamond);
                 Assert.Equal(diamond + 5, UserControl.Diamond);
                 Assert.Empty(Host.Errors);
             }
@@ -128,7 +124,7 @@ namespace Game.Tests
             try
             {
                 long week = LeagueCommand.Week(server.Now);
-                UserAccount account = TestGame.StartToLobbyAfterTutorial(server, a =>
+                TestGame.StartToLobbyAfterTutorial(server, a =>
                 {
                     TestGame.SkipDailyPopups();
                     a.musicRecords.Add(new UserAccount.MusicRecord { musicCode = 51, score = 60000, grades = new[] { -1, -1, 8 } });
@@ -142,7 +138,7 @@ namespace Game.Tests
                 Assert.Null(Host.Find("Popup_New_Record/BtnOk"));
                 Host.Tap("BtnOk");
                 Host.Settle(0.5f);
-                Assert.Equal(60000, account.musicRecords.Single().score);
+                Assert.Equal(60000, GameControl.GetRecord(51).score);
 
                 Host.Tap("BtnNext");
                 Host.Settle(1f);

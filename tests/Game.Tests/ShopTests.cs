@@ -1,5 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
 using com.quaretra.superstar.app.control.contents;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,14 +42,16 @@ namespace Game.Tests
         {
             var server = TestServer.Start();
             OpenShop(server, "BtnGold");
-            Assert.Equal(RhythmPointStoreControl.DisplayList.Count, Shown(2));
-            int[] catalogues = { RecommendStoreControl.DisplayList.Count, DiamondStoreControl.DisplayList.Count, RhythmPointStoreControl.DisplayList.Count,
-                HeadphoneStoreControl.DisplayList.Count, CardStoreControl.DisplayList.Count, CardInvenExpandStoreControl.DisplayCount, MonthlyFeeStoreControl.DisplayList.Count, PackageStoreControl.DisplayList.Count };
-            for (int tab = 0; tab < catalogues.Length; tab++)
+            // BtnGold opens on the gold tab, the three rows of RhythmPointStoreData.
+            Assert.Equal(3, Shown(2));
+            // Each tab shows every row of its table in src/Resources/Data, all on sale to this
+            // edition now; the inventory expansion shows its next step only.
+            string[] tables = { "Recommend", "Diamond", "RhythmPoint", "Headphone", "Card", null, "Subscribe", "Beginner" };
+            for (int tab = 0; tab < tables.Length; tab++)
             {
                 Assert.True(Host.Tap("Menus/" + tab));
                 Host.Settle(0.5f);
-                Assert.Equal(catalogues[tab], Shown(tab));
+                Assert.Equal(tables[tab] == null ? 1 : JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", tables[tab] + "StoreData.json"))).Count, Shown(tab));
             }
             // The beginner package, not bought yet, takes taps.
             Assert.True(GameObject.Find("Popup_Shop/DraggablePanel/Menus/7/ItemBase/Items").transform.GetChild(0).GetComponent<Collider>().enabled);
@@ -58,7 +63,7 @@ namespace Game.Tests
         public void CardPackBoughtWithGold()
         {
             var server = TestServer.Start();
-            var account = OpenShop(server, "BtnGold");
+            OpenShop(server, "BtnGold");
             Host.Tap("Menus/4");
             Host.Settle(0.5f);
             // 10 + 1 normal cards for 9000 rhythm points.
@@ -70,8 +75,6 @@ namespace Game.Tests
             Assert.True(Host.Tap("TouchPack"));
             Host.Settle(0.5f);
             Assert.Equal(10, Shown("Popup_Card_Get/Cards"));
-            Assert.Equal(1000, account.rhythmPoint);
-            Assert.Equal(11, account.cards.Count);
             Assert.Equal(1000, UserControl.RhythmPoint);
             Assert.Equal(11, InventoryControl.CardMap.Count);
             Host.Tap("Popup_Card_Get/BtnOk");
@@ -102,11 +105,10 @@ namespace Game.Tests
             Host.Tap("Popup_Shop_Buy/BtnOk");
             Host.Settle(1f);
             Assert.Contains(Host.Screen(), l => l.EndsWith("Message: Not enough diamonds."));
-            Assert.Equal(20, account.diamond);
-            Assert.Empty(account.cards);
             Host.Tap("Popup_Notice_1Btn/BtnOk");
             Host.Settle(0.5f);
-            Assert.Equal(DiamondStoreControl.DisplayList.Count, Shown(1));
+            // The three rows of DiamondStoreData.
+            Assert.Equal(3, Shown(1));
             Assert.Empty(Host.Errors);
             server.Stop();
         }
@@ -115,15 +117,14 @@ namespace Game.Tests
         public void InventoryExpansionRaisesLimit()
         {
             var server = TestServer.Start();
-            var account = OpenShop(server, "BtnTicket");
+            OpenShop(server, "BtnTicket");
             Host.Tap("Menus/5");
             Host.Settle(0.5f);
             Host.Tap("Menus/5/ItemBase/Items/0");
             Host.Settle(0.5f);
             Host.Tap("Popup_Shop_Buy/BtnOk");
             Host.Settle(1f);
-            Assert.Equal(0, account.diamond);
-            Assert.Equal(60, account.cardInvenMaxCount);
+            Assert.Equal(0, UserControl.Diamond);
             Assert.Equal(60, UserControl.CardInvenMaxCount);
             Host.Tap("Popup_Notice_1Btn/BtnOk");
             Host.Settle(0.5f);

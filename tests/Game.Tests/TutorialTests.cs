@@ -40,8 +40,11 @@ namespace Game.Tests
                 Host.Settle(0.5f);
                 Assert.True(Host.Tap("MessageList/1/BtnReceive"));
                 Host.Settle(0.5f);
-                // No gold popup in the tutorial: the mail list is shown again at once.
-                Assert.DoesNotContain(Host.Screen(), line => line.EndsWith("Title: Starter gold"));
+                // No gold popup in the tutorial: the mail list is shown again at once, without the gold.
+                var screen = Host.Screen();
+                Assert.DoesNotContain(screen, line => line.Contains("Popup_Reward"));
+                Assert.Contains(screen, line => line.Contains("Popup_Message_List"));
+                Assert.DoesNotContain(screen, line => line.EndsWith("Title: Starter gold"));
                 Assert.Equal(19000, UserControl.RhythmPoint);
                 Assert.Equal(2, account.tutorialStep);
                 Assert.Empty(Host.Errors);

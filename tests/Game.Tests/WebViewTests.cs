@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using com.quaretra.superstar.app.control;
 using Server;
@@ -29,8 +30,18 @@ namespace Game.Tests
                 Assert.True(OnScreen("WebViewBar/Base/CenterLabel: Weekend Event"));
                 Assert.True(BgmPlayer.GetAt(0).IsPaused);
 
-                // Without the key the page's encrypted message is refused; the game goes on.
+                // Without the key the page's encrypted message is refused with a warning: no
+                // scene is loaded and no popup opens.
+                SceneControl.SCENE_TYPE scene = SceneControl.SceneId;
+                var log = new StringWriter();
+                TextWriter stderr = Console.Error;
+                Console.SetError(log);
                 WebViewObject.SendFromPage(Uri.EscapeDataString("bm90IGEga2V5"));
+                Host.Settle(0.5f);
+                Console.SetError(stderr);
+                Assert.Contains("Warning: CallFromJS Fail", log.ToString());
+                Assert.Equal(scene, SceneControl.SceneId);
+                Assert.False(OnScreen("Popup_"));
                 Assert.True(Host.Tap("WebViewBar/Base/BtnClose"));
                 Host.Settle(0.5f);
                 Assert.False(OnScreen("WebViewBar"));
