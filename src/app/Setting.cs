@@ -71,7 +71,7 @@ namespace com.quaretra.superstar.app
                                 Application.systemLanguage,
                                 Application.platform,
                                 String.Format("{0:X}", Convert.ToInt32(centuryBegin)),
-                                String.Format("{0:X}", Convert.ToInt32(Time.time * 1000000.0f)),
+                                String.Format("{0:X}", Convert.ToInt64(Time.time * 1000000.0f)),
                                 String.Format("{0:X}", random.Next(1000000000)),
                                 String.Format("{0:X}", random.Next(1000000000)));
                 guid = sb.ToString();

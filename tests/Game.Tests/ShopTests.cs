@@ -44,14 +44,14 @@ namespace Game.Tests
             OpenShop(server, "BtnGold");
             // BtnGold opens on the gold tab, the three rows of RhythmPointStoreData.
             Assert.Equal(3, Shown(2));
-            // Each tab shows every row of its table in src/Resources/Data, all on sale to this
-            // edition now; the inventory expansion shows its next step only.
+            // Each tab shows the rows of its table in src/Resources/Data for channel 0, all on sale
+            // to this edition now; the inventory expansion shows its next step only.
             string[] tables = { "Recommend", "Diamond", "RhythmPoint", "Headphone", "Card", null, "Subscribe", "Beginner" };
             for (int tab = 0; tab < tables.Length; tab++)
             {
                 Assert.True(Host.Tap("Menus/" + tab));
                 Host.Settle(0.5f);
-                Assert.Equal(tables[tab] == null ? 1 : JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", tables[tab] + "StoreData.json"))).Count, Shown(tab));
+                Assert.Equal(tables[tab] == null ? 1 : JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Data", tables[tab] + "StoreData.json"))).Count(row => (int)row["targetChannel"] == 0), Shown(tab));
             }
             // The beginner package, not bought yet, takes taps.
             Assert.True(GameObject.Find("Popup_Shop/DraggablePanel/Menus/7/ItemBase/Items").transform.GetChild(0).GetComponent<Collider>().enabled);

@@ -25,6 +25,8 @@ namespace Game.Tests
 
             Assert.True(Host.Tap("BtnCheck"));
             Assert.True(Host.Tap("AgreeCommonBtn"));
+            // Past 2,147 s of play the device id's microseconds no longer fit an int.
+            Host.Wait(2200f);
             Assert.True(Host.Tap("BtnNewGame"));
             bool gauge = false;
             for (int i = 0; i < 100 && !gauge; i++)

@@ -21,6 +21,7 @@ namespace com.quaretra.superstar.app.control
         {
             NotificationControl.Disconnect();
             Popup.Purge();
+            SceneControl.IsEnableBackButton = true;
             SceneControl.OpenScene(SceneControl.SCENE_TYPE.Title);
         }
     }
