@@ -102,10 +102,18 @@ public class WebSocket
         return messages.TryDequeue(out text) ? text : null;
     }
 
-    // Starts the closing handshake; the background receive ends with the server's answer.
+    // Starts the closing handshake of an open socket; the background receive ends with the server's answer. A
+    // socket that failed or was closed by the server is only released.
     public void Close()
     {
-        socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
+        if (socket != null && socket.State == WebSocketState.Open)
+        {
+            socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
+        }
+        else
+        {
+            socket?.Dispose();
+        }
         connected = false;
     }
 }

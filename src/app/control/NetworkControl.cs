@@ -110,7 +110,7 @@ namespace com.quaretra.superstar.app.control
             //  check server status
             State = STATE.CheckServerStatus;
             // Runs even after a failed URL lookup: endpoint is then "error" or "except", which
-            // counts as checked, and CheckServerStatus turns "error" into SERVER_STATE.Failed.
+            // counts as checked, and CheckServerStatus turns either into SERVER_STATE.Failed.
             CheckServerStatus();
             while (true)
             {
@@ -297,8 +297,8 @@ namespace com.quaretra.superstar.app.control
                     }
                     else
                     {
-                        // "error" is the value CheckServerStatus tests to report Failed without
-                        // contacting the server.
+                        // "error", like "except", is a value CheckServerStatus tests to report
+                        // Failed without contacting the server.
                         Client.endpoint = "error";
                         ServerUrlCheckError = ret.Value.Error;
                         ServerUrlCheckExcept = ret.Value.Except;
@@ -338,7 +338,7 @@ namespace com.quaretra.superstar.app.control
 
         static void CheckServerStatus()
         {
-            if (Client.endpoint == "error")
+            if (Client.endpoint == "error" || Client.endpoint == "except")
             {
                 ServerState = SERVER_STATE.Failed;
                 ServerStateErrHttpStatus = "vc not found";

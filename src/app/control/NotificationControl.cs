@@ -298,9 +298,9 @@ namespace com.quaretra.superstar.app.control
             if(Co_ != null) {
                 CoroutineTaskManager.RemoveTask(Co_);
             }
-            // The socket is kept, not closed, when it is no longer connected; Close clears it
-            // afterwards.
-            if (IsConnected) {
+            // A socket that failed or was closed by the server is closed too, so a reconnect
+            // leaves none behind.
+            if (Socket != null) {
                 Socket.Close();
                 Socket = null;
             }

@@ -532,7 +532,8 @@ namespace com.quaretra.superstar.app.control
 			}
 
 			bool isComplete = false;
-			if(AsyncManager != null && AsyncManager.isDone == true)
+			// The load completes with the frame that finds the scene's root object.
+			if(AsyncManager != null && AsyncManager.isDone == true && SceneObject)
 			{
 				isComplete = true;
 				//

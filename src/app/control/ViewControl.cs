@@ -358,7 +358,7 @@ namespace com.quaretra.superstar.app.control
 
             if(user != null)
             {
-                user.UpdateFace(ToProfilePath(UserControl.ProfileArtist.Code));
+                user.UpdateFace(ToProfilePath((UserControl.ProfileArtist != null) ? UserControl.ProfileArtist.Code : (short)-1));
             }
         }
 
@@ -529,7 +529,10 @@ namespace com.quaretra.superstar.app.control
 
             // 씬 설정 이후 
             // 씬에 포함되는 객체기 때문에 씬 오브젝트에 포함되어야 함.
-            SceneControl.SceneInstance.MainViewComponent.AddView("gp", panels); 
+            if (SceneControl.SceneInstance != null)
+            {
+                SceneControl.SceneInstance.MainViewComponent.AddView("gp", panels);
+            }
 
             // FloatBtn 설정
             var capabilities = (SceneControl.SceneInstance != null) ? SceneControl.SceneInstance.Capabilities : null;

@@ -64,7 +64,7 @@ public class AttendanceSystemControl {
 	}
 
     public static AttendanceItem Find(int day) {
-        if (true == IsOpened) {
+        if (true == IsOpened && Map != null) {
             AttendanceItem _item = null;
             if (Map.TryGetValue(day, out _item)) {
                 return _item;

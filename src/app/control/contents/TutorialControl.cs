@@ -194,6 +194,13 @@ namespace com.quaretra.superstar.app.control.contents
 						// IsCompleted stops the chain.
 						TutorialControl.Synchronize();
 					}
+					else
+					{
+						if(callback != null)
+						{
+							callback(TutorialControl.TUTORIAL_RESULT.Except);
+						}
+					}
 				},	(short)nextStep	);
 			}
 			else
