@@ -66,6 +66,31 @@ namespace Game.Tests
             server.Stop();
         }
 
+        // The calendar open at midnight on 31 July: the first tap tells of the new month and brings
+        // August's calendar (the 1st is a Saturday, cell 6), where the 1st is today.
+        [Fact]
+        public void TheMonthChangingWhileOpenRebuildsTheCalendar()
+        {
+            var server = TestServer.Start();
+            server.ClockOffset = new DateTime(2026, 7, 31, 23, 0, 0) - DateTime.Now;
+            var account = TestGame.StartToLobbyAfterTutorial(server);
+            Assert.True(Shows("CalendarToday: Today: 7/31"));
+            // Far from the device's clock, the game takes the server's time again.
+            server.ClockOffset = new DateTime(2026, 8, 1, 0, 0, 10) - DateTime.Now;
+            Host.Settle(30f);
+
+            Tap("6/ButtonReceive");
+            Assert.True(Shows("The month has changed. The calendar will be refreshed."));
+            Tap("BtnOk");
+            Assert.True(Shows("CalendarToday: Today: 8/1"));
+            Assert.True(Shows("CalendarObjects/6/DayLabel: 1"));
+            Tap("6/ButtonReceive");
+            Assert.True(Shows("GoldText: +200"));
+            Assert.Contains(new DateTime(2026, 8, 1), account.attendance);
+            Assert.Empty(Host.Errors);
+            server.Stop();
+        }
+
         [Fact]
         public void FillingAMissedDaySpendsDiamonds()
         {

@@ -187,8 +187,6 @@ namespace com.quaretra.superstar.app.popup
                     BtnCancelBase.gameObject.SetActive(true);   
                     BtnUseLabel.text = LocaleControl.GetString (31024001);
                     BtnCancelLabel.text = LocaleControl.GetString (31024002);
-                    BtnUseLabel.text = "REPLENISH";
-                    BtnCancelLabel.text = "CANCEL";
 
                     BtnUseAnimation.gameObject.SetActive(true);
                     BtnUseAnimation.ForcePlay(true);

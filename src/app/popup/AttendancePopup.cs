@@ -223,9 +223,9 @@ namespace com.quaretra.superstar.app.popup
 		private void OnReceiveDaily(GameObject go)
 		{
 			SoundFx.Play(AssetControl.SOUND_SELECT);
-			// Short-circuit: a day change is reported before a month change. Either one hides this
-			// popup and drops the click.
-			if (this.NoticeDayChanged() || this.NoticeMonthChanged())
+			// Short-circuit: a month change, which changes the day too, is reported before a day
+			// change. Either one hides this popup and drops the click.
+			if (this.NoticeMonthChanged() || this.NoticeDayChanged())
 			{
 				return;
 			}

@@ -918,7 +918,7 @@ namespace com.quaretra.superstar.app.popup
             SoundFx.Play(AssetControl.SOUND_SELECT);
 
             var list = new List<WWWFile.DownloadPath>();
-            AssetControl.AddPathSafe(list, data.ProductImageDownloadPath);
+            AssetControl.AddPathSafe(list, data.ProductSmallImageDownloadPath);
 
             Hide();
 
@@ -1693,6 +1693,7 @@ namespace com.quaretra.superstar.app.popup
                                     OnBuyIAPResult(result, list);
                                     break;
                                 case UserControl.GET_SUBSCRIBE_STATUS_RESULT.Except:
+                                    LoadingIndicator.Complete();
                                     BuyFailedByExcept();
                                     break;
                             }

@@ -221,6 +221,8 @@ namespace com.quaretra.superstar.app.popup
         public UICheckbox[] FrameSetting;
         public UILabel[] FrameSettingText;
         private long StartTimeStampSec;
+        // The trophy base's x offset as the prefab sets it, before UpdateTrophy moves the base.
+        private float? TrophyBaseOffset;
 
         
         private void UpdateUserProfile()
@@ -348,8 +350,9 @@ namespace com.quaretra.superstar.app.popup
             }
 
             LevelText.text = level.ToString();
-            // Example: 150 exp out of 600 needed fills the gauge to 0.25.
-            ExpGauge.Value = (exp / needExp);
+            // Example: 150 exp out of 600 needed fills the gauge to 0.25. With no level data the
+            // gauge is empty.
+            ExpGauge.Value = (0 < needExp) ? (exp / needExp) : 0f;
             if (showExp)
             {
                 ExpText.text = string.Format(com.quaretra.superstar.app.control.LocaleControl.GetString(42013003), exp, needExp);
@@ -578,10 +581,14 @@ namespace com.quaretra.superstar.app.popup
             Class.pivot = UIWidget.Pivot.Left;
 
             Vector2 size = Class.relativeSize;
-            // The trophy's width is taken as its x scale plus the base's current x offset.
+            // The trophy's width is taken as its x scale plus the base's x offset in the prefab.
             // Together with the label width this gives the full width of the pair that is centred
             // below.
-            float trophyTransSize = Trophy.transform.localScale.x+ TrophyBaseTrans.localPosition.x;
+            if (TrophyBaseOffset == null)
+            {
+                TrophyBaseOffset = TrophyBaseTrans.localPosition.x;
+            }
+            float trophyTransSize = Trophy.transform.localScale.x+ TrophyBaseOffset.Value;
             size.x += trophyTransSize;
 
             Vector3 lp = TrophyBaseTrans.localPosition;
@@ -639,17 +646,15 @@ namespace com.quaretra.superstar.app.popup
             {
                 PromotionLayout.gameObject.SetActive(false);
                 // When the promotion block is hidden, the info block moves up by the promotion
-                // height and the background shrinks by the same amount. This keeps the layout
-                // closed up with no gap.
+                // height and the background and its draggable area shrink by the same amount.
+                // This keeps the layout closed up with no gap.
                 Vector3 lp = InfoLayout.transform.localPosition;
                 // Example: an InfoLayoutPos of -300 and a PromotionLayoutSize of 80 place the info
                 // block at -220.
                 lp.y = InfoLayoutPos + PromotionLayoutSize;
                 InfoLayout.transform.localPosition = lp;
 
-                Vector3 myScale = MyBG.transform.localScale;
-                myScale.y = MyBGSize - PromotionLayoutSize;
-                MyBG.transform.localScale = myScale;
+                UpdateMyBgScale(-PromotionLayoutSize);
             }
 
             // All account layouts are hidden before one is chosen. Each Show method activates only

@@ -845,7 +845,7 @@ namespace com.quaretra.superstar.app.scene
 			LeagueWeeklyControl.Ranking curRanking = LeagueWeeklyControl.MyRanking;
 			LeagueWeeklyControl.Ranking upperRanking = null;
 			// 주간 랭킹에서 상승하면.
-			if (curRanking.Rank < PrevRanking.Rank) {
+			if (null != curRanking && null != PrevRanking && curRanking.Rank < PrevRanking.Rank) {
 				// The rival is taken from RankingList at curRanking.Rank + 1. This assumes the
 				// list index lines up with the rank this way.
 				upperRanking = LeagueWeeklyControl.RankingList[(int)curRanking.Rank + 1];

@@ -116,8 +116,9 @@ public class EmblemInfo
         }
 
         var emblemInfos = new LinkedList<EmblemInfo>();
-        // If the load failed, csvBytes stays null because the callback only assigns it on success.
-        using(var reader = new ReadWriteCsv.CsvFileReader(csvBytes.ToStream())) {
+        // If the load failed, csvBytes stays null because the callback only assigns it on success;
+        // the list is then empty.
+        using(var reader = new ReadWriteCsv.CsvFileReader((csvBytes ?? new byte[0]).ToStream())) {
             CsvHeader[0] = reader.ReadLine();
             CsvHeader[1] = reader.ReadLine();
             CsvHeader[2] = reader.ReadLine();
@@ -202,8 +203,9 @@ public class EmblemInfo
     {
         string csvPath = PATH_INSTALL_CSV;
         // The CSV and its version file are rewritten only when the stored version does not match
-        // csvVer; the in-memory list is replaced either way.
+        // csvVer; the in-memory list is replaced either way, also when they can't be written.
         if(!WWWFile.FileExists(csvPath, csvVer)) {
+            bool isWritten = true;
             try {
                 string dirName = System.IO.Path.GetDirectoryName(csvPath);
                 if(!System.IO.Directory.Exists(dirName)) {
@@ -212,7 +214,6 @@ public class EmblemInfo
             }
             catch(Exception e) {
                 Debug.LogWarning(e);
-                yield break;
             }
 
             try {
@@ -244,7 +245,7 @@ public class EmblemInfo
             }
             catch(Exception e) {
                 Debug.LogWarning(e);
-                yield break;
+                isWritten = false;
             }
 
             yield return 0;
@@ -252,10 +253,12 @@ public class EmblemInfo
                 yield break;
             }
 
+            // The version file is written after the CSV, and only when that was written, so a failure
+            // of either leaves the version mismatched and the next call rewrites the CSV.
             try {
-                // The version file is written after the CSV, so a failure here leaves the CSV in
-                // place, and the next call finds the version mismatched and rewrites it.
-                System.IO.File.WriteAllText(WWWFile.MakeVersionPath(csvPath), csvVer);
+                if(isWritten) {
+                    System.IO.File.WriteAllText(WWWFile.MakeVersionPath(csvPath), csvVer);
+                }
             }
             catch(Exception e) {
                 Debug.LogWarning(e);
@@ -298,7 +301,7 @@ public class EmblemInfo
             yield break;
         }
 
-        // The callback runs only when every step finished without cancellation or a write failure.
+        // The callback runs only when every step finished without cancellation.
         if(callback != null) {
             callback();
         }
