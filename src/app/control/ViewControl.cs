@@ -1095,7 +1095,7 @@ namespace com.quaretra.superstar.app.control
 
                 // The score is mapped to an R-card tier. The bar then shows the value within that
                 // tier as a fraction of MaxRCardTierRange.
-                var tier = InventoryControl.ScoreRCard((int)cardItem.Score);
+                var tier = InventoryControl.ScoreRCard(cardItem.Score);
                 var tierValue = InventoryControl.ModRCardTierValue(tier);
                 abilityData.barValue = tierValue / InventoryControl.MaxRCardTierRange;
                 abilityData.scoreColor = InventoryControl.ScoreRCardTier(cardItem.Score);
