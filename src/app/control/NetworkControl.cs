@@ -256,8 +256,7 @@ namespace com.quaretra.superstar.app.control
                     {
                         try
                         {
-                            var json = ret.Value.Ascii;
-                            var serverInfo = JsonConvert.DeserializeObject<ServerInfo>(json);
+                            var serverInfo = JsonConvert.DeserializeObject<ServerInfo>(ret.Value.Ascii);
                             // Both addresses are built by prefixing a scheme to the host strings
                             // from the file, so the file holds them without a scheme.
                             Client.endpoint = new StringBuilder("http://", 128).Append(serverInfo.api).ToString();

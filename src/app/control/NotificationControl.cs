@@ -169,8 +169,7 @@ namespace com.quaretra.superstar.app.control
                     if (card != null)
                     {
                         string notification = null;
-                        bool isSolo = IsSoloArtist(card);
-                        if (isSolo)
+                        if (IsSoloArtist(card))
                         {
                             notification = LocaleControl.GetString(33013003);
                         }
@@ -194,8 +193,7 @@ namespace com.quaretra.superstar.app.control
                     if (card != null)
                     {
                         string notification = null;
-                        bool isSolo = IsSoloArtist(card);
-                        if (isSolo)
+                        if (IsSoloArtist(card))
                         {
                             notification = LocaleControl.GetString(33013004);
                         }
@@ -218,8 +216,7 @@ namespace com.quaretra.superstar.app.control
                     if (card != null)
                     {
                         string notification = null;
-                        bool isSolo = IsSoloArtist(card);
-                        if (isSolo)
+                        if (IsSoloArtist(card))
                         {
                             notification = LocaleControl.GetString(33013006);
                         }

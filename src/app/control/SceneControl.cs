@@ -484,8 +484,7 @@ namespace com.quaretra.superstar.app.control
 					if(SceneObject)
 					{
 						// Cameras inside the loaded scene object are destroyed.
-						Camera[] cameras = SceneObject.GetComponentsInChildren<Camera>();
-						foreach(var one in cameras)
+						foreach(var one in SceneObject.GetComponentsInChildren<Camera>())
 						{
 							if(one && one.gameObject)
 							{

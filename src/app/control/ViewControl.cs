@@ -539,9 +539,8 @@ namespace com.quaretra.superstar.app.control
             // The floating button needs both the scene's "floating-btn" capability and a completed
             // tutorial. In every other case it is cleared.
             bool isFloatingState = capabilities != null && capabilities.ContainsKey("floating-btn");
-            bool isCompleteTutorial = TutorialControl.IsCompleted;
 
-            if (isFloatingState && isCompleteTutorial)
+            if (isFloatingState && TutorialControl.IsCompleted)
             {
                 AnySdkControl.FBtn.Enable(true);
                 AnySdkControl.FBtn.Reset();
@@ -1115,15 +1114,13 @@ namespace com.quaretra.superstar.app.control
                 var groupData = GroupControl.Find(cardItem.Card.GroupCode);
 
                 // Theme values are copied with ToArray, so the view does not hold the live list.
-                var themeData = new CardInfoTheme.Params()
+                return new CardInfoTheme.Params()
                 {
                     memberCount = groupData.MemberCount,
                     themeValues = InventoryControl.ThemeAbilityValues.ToArray(),
                     themeLevel = cardItem.ThemeLevel,
                     isRCard = cardItem.IsRCard
                 };
-
-                return themeData;
             }
 
             return null;
