@@ -62,7 +62,7 @@ namespace com.quaretra.superstar.app
                 System.Random random = new System.Random();
                 // Offsets are counted from 08:00 UTC on 1970-01-01, not from the Unix epoch.
                 DateTime startTime = new DateTime(1970, 1, 1, 8, 0,0,DateTimeKind.Utc);
-                double centuryBegin = (DateTime.UtcNow - startTime).TotalSeconds;
+                double elapsedSeconds = (DateTime.UtcNow - startTime).TotalSeconds;
                 string guid = "";
                 StringBuilder sb = new StringBuilder();
                 // Format: language-platform-seconds-microseconds since start-up-two random values,
@@ -70,7 +70,7 @@ namespace com.quaretra.superstar.app
                 sb.AppendFormat("{0}-{1}-{2}-{3}-{4}-{5}",
                                 Application.systemLanguage,
                                 Application.platform,
-                                String.Format("{0:X}", Convert.ToInt32(centuryBegin)),
+                                String.Format("{0:X}", Convert.ToInt32(elapsedSeconds)),
                                 String.Format("{0:X}", Convert.ToInt64(Time.time * 1000000.0f)),
                                 String.Format("{0:X}", random.Next(1000000000)),
                                 String.Format("{0:X}", random.Next(1000000000)));

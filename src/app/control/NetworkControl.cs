@@ -412,8 +412,8 @@ namespace com.quaretra.superstar.app.control
         {
             if (IsOpened)
             {
-                var lastRate = Mathf.Abs((float)(TimeControl.RealTime - TimeControl.RealTimeBySystem).TotalSeconds);
-                if (TimeSyncCheckRange < lastRate || NeedUpdateTimeControl)
+                var drift = Mathf.Abs((float)(TimeControl.RealTime - TimeControl.RealTimeBySystem).TotalSeconds);
+                if (TimeSyncCheckRange < drift || NeedUpdateTimeControl)
                 {
                     // Only resync when logged in and outside the ingame, ingame-loading and entry
                     // scenes; elsewhere the flag is kept and retried on a later call.
