@@ -5,7 +5,6 @@ using com.quaretra.superstar.client.storage;
 using com.quaretra.superstar.client.model.asset;
 using com.quaretra.superstar.client.model.type;
 using com.quaretra.superstar.app.util;
-using System.Collections.Generic;
 
 namespace com.quaretra.superstar.app.control.contents
 {
