@@ -208,7 +208,7 @@ public class AttendanceSystemControl {
 						UserControl.Diamond -= ReplenishCost;
 
 						// Observers registered for id 503 are told the amount that was spent.
-						ObserverMap.NotifyObservers(503, ReplenishCost);
+						ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, ReplenishCost);
 					}
 				}
 			} else {

@@ -370,10 +370,10 @@ namespace com.quaretra.superstar.app.control.contents
                     return;
                 }
                 // The daily missions of a clear, as the server counted them.
-                ObserverMap.NotifyObservers(601);
-                ObserverMap.NotifyObservers(602 + (int)difficult);
-                ObserverMap.NotifyObservers(605, result.TotalScore);
-                ObserverMap.NotifyObservers(622, result.TotalScore);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.MusicClear);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.MusicEasyClear + (int)difficult);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.TakeScore, result.TotalScore);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.DailyLeagueScore, result.TotalScore);
                 // A song cleared with the card equipped is the tutorial's next step.
                 if (TutorialControl.Step == TutorialStep.BOA_CARD_EQUIP)
                 {

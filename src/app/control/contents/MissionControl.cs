@@ -36,29 +36,29 @@ namespace com.quaretra.superstar.app.control.contents {
 			Map = new Dictionary<short, Data>(5);
 			DisplayList = new FastArray<Data>(5);
 
-			ObserverMap.Regist(504, OnUpdateConsumeRhythmPoint);
-			ObserverMap.Regist(503, OnUpdateConsumeDiamond);
-			ObserverMap.Regist(606, OnUpdateGetCardInNormal);
-			ObserverMap.Regist(607, OnUpdateGetCardInPremium);
-			ObserverMap.Regist(609, OnUpdateGetCardS);
-			ObserverMap.Regist(610, OnUpdateGetCardA);
-			ObserverMap.Regist(611, OnUpdateGetCardB);
-			ObserverMap.Regist(612, OnUpdateGetCardC);
-			ObserverMap.Regist(614, OnUpdateGetFandomPoint);
-			ObserverMap.Regist(615, OnUpdateFandomDonateDiamond);
-			ObserverMap.Regist(616, OnUpdateFandomCheerFlower);
-			ObserverMap.Regist(617, OnUpdateFandomCheerLetter);
-			ObserverMap.Regist(618, OnUpdateFandomCheerHeart);
-			ObserverMap.Regist(601, OnUpdateMusicClear);
-			ObserverMap.Regist(602, OnUpdateMusicEasyClear);
-			ObserverMap.Regist(603, OnUpdateMusicNormalClear);
-			ObserverMap.Regist(604, OnUpdateMusicHardClear);
-			ObserverMap.Regist(605, OnUpdateTakeScore);
-			ObserverMap.Regist(608, OnUpdateTryCardIntensify);
-			ObserverMap.Regist(619, OnUpdateTryCardUpgrade);
-			ObserverMap.Regist(620, OnUpdateBuyItem);
-			ObserverMap.Regist(621, OnUpdateFandomCheer);
-			ObserverMap.Regist(622, OnUpdateDailyLeagueScore);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.EventConsumeRhythmPoint, OnUpdateConsumeRhythmPoint);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.EventConsumeDiamond, OnUpdateConsumeDiamond);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardInNormal, OnUpdateGetCardInNormal);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardInPremium, OnUpdateGetCardInPremium);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardS, OnUpdateGetCardS);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardA, OnUpdateGetCardA);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardB, OnUpdateGetCardB);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetCardC, OnUpdateGetCardC);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.GetFandomPoint, OnUpdateGetFandomPoint);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.FandomDonateDiamond, OnUpdateFandomDonateDiamond);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.FandomCheerFlower, OnUpdateFandomCheerFlower);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.FandomCheerLetter, OnUpdateFandomCheerLetter);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.FandomCheerHeart, OnUpdateFandomCheerHeart);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.MusicClear, OnUpdateMusicClear);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.MusicEasyClear, OnUpdateMusicEasyClear);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.MusicNormalClear, OnUpdateMusicNormalClear);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.MusicHardClear, OnUpdateMusicHardClear);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.TakeScore, OnUpdateTakeScore);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.TryCardIntensify, OnUpdateTryCardIntensify);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.TryCardUpgrade, OnUpdateTryCardUpgrade);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.BuyItem, OnUpdateBuyItem);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.FandomCheer, OnUpdateFandomCheer);
+			ObserverMap.Regist((int)Define.VIEW_EVENT.DailyLeagueScore, OnUpdateDailyLeagueScore);
 		}
 
 		/// <summary>
@@ -102,29 +102,29 @@ namespace com.quaretra.superstar.app.control.contents {
 
 				Map = null;
 				DisplayList = null;
-				ObserverMap.Unregist(504, OnUpdateConsumeRhythmPoint);
-				ObserverMap.Unregist(503, OnUpdateConsumeDiamond);
-				ObserverMap.Unregist(606, OnUpdateGetCardInNormal);
-				ObserverMap.Unregist(607, OnUpdateGetCardInPremium);
-				ObserverMap.Unregist(609, OnUpdateGetCardS);
-				ObserverMap.Unregist(610, OnUpdateGetCardA);
-				ObserverMap.Unregist(611, OnUpdateGetCardB);
-				ObserverMap.Unregist(612, OnUpdateGetCardC);
-				ObserverMap.Unregist(614, OnUpdateGetFandomPoint);
-				ObserverMap.Unregist(615, OnUpdateFandomDonateDiamond);
-				ObserverMap.Unregist(616, OnUpdateFandomCheerFlower);
-				ObserverMap.Unregist(617, OnUpdateFandomCheerLetter);
-				ObserverMap.Unregist(618, OnUpdateFandomCheerHeart);
-				ObserverMap.Unregist(601, OnUpdateMusicClear);
-				ObserverMap.Unregist(602, OnUpdateMusicEasyClear);
-				ObserverMap.Unregist(603, OnUpdateMusicNormalClear);
-				ObserverMap.Unregist(604, OnUpdateMusicHardClear);
-				ObserverMap.Unregist(605, OnUpdateTakeScore);
-				ObserverMap.Unregist(608, OnUpdateTryCardIntensify);
-				ObserverMap.Unregist(619, OnUpdateTryCardUpgrade);
-				ObserverMap.Unregist(620, OnUpdateBuyItem);
-				ObserverMap.Unregist(621, OnUpdateFandomCheer);
-				ObserverMap.Unregist(622, OnUpdateDailyLeagueScore);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.EventConsumeRhythmPoint, OnUpdateConsumeRhythmPoint);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.EventConsumeDiamond, OnUpdateConsumeDiamond);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardInNormal, OnUpdateGetCardInNormal);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardInPremium, OnUpdateGetCardInPremium);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardS, OnUpdateGetCardS);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardA, OnUpdateGetCardA);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardB, OnUpdateGetCardB);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetCardC, OnUpdateGetCardC);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.GetFandomPoint, OnUpdateGetFandomPoint);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.FandomDonateDiamond, OnUpdateFandomDonateDiamond);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.FandomCheerFlower, OnUpdateFandomCheerFlower);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.FandomCheerLetter, OnUpdateFandomCheerLetter);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.FandomCheerHeart, OnUpdateFandomCheerHeart);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.MusicClear, OnUpdateMusicClear);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.MusicEasyClear, OnUpdateMusicEasyClear);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.MusicNormalClear, OnUpdateMusicNormalClear);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.MusicHardClear, OnUpdateMusicHardClear);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.TakeScore, OnUpdateTakeScore);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.TryCardIntensify, OnUpdateTryCardIntensify);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.TryCardUpgrade, OnUpdateTryCardUpgrade);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.BuyItem, OnUpdateBuyItem);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.FandomCheer, OnUpdateFandomCheer);
+				ObserverMap.Unregist((int)Define.VIEW_EVENT.DailyLeagueScore, OnUpdateDailyLeagueScore);
 			}
 		}
 

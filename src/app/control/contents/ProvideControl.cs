@@ -432,7 +432,7 @@ namespace com.quaretra.superstar.app.control.contents {
                     ExtractCardSheet(provide.NormalCardSheet, raw);
                 }
                 //선물 받은 카드뭉치 개수별 업적완료
-                ObserverMap.NotifyObservers(606, data.Quantity);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.GetCardInNormal, data.Quantity);
             }
         }
 
@@ -472,7 +472,7 @@ namespace com.quaretra.superstar.app.control.contents {
                     ExtractCardSheet(provide.PremiumCardSheet, raw);
                 }
                 //선물 받은 카드뭉치 개수별 업적완료
-                ObserverMap.NotifyObservers(607, data.Quantity);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.GetCardInPremium, data.Quantity);
             }
         }
 
