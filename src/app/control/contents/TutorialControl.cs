@@ -145,11 +145,11 @@ namespace com.quaretra.superstar.app.control.contents
 								ProvideControl.Clear();
 								ProvideControl.AddRewards(list);
 
-								string message = LocaleControl.GetString(		60201001	);
-								string icon = LocaleControl.GetString(			60202001	);
+								string icon = LocaleControl.GetString(		60201001	);
+								string title = LocaleControl.GetString(			60202001	);
 								string btn = LocaleControl.GetString(			60204001	);
 								
-								ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, message, icon, btn));
+								ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btn));
 
 								ProvideControl.Open(delegate() {
 								});
@@ -280,11 +280,11 @@ namespace com.quaretra.superstar.app.control.contents
 								ProvideControl.Clear();
 								ProvideControl.AddRewards(dataList);
 
-								string message = LocaleControl.GetString(	120101001	);
-								string icon = LocaleControl.GetString(		120102001	);
+								string icon = LocaleControl.GetString(	120101001	);
+								string title = LocaleControl.GetString(		120102001	);
 								string btnText = LocaleControl.GetString(	120104001	);
 								
-								ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.Card, message, icon, btnText));
+								ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.Card, icon, title, btnText));
 
 								ProvideControl.Open(delegate() 
 								                    {
