@@ -92,9 +92,8 @@ namespace com.quaretra.superstar.app.control.contents
             // nothing while the store is closed.
             IsOpened = (true);
 			int channelId = LoginControl.ChannelIdNumber;
-			int capacity = (int)Storage<short, DiamondStoreData>.Count;
 			
-			Map = new Dictionary<short, Data>(capacity);
+			Map = new Dictionary<short, Data>(Storage<short, DiamondStoreData>.Count);
 			
 			foreach (KeyValuePair<short, DiamondStoreData> entry in Storage<short, DiamondStoreData>.KeyValues)
 			{
@@ -263,9 +262,8 @@ namespace com.quaretra.superstar.app.control.contents
 			Close();
             IsOpened = (true);
 			int channelId = LoginControl.ChannelIdNumber;
-			int capacity = (int)Storage<short, HeadphoneStoreData>.Count;
 			
-			Map = new Dictionary<short, Data>(capacity);
+			Map = new Dictionary<short, Data>(Storage<short, HeadphoneStoreData>.Count);
 			
 			foreach (KeyValuePair<short, HeadphoneStoreData> entry in Storage<short, HeadphoneStoreData>.KeyValues)
 			{
@@ -429,9 +427,8 @@ namespace com.quaretra.superstar.app.control.contents
 			Close();
             IsOpened = (true);
 			int channelId = LoginControl.ChannelIdNumber;
-			int capacity = (int)Storage<short, SubscribeStoreData>.Count;
 			
-			Map = new Dictionary<short, Data>(capacity);
+			Map = new Dictionary<short, Data>(Storage<short, SubscribeStoreData>.Count);
 			
 			foreach (KeyValuePair<short, SubscribeStoreData> entry in Storage<short, SubscribeStoreData>.KeyValues)
 			{
@@ -595,9 +592,8 @@ namespace com.quaretra.superstar.app.control.contents
 			Close();
             IsOpened = (true);
 			int channelId = LoginControl.ChannelIdNumber;
-			int capacity = (int)Storage<short, BeginnerStoreData>.Count;
 			
-			Map = new Dictionary<short, Data>(capacity);
+			Map = new Dictionary<short, Data>(Storage<short, BeginnerStoreData>.Count);
 			
 			foreach (KeyValuePair<short, BeginnerStoreData> entry in Storage<short, BeginnerStoreData>.KeyValues)
 			{
@@ -787,9 +783,8 @@ namespace com.quaretra.superstar.app.control.contents
 			Close();
             IsOpened = (true);
 			int channelId = LoginControl.ChannelIdNumber;
-			int capacity = (int)Storage<short, RecommendStoreData>.Count;
 			
-			Map = new Dictionary<short, Data>(capacity);
+			Map = new Dictionary<short, Data>(Storage<short, RecommendStoreData>.Count);
 			
 			foreach (KeyValuePair<short, RecommendStoreData> entry in Storage<short, RecommendStoreData>.KeyValues)
 			{
