@@ -49,14 +49,11 @@ namespace com.quaretra.superstar.app.control.contents
 
 			IsOpened = true;
 
-			int count = LeagueNpcStorage.Count;
-
-			Map = new Dictionary<short, Data>(count);
+			Map = new Dictionary<short, Data>(LeagueNpcStorage.Count);
 
 			foreach (var pair in LeagueNpcStorage.KeyValues)
 			{
-				Data newData = new Data(pair.Value);
-				Map.Add(pair.Key, newData);
+				Map.Add(pair.Key, new Data(pair.Value));
 			}
 		}
 

@@ -57,14 +57,11 @@ namespace com.quaretra.superstar.app.control.contents
 
             IsOpened = true;
 
-            int count = LeagueWeeklyRewardStorage.Count;
-
-            Map = new Dictionary<short, Data>(count);
+            Map = new Dictionary<short, Data>(LeagueWeeklyRewardStorage.Count);
 
             foreach (var pair in LeagueWeeklyRewardStorage.KeyValues)
             {
-                Data newData = new Data(pair.Value);
-                Map.Add(pair.Key, newData);
+                Map.Add(pair.Key, new Data(pair.Value));
             }
         }
 

@@ -83,14 +83,11 @@ namespace com.quaretra.superstar.app.control.contents
 
 			IsOpened = true;
 
-			int count = MissionDailyStorage.Count;
-
-			Map = new Dictionary<short, Data>(count);
+			Map = new Dictionary<short, Data>(MissionDailyStorage.Count);
 
 			foreach (var pair in MissionDailyStorage.KeyValues)
 			{
-				Data newData = new Data(pair.Value);
-				Map.Add(pair.Key, newData);
+				Map.Add(pair.Key, new Data(pair.Value));
 			}
 		}
 

@@ -237,8 +237,7 @@ namespace com.quaretra.superstar.app.control.contents {
                 List<Data> pl = new List<Data>();
 
                 foreach(RecentProvide provide in list) {
-                    Data pd = new Data(provide);
-                    pl.Add(pd);
+                    pl.Add(new Data(provide));
                 }
 
                 return pl;

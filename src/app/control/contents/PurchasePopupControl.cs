@@ -23,8 +23,7 @@ public class PurchasePopupControl {
 
         // Count covers every language, so the map may be given more room than the filtered entries
         // need.
-        int count = Storage<short, com.quaretra.superstar.client.model.asset.PurchasePopupData>.Count;
-        Map = new System.Collections.Generic.Dictionary<short, Data>(count);
+        Map = new System.Collections.Generic.Dictionary<short, Data>(Storage<short, com.quaretra.superstar.client.model.asset.PurchasePopupData>.Count);
         
         var _node = Storage<short, com.quaretra.superstar.client.model.asset.PurchasePopupData>.First;
         while (_node != null) {

@@ -17,11 +17,9 @@ public class SubscribeRewardControl {
         Close();
         IsOpened = true;
 
-        int count = Storage<short, SubscribeRewardData>.Count;
-        Map = new Dictionary<short, Data>(count);
+        Map = new Dictionary<short, Data>(Storage<short, SubscribeRewardData>.Count);
         foreach(var _kv in Storage<short, SubscribeRewardData>.KeyValues) {
-            var data = new Data(_kv.Value);
-            Map.Add(_kv.Key, data);
+            Map.Add(_kv.Key, new Data(_kv.Value));
         }
     }
 

@@ -22,8 +22,7 @@ public class ThemeControl {
         Close();
         IsOpened = true;
 
-        int count = Storage<short, ThemeData>.Count;
-        Map = new Dictionary<short, Data>(count);
+        Map = new Dictionary<short, Data>(Storage<short, ThemeData>.Count);
         foreach(var _kv in Storage<short, ThemeData>.KeyValues) {
             var data = new Data(_kv.Value);
             Map.Add(_kv.Key, data);

@@ -250,8 +250,7 @@ namespace com.quaretra.superstar.app.control.contents
 
 								foreach(ProvideControl.Data data in dataList)
 								{
-									List<Card> temp = data.ToCard();
-									foreach(Card card in temp)
+									foreach(Card card in data.ToCard())
 									{
 										quantity++;
 										cardList.Add(card);
@@ -274,8 +273,7 @@ namespace com.quaretra.superstar.app.control.contents
 								pack.context = JsonConvert.DeserializeObject< Newtonsoft.Json.Linq.JArray >(context);
 
 								dataList.Clear();
-								ProvideControl.Data data2 = new ProvideControl.Data(pack);
-								dataList.Add(data2);
+								dataList.Add(new ProvideControl.Data(pack));
 
 								ProvideControl.Clear();
 								ProvideControl.AddRewards(dataList);
