@@ -237,8 +237,7 @@ namespace com.quaretra.superstar.app.control.contents {
                 List<Data> pl = new List<Data>();
 
                 foreach(RecentProvide provide in list) {
-                    Data pd = new Data(provide);
-                    pl.Add(pd);
+                    pl.Add(new Data(provide));
                 }
 
                 return pl;
@@ -432,7 +431,7 @@ namespace com.quaretra.superstar.app.control.contents {
                     ExtractCardSheet(provide.NormalCardSheet, raw);
                 }
                 //선물 받은 카드뭉치 개수별 업적완료
-                ObserverMap.NotifyObservers(606, data.Quantity);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.GetCardInNormal, data.Quantity);
             }
         }
 
@@ -472,7 +471,7 @@ namespace com.quaretra.superstar.app.control.contents {
                     ExtractCardSheet(provide.PremiumCardSheet, raw);
                 }
                 //선물 받은 카드뭉치 개수별 업적완료
-                ObserverMap.NotifyObservers(607, data.Quantity);
+                ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.GetCardInPremium, data.Quantity);
             }
         }
 
