@@ -135,15 +135,15 @@ public class Notification : View
 
 			UpdateItemPositions();
 
-			// Despite its name, this becomes true once any label is still active; when none is
+			// This becomes true once any label is still active; when none is
 			// active the ticker fades out.
-			bool isAllHidden = false;
+			bool isAnyActive = false;
 
 			foreach(var msg in MessageList)
 			{
 				if(msg.gameObject.activeSelf)
 				{
-					isAllHidden = true;
+					isAnyActive = true;
 
 					Vector3 pos = msg.transform.localPosition;
 					Vector2 size = msg.relativeSize;
@@ -170,7 +170,7 @@ public class Notification : View
 				}
 			}
 
-			if(!isAllHidden)
+			if(!isAnyActive)
 			{
 				IsActivated = false;
 
