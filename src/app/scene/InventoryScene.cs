@@ -235,12 +235,12 @@ namespace com.quaretra.superstar.app.scene
         }
 
         /// <summary>
-        /// Turns the page while the group list is still: IsGroupListMoving is true when it is.
+        /// Turns the page while the group list is still.
         /// </summary>
         private void OnGroupArrow(int step)
         {
             int page = Page + step;
-            if (!MainView.IsGroupListMoving || page < 0 || Groups.Count <= page)
+            if (!MainView.IsGroupListStill || page < 0 || Groups.Count <= page)
             {
                 return;
             }
@@ -252,7 +252,7 @@ namespace com.quaretra.superstar.app.scene
 
         private void OnGroupCard(GameObject go)
         {
-            if (!MainView.IsGroupListMoving)
+            if (!MainView.IsGroupListStill)
             {
                 return;
             }
@@ -268,12 +268,12 @@ namespace com.quaretra.superstar.app.scene
         }
 
         /// <summary>
-        /// A card of the list (while the list is still: IsCardListMoving is true then) is
+        /// A card of the list (while the list is still) is
         /// selected, or, while intensifying, chosen or put back as a material.
         /// </summary>
         private void OnCard(GameObject go)
         {
-            if (!MainView.IsCardListMoving)
+            if (!MainView.IsCardListStill)
             {
                 return;
             }

@@ -145,7 +145,7 @@ namespace com.quaretra.superstar.app.view.main {
 		/// Reads the drag state of the group list. Callers depend on the exact true/false mapping,
 		/// so check every use before changing either branch.
 		/// </summary>
-		public bool IsGroupListMoving {
+		public bool IsGroupListStill {
 			get {
 				if (!this.GroupListPanel.IsMoving && !this.GroupListPanel.IsPressed) {
 					return true;
@@ -155,7 +155,7 @@ namespace com.quaretra.superstar.app.view.main {
 			}
 		}
 		
-		public bool IsCardListMoving {
+		public bool IsCardListStill {
 			get {
 				if (!this.CardListPanel.IsMoving && !this.CardListPanel.IsPressed) {
 					return true;
