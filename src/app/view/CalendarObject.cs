@@ -157,8 +157,6 @@ public class CalendarObject : View
     private void InitRewardWithItem(Params p)
     {
         var item = p.item;
-        var evtType = p.eventType;
-        var bday = p.birthDay;
 
         if(item != null)
         {

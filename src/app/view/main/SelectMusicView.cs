@@ -169,8 +169,7 @@ namespace com.quaretra.superstar.app.view.main {
 			if (0 > slotIndex)
 				return null;
 
-			int current_index = this.MusicListPanel.CurrentFirstIndex;
-			int offset_min = this.MusicListPanel.Value2Offset(current_index);
+			int offset_min = this.MusicListPanel.Value2Offset(this.MusicListPanel.CurrentFirstIndex);
 			// The window is offset_min to offset_min + Items.Count, with both ends included in the
 			// check below.
 			int offset_max = offset_min + this.MusicListPanel.Items.Count;

@@ -117,8 +117,7 @@ namespace com.quaretra.superstar.app.view.main {
 			
 			LinkTextSprite.spriteName = this.termsUnchekedSpriteName;
 			LinkTextSprite.MakePixelPerfect();
-			BoxCollider collider = LinkTextSprite.transform.GetComponent<BoxCollider>();
-			collider.enabled = true;
+			LinkTextSprite.transform.GetComponent<BoxCollider>().enabled = true;
 			
 			this.PolicyBase.gameObject.SetActive(true);
 		}
@@ -149,8 +148,7 @@ namespace com.quaretra.superstar.app.view.main {
 			
 			LinkTextSprite.spriteName = isCheck ? termsCheckedSpriteName : termsUnchekedSpriteName;
 			LinkTextSprite.MakePixelPerfect();
-			BoxCollider collider = LinkTextSprite.transform.GetComponent<BoxCollider>();
-			collider.enabled = !isCheck;
+			LinkTextSprite.transform.GetComponent<BoxCollider>().enabled = !isCheck;
 
 			// Raises CheckTerms or UncheckTerms to match the new state.
 			this.DoEvent(isCheck ? (int)EVENT.CheckTerms : (int)EVENT.UncheckTerms, go);
