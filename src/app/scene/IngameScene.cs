@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Prev = com.quaretra.superstar.app.control.SceneControl;
 using com.quaretra.superstar.app.control;
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.app.control.based;
@@ -10,7 +9,6 @@ using com.quaretra.superstar.app.view;
 using com.quaretra.superstar.app.view.ingame;
 using com.quaretra.superstar.app.view.main;
 using com.quaretra.superstar.app.popup;
-using Network = com.quaretra.superstar.client.Client;
 using com.quaretra.superstar.client;
 using com.quaretra.superstar.client.model.type;
 
@@ -47,7 +45,7 @@ namespace com.quaretra.superstar.app.scene
             DeprecatedInterface_TutorialClear
         }
 
-        public static Prev.SCENE_TYPE DeprecatedInterface_AutoSyncPrevScene = Prev.SCENE_TYPE.Lobby;
+        public static SceneControl.SCENE_TYPE DeprecatedInterface_AutoSyncPrevScene = SceneControl.SCENE_TYPE.Lobby;
 
         /// <summary>
         /// This sets up the whole session: view data, difficulty, device settings, input locks,
@@ -92,10 +90,10 @@ namespace com.quaretra.superstar.app.scene
             // The previous popup and network-dispose settings are saved here and restored in
             // OnClose, so the scene's overrides do not leak into later scenes.
             oldDefaultInvisibleScene = Popup.DefaultInsivibleScene;
-            oldUpdateClientDispose = Network.NetworkHandler.updateDisposeEnabled;
+            oldUpdateClientDispose = Client.NetworkHandler.updateDisposeEnabled;
 
             Popup.DefaultInsivibleScene = false;
-            Network.NetworkHandler.updateDisposeEnabled = false;
+            Client.NetworkHandler.updateDisposeEnabled = false;
 
 
             var packageMusic = GameControl.SelectedMusic;
@@ -323,7 +321,7 @@ namespace com.quaretra.superstar.app.scene
 
             LockAutoRotate(false);
             Popup.DefaultInsivibleScene = oldDefaultInvisibleScene;
-            Network.NetworkHandler.updateDisposeEnabled = oldUpdateClientDispose;
+            Client.NetworkHandler.updateDisposeEnabled = oldUpdateClientDispose;
 
             MiniAudioCS.Reset();
 
