@@ -372,7 +372,7 @@ namespace com.quaretra.superstar.app.scene
             // Notes that received no judgement at all. For example, 500 played notes with 480
             // judged leaves a NoneCount of 20.
             result.NoneCount = view.PlayNoteCount - (result.MissCount + result.GoodCount + result.PerfectCount + result.SPerfectCount);
-            result.MaxCombo = (int)view.ComboCountMax;
+            result.MaxCombo = view.ComboCountMax;
             result.LongExceptCount = view.LongExceptCount;
             result.GemNormal = view.GemNormalTouch;
             result.GemSpecial = view.GemSpecialTouch;

@@ -317,7 +317,7 @@ namespace com.quaretra.superstar.app.scene
 			int gameExp = gameResult.AddExpTotal;
 			// Starts as the full experience gained. After a level-up it becomes the amount left
 			// over past the old level cap.
-			int remainingExp = (int)(gameResult.AddExpTotal);
+			int remainingExp = gameResult.AddExpTotal;
 
 			UserInfo userInfo = GamePanels.Instance.User;
 			float expStartTime = Time.time;
