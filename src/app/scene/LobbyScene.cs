@@ -121,14 +121,12 @@ namespace com.quaretra.superstar.app.scene
                 string verPath         = string.Format(AssetControl.PATH_URL_ASSET_NEWS_VER, AssetControl.CdnAddress, LoginControl.ChannelIdNumber, ms);
                 string savePathExt     = WWWFile.MakeVersionPath(downPath);
 
-                System.Action a = () =>
-                {
-                    this.CheckNewsStep2();
-                };
-
                 // Step 2 runs only through this callback, so news display and preload always
                 // follow the update attempt.
-                NewsControl.Update(verPath, savePathExt, path, downPath, false, false, a);
+                NewsControl.Update(verPath, savePathExt, path, downPath, false, false, () =>
+                {
+                    this.CheckNewsStep2();
+                });
             }
             else
             {
@@ -1248,8 +1246,7 @@ namespace com.quaretra.superstar.app.scene
                     itemIndex = MainView.groupView.DailyRankingPanel.Panel.ItemOffsetCount;
                     // The offset converts the circular panel's scrolled slot name into the index
                     // used by LeagueDailyControl.Find.
-                    int e = int.Parse(go.name) - itemIndex;
-                    dailyRanking = LeagueDailyControl.Find(e);
+                    dailyRanking = LeagueDailyControl.Find(int.Parse(go.name) - itemIndex);
 
                     // -1 is passed when no daily entry was found, so the weekly lookup is still
                     // made and the popup gets whatever GetRanking returns for it.
@@ -1259,8 +1256,7 @@ namespace com.quaretra.superstar.app.scene
                 else
                 {
                     itemIndex = MainView.groupView.WeeklyRankingPanel.Panel.ItemOffsetCount;
-                    int w = int.Parse(go.name) - itemIndex;
-                    weeklyRanking = LeagueWeeklyControl.Find(w);
+                    weeklyRanking = LeagueWeeklyControl.Find(int.Parse(go.name) - itemIndex);
 
                     long objectId = (weeklyRanking != null) ? weeklyRanking.User.objectID : -1L;
                     dailyRanking = LeagueDailyControl.GetRanking(objectId);
