@@ -8,7 +8,6 @@ using com.quaretra.superstar.app.view;
 
 using com.quaretra.superstar.app.control.contents;
 using com.quaretra.superstar.client.model.type;
-using AS = com.quaretra.superstar.app.control.contents.AttendanceSystemControl;
 
 namespace com.quaretra.superstar.app.popup
 {
@@ -115,7 +114,7 @@ namespace com.quaretra.superstar.app.popup
                         }
                         break;
 
-                        case AS.CHECK_ATTENDANCE_RESULT.Ok:
+                        case AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok:
                         {
                             param.attendancePopup.PlayReceiveAnimation(param.index);
                         }
@@ -150,13 +149,13 @@ namespace com.quaretra.superstar.app.popup
                     BtnCancelBase.gameObject.SetActive(true);
                     // Super users holding replenish items pay with an item and see the remaining
                     // count; others see the cash cost.
-                    if(UserControl.IsSuper && AS.ReplenishItemCount > 0)
+                    if(UserControl.IsSuper && AttendanceSystemControl.ReplenishItemCount > 0)
                     {
                         BtnUseIcon.spriteName = "sp_circle";
                         BtnUseIcon.color = bgCompleteColor;
                         BtnUseIcon.transform.localScale = scaleSuperIcon;
                         BtnUseNumRemain.gameObject.SetActive(true);
-                        BtnUseNumRemain.text = AS.ReplenishItemCount.ToString();
+                        BtnUseNumRemain.text = AttendanceSystemControl.ReplenishItemCount.ToString();
                         BtnUseCostLabel.text = LocaleControl.GetString (31023004);
                     }
                     else
@@ -165,7 +164,7 @@ namespace com.quaretra.superstar.app.popup
                         BtnUseIcon.color = Color.white;
                         BtnUseIcon.transform.localScale = scaleDefaultIcon;
                         BtnUseNumRemain.gameObject.SetActive(false);
-                        BtnUseCostLabel.text = AS.ReplenishCost.ToString();
+                        BtnUseCostLabel.text = AttendanceSystemControl.ReplenishCost.ToString();
                     }
                     BtnUseLabel.text = LocaleControl.GetString (31024001);
                     BtnCancelLabel.text = LocaleControl.GetString (31024002);
@@ -199,7 +198,7 @@ namespace com.quaretra.superstar.app.popup
         private void InitializeReward(int day)
         {
             // Day is 1-based, so day 1 reads DisplayList[0]; day must be at least 1.
-            var item = AS.DisplayList[day-1];
+            var item = AttendanceSystemControl.DisplayList[day-1];
             RewardBox.gameObject.SetActive(true);
             // Single-item types use the one-reward box; gift box and birthday show a centred list
             // and hide the message label.
@@ -276,18 +275,18 @@ namespace com.quaretra.superstar.app.popup
         
 
         #region Error Popup
-        public void DealWithRequestError(AS.CHECK_ATTENDANCE_RESULT result)
+        public void DealWithRequestError(AttendanceSystemControl.CHECK_ATTENDANCE_RESULT result)
         {
             switch(result)
             {
-                case AS.CHECK_ATTENDANCE_RESULT.NotEnoughDiamond:   { NoticeErrorResult(31033011, 31034002); }
+                case AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.NotEnoughDiamond:   { NoticeErrorResult(31033011, 31034002); }
                 break;
 
-                case AS.CHECK_ATTENDANCE_RESULT.AlreadyTakeReward:  { NoticeErrorResult(31033012, 31034002); }
+                case AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.AlreadyTakeReward:  { NoticeErrorResult(31033012, 31034002); }
                 break;
 
                 // Except has no specific text and uses message index 0.
-                case AS.CHECK_ATTENDANCE_RESULT.Except:             { NoticeErrorResult(0, 31034002); }
+                case AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Except:             { NoticeErrorResult(0, 31034002); }
                 break;
 
                 default: break;
