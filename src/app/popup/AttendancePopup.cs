@@ -242,8 +242,7 @@ namespace com.quaretra.superstar.app.popup
 				AttendanceSystemControl.CheckAttendance(delegate(AttendanceSystemControl.CHECK_ATTENDANCE_RESULT result, List<ProvideControl.Data> list)
 				{
 					LoadingIndicator.Complete();
-					AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-					if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
+					if (result != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 					{
 						this.DealWithRequestError(result);
 					}
@@ -284,8 +283,7 @@ namespace com.quaretra.superstar.app.popup
 			AttendanceSystemControl.RequestReplenishment(AttendancePopup.CalculateThisDay(index), delegate(AttendanceSystemControl.CHECK_ATTENDANCE_RESULT result, List<ProvideControl.Data> list)
 			{
 				LoadingIndicator.Complete();
-				AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-				if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
+				if (result != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 				{
 					this.DealWithRequestError(result);
 				}
