@@ -160,7 +160,7 @@ namespace com.quaretra.superstar.app.popup
 				}
 			}
 			// All 42 slots are reset. Padding slots stay disabled with the NonePast mask.
-			for (int j = 0; j < 42; j++)
+			for (int j = 0; j < AttendancePopup.maxNumDaily; j++)
 			{
 				this.CalendarObjects[j].Initialize();
 				CalendarObject.Params params2 = new CalendarObject.Params();
@@ -196,7 +196,7 @@ namespace com.quaretra.superstar.app.popup
 		public void RefreshCalendar()
 		{
 			AttendancePopup.NeedToRefreshCalendar = false;
-			for (int i = 0; i < 42; i++)
+			for (int i = 0; i < AttendancePopup.maxNumDaily; i++)
 			{
 				CalendarObject.Params @params = new CalendarObject.Params();
 				if (this.IsVisibleSlot(i) && this.IsVisibleDay(i))
@@ -349,7 +349,7 @@ namespace com.quaretra.superstar.app.popup
 				// changing.
 				float num = this.posConsMin.x + this.ConsGauge.fillAmount * this.ConsGauge.transform.localScale.x;
 				// Fixed at 5 (maxNumConsecution), so ConsecutionObjects needs at least 5 entries.
-				for (int i = 0; i < 5; i++)
+				for (int i = 0; i < AttendancePopup.maxNumConsecution; i++)
 				{
 					if (this.ConsecutionObjects[i].UnitState == ConsecutionObject.UNIT_STATE.Checked && this.ConsecutionObjects[i].transform.localPosition.x <= num)
 					{
@@ -670,7 +670,7 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private bool IsVisibleSlot(int index)
 		{
-			return index / 7 < this.CheckNumWeeks();
+			return index / AttendancePopup.daysPerWeek < this.CheckNumWeeks();
 		}
 
 		/// <summary>
@@ -698,12 +698,12 @@ namespace com.quaretra.superstar.app.popup
 		{
 			DateTime currentTime = TimeControl.CurrentTime;
 			int num = this.CheckDaysOfMonth();
-			int num2 = 1 + (7 - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
-			if (num2 > 7)
+			int num2 = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
+			if (num2 > AttendancePopup.daysPerWeek)
 			{
-				num2 -= 7;
+				num2 -= AttendancePopup.daysPerWeek;
 			}
-			return (num - num2) / 7 + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
+			return (num - num2) / AttendancePopup.daysPerWeek + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
 		}
 
 		/// <summary>
@@ -720,7 +720,7 @@ namespace com.quaretra.superstar.app.popup
 		{
 			// Each missing row below 6 shrinks the column lines by one row gap of 97. With 5 rows:
 			// 583.5 - 97 = 486.5.
-			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
+			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
 		}
 
 		private void InitButtonOkPosition()
@@ -728,9 +728,9 @@ namespace com.quaretra.superstar.app.popup
 			// The OK button rises and the background shrinks by the same gap per missing row. With
 			// 5 rows the button y is -767 + 97 = -670 and the background height is 1160 - 97 =
 			// 1063.
-			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
+			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
 			this.BtnOkBase.gameObject.SetActive(true);
-			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
+			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
 		}
 	}
 }
