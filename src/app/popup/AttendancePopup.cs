@@ -145,12 +145,12 @@ namespace com.quaretra.superstar.app.popup
 			this.FocusEffect.Stop();
 			this.ReceiveEffectBox.gameObject.SetActive(false);
 			this.ReceiveEffect.Stop();
-			int num = this.CheckNumWeeks();
-			// Enables rows 0 through num, so num + 1 row lines (the borders of num rows).
-			// CalendarRowLines must therefore hold 7 entries.
+			int numWeeks = this.CheckNumWeeks();
+			// Enables rows 0 through numWeeks, so numWeeks + 1 row lines (the borders of numWeeks
+			// rows). CalendarRowLines must therefore hold 7 entries.
 			for (int i = 0; i < 7; i++)
 			{
-				if (i <= num)
+				if (i <= numWeeks)
 				{
 					this.CalendarRowLines[i].gameObject.SetActive(true);
 				}
@@ -347,11 +347,11 @@ namespace com.quaretra.superstar.app.popup
 				// Gauge tip x in local space. Every checked milestone at or left of the tip gets
 				// its check effect, and this happens on each frame while the fill is still
 				// changing.
-				float num = this.posConsMin.x + this.ConsGauge.fillAmount * this.ConsGauge.transform.localScale.x;
+				float tipX = this.posConsMin.x + this.ConsGauge.fillAmount * this.ConsGauge.transform.localScale.x;
 				// Fixed at 5 (maxNumConsecution), so ConsecutionObjects needs at least 5 entries.
 				for (int i = 0; i < AttendancePopup.maxNumConsecution; i++)
 				{
-					if (this.ConsecutionObjects[i].UnitState == ConsecutionObject.UNIT_STATE.Checked && this.ConsecutionObjects[i].transform.localPosition.x <= num)
+					if (this.ConsecutionObjects[i].UnitState == ConsecutionObject.UNIT_STATE.Checked && this.ConsecutionObjects[i].transform.localPosition.x <= tipX)
 					{
 						this.ConsecutionObjects[i].PlayCheckEffect();
 					}
@@ -561,12 +561,12 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private Vector3 GetPosOnConsecution(int index, AttendanceConsecutiveControl.Data data)
 		{
-			float num = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
 			if (index == AttendanceConsecutiveControl.DisplayList.Count - 1)
 			{
 				return this.posConsMax;
 			}
-			return new Vector3(this.posConsMin.x + num * (float)data.Consecutive, this.posConsMin.y, this.posConsMin.z);
+			return new Vector3(this.posConsMin.x + dayWidth * (float)data.Consecutive, this.posConsMin.y, this.posConsMin.z);
 		}
 
 		/// <summary>
@@ -576,10 +576,10 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private CalendarObject.MaskState GetMaskStateOnCalendar(int index)
 		{
-			int num = AttendancePopup.CalculateThisDay(index);
-			if (AttendanceSystemControl.DisplayList[num - 1].IsTakeReward)
+			int day = AttendancePopup.CalculateThisDay(index);
+			if (AttendanceSystemControl.DisplayList[day - 1].IsTakeReward)
 			{
-				if (num == TimeControl.CurrentTime.Day)
+				if (day == TimeControl.CurrentTime.Day)
 				{
 					((AttendancePopup.Params)base.ParamBuffer).todayAttendance = true;
 					AttendanceSystemControl.AttendedToday = true;
@@ -595,11 +595,11 @@ namespace com.quaretra.superstar.app.popup
 			}
 			else
 			{
-				if (num == TimeControl.CurrentTime.Day)
+				if (day == TimeControl.CurrentTime.Day)
 				{
 					return CalendarObject.MaskState.FocusToday;
 				}
-				if (num > TimeControl.CurrentTime.Day)
+				if (day > TimeControl.CurrentTime.Day)
 				{
 					return CalendarObject.MaskState.NoneFuture;
 				}
@@ -633,14 +633,14 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private void FillConsecutiveGauge(bool smooth = false)
 		{
-			float num = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
 			if (this.CheckDaysOfMonth() <= AttendanceSystemControl.ConsecutiveCount)
 			{
 				this.destFillAmount = 1f;
 			}
 			else
 			{
-				this.destFillAmount = num * (float)AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
+				this.destFillAmount = dayWidth * (float)AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
 			}
 			// When smooth is true, the current fill is kept so Update can animate toward the new
 			// target. Otherwise the gauge jumps straight to the target.
@@ -690,20 +690,21 @@ namespace com.quaretra.superstar.app.popup
 		}
 
 		/// <summary>
-		/// Counts the calendar rows for the current month. num2 is 1 + (7 - first weekday), wrapped
-		/// into 1..7. For a 31-day month starting Wednesday: num2 = 5, (31 - 5) / 7 + 2 = 5 rows.
-		/// For a 30-day month starting Sunday: num2 = 1, (30 - 1) / 7 + 1 = 5 rows.
+		/// Counts the calendar rows for the current month. firstSunday is 1 + (7 - first weekday),
+		/// wrapped into 1..7. For a 31-day month starting Wednesday: firstSunday = 5,
+		/// (31 - 5) / 7 + 2 = 5 rows. For a 30-day month starting Sunday: firstSunday = 1,
+		/// (30 - 1) / 7 + 1 = 5 rows.
 		/// </summary>
 		private int CheckNumWeeks()
 		{
 			DateTime currentTime = TimeControl.CurrentTime;
-			int num = this.CheckDaysOfMonth();
-			int num2 = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
-			if (num2 > AttendancePopup.daysPerWeek)
+			int daysOfMonth = this.CheckDaysOfMonth();
+			int firstSunday = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
+			if (firstSunday > AttendancePopup.daysPerWeek)
 			{
-				num2 -= AttendancePopup.daysPerWeek;
+				firstSunday -= AttendancePopup.daysPerWeek;
 			}
-			return (num - num2) / AttendancePopup.daysPerWeek + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
+			return (daysOfMonth - firstSunday) / AttendancePopup.daysPerWeek + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
 		}
 
 		/// <summary>
