@@ -254,10 +254,10 @@ namespace com.quaretra.superstar.app.popup
 						this.SetCalendarTouchState(false);
 						ProvideControl.Clear();
 						ProvideControl.AddRewards(list, string.Empty);
-						string msg = LocaleControl.GetString(31011001);
+						string icon = LocaleControl.GetString(31011001);
 						string title = LocaleControl.GetString(31042001);
-						string str = LocaleControl.GetString(31014001);
-						ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+						string btnOkText = LocaleControl.GetString(31014001);
+						ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 						ProvideControl.Open(delegate
 						{
 							this.Show();
@@ -293,10 +293,10 @@ namespace com.quaretra.superstar.app.popup
 					this.SetCalendarTouchState(false);
 					ProvideControl.Clear();
 					ProvideControl.AddRewards(list, string.Empty);
-					string msg = LocaleControl.GetString(31011001);
+					string icon = LocaleControl.GetString(31011001);
 					string title = LocaleControl.GetString(31042001);
-					string str = LocaleControl.GetString(31014001);
-					ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+					string btnOkText = LocaleControl.GetString(31014001);
+					ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 					ProvideControl.Open(delegate
 					{
 						this.Show();
@@ -365,10 +365,10 @@ namespace com.quaretra.superstar.app.popup
 				this.RefreshConsection(true);
 				ProvideControl.Clear();
 				ProvideControl.AddRewards(AttendanceSystemControl.GetConsecutiveRewardList(), string.Empty);
-				string msg = LocaleControl.GetString(31011001);
+				string icon = LocaleControl.GetString(31011001);
 				string title = LocaleControl.GetString(31042001);
-				string str = LocaleControl.GetString(31014001);
-				ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+				string btnOkText = LocaleControl.GetString(31014001);
+				ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 				ProvideControl.Open(delegate
 				{
 					this.BtnOkEnable = true;
