@@ -253,16 +253,14 @@ public class DailyMissionPopup : Popup
                 // targetValue and currentValue are left unset for them.
                 case MissionDailyType.ACHIEVE_DAILY_LEAGUE_RANK: {
                     viewData.isLeagueRank = true;
-                    String titleString = title;
                     // The mission title is used as a format string with the comma-separated target
                     // value as its only argument.
-                    viewData.titleString = string.Format(titleString, missionData.TargetValue.ToCommaSeparatedString());
+                    viewData.titleString = string.Format(title, missionData.TargetValue.ToCommaSeparatedString());
                     viewData.targetString = string.Format(LocaleControl.GetString(32043001), missionData.TargetValue.ToCommaSeparatedString());
                     break;
                 }
                 default: {
-                    String titleString = title;
-                    viewData.titleString = string.Format(titleString, missionData.TargetValue.ToCommaSeparatedString());
+                    viewData.titleString = string.Format(title, missionData.TargetValue.ToCommaSeparatedString());
                     viewData.targetValue = missionData.TargetValue;
                     viewData.currentValue = data.Value;
                     break;
