@@ -145,12 +145,12 @@ namespace com.quaretra.superstar.app.popup
 			this.FocusEffect.Stop();
 			this.ReceiveEffectBox.gameObject.SetActive(false);
 			this.ReceiveEffect.Stop();
-			int num = this.CheckNumWeeks();
-			// Enables rows 0 through num, so num + 1 row lines (the borders of num rows).
-			// CalendarRowLines must therefore hold 7 entries.
+			int numWeeks = this.CheckNumWeeks();
+			// Enables rows 0 through numWeeks, so numWeeks + 1 row lines (the borders of numWeeks
+			// rows). CalendarRowLines must therefore hold 7 entries.
 			for (int i = 0; i < 7; i++)
 			{
-				if (i <= num)
+				if (i <= numWeeks)
 				{
 					this.CalendarRowLines[i].gameObject.SetActive(true);
 				}
@@ -160,7 +160,7 @@ namespace com.quaretra.superstar.app.popup
 				}
 			}
 			// All 42 slots are reset. Padding slots stay disabled with the NonePast mask.
-			for (int j = 0; j < 42; j++)
+			for (int j = 0; j < AttendancePopup.maxNumDaily; j++)
 			{
 				this.CalendarObjects[j].Initialize();
 				CalendarObject.Params params2 = new CalendarObject.Params();
@@ -196,7 +196,7 @@ namespace com.quaretra.superstar.app.popup
 		public void RefreshCalendar()
 		{
 			AttendancePopup.NeedToRefreshCalendar = false;
-			for (int i = 0; i < 42; i++)
+			for (int i = 0; i < AttendancePopup.maxNumDaily; i++)
 			{
 				CalendarObject.Params @params = new CalendarObject.Params();
 				if (this.IsVisibleSlot(i) && this.IsVisibleDay(i))
@@ -242,8 +242,7 @@ namespace com.quaretra.superstar.app.popup
 				AttendanceSystemControl.CheckAttendance(delegate(AttendanceSystemControl.CHECK_ATTENDANCE_RESULT result, List<ProvideControl.Data> list)
 				{
 					LoadingIndicator.Complete();
-					AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-					if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
+					if (result != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 					{
 						this.DealWithRequestError(result);
 					}
@@ -255,10 +254,10 @@ namespace com.quaretra.superstar.app.popup
 						this.SetCalendarTouchState(false);
 						ProvideControl.Clear();
 						ProvideControl.AddRewards(list, string.Empty);
-						string msg = LocaleControl.GetString(31011001);
+						string icon = LocaleControl.GetString(31011001);
 						string title = LocaleControl.GetString(31042001);
-						string str = LocaleControl.GetString(31014001);
-						ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+						string btnOkText = LocaleControl.GetString(31014001);
+						ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 						ProvideControl.Open(delegate
 						{
 							this.Show();
@@ -284,8 +283,7 @@ namespace com.quaretra.superstar.app.popup
 			AttendanceSystemControl.RequestReplenishment(AttendancePopup.CalculateThisDay(index), delegate(AttendanceSystemControl.CHECK_ATTENDANCE_RESULT result, List<ProvideControl.Data> list)
 			{
 				LoadingIndicator.Complete();
-				AttendanceSystemControl.CHECK_ATTENDANCE_RESULT cHECK_ATTENDANCE_RESULT = result;
-				if (cHECK_ATTENDANCE_RESULT != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
+				if (result != AttendanceSystemControl.CHECK_ATTENDANCE_RESULT.Ok)
 				{
 					this.DealWithRequestError(result);
 				}
@@ -295,10 +293,10 @@ namespace com.quaretra.superstar.app.popup
 					this.SetCalendarTouchState(false);
 					ProvideControl.Clear();
 					ProvideControl.AddRewards(list, string.Empty);
-					string msg = LocaleControl.GetString(31011001);
+					string icon = LocaleControl.GetString(31011001);
 					string title = LocaleControl.GetString(31042001);
-					string str = LocaleControl.GetString(31014001);
-					ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+					string btnOkText = LocaleControl.GetString(31014001);
+					ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 					ProvideControl.Open(delegate
 					{
 						this.Show();
@@ -349,11 +347,11 @@ namespace com.quaretra.superstar.app.popup
 				// Gauge tip x in local space. Every checked milestone at or left of the tip gets
 				// its check effect, and this happens on each frame while the fill is still
 				// changing.
-				float num = this.posConsMin.x + this.ConsGauge.fillAmount * this.ConsGauge.transform.localScale.x;
+				float tipX = this.posConsMin.x + this.ConsGauge.fillAmount * this.ConsGauge.transform.localScale.x;
 				// Fixed at 5 (maxNumConsecution), so ConsecutionObjects needs at least 5 entries.
-				for (int i = 0; i < 5; i++)
+				for (int i = 0; i < AttendancePopup.maxNumConsecution; i++)
 				{
-					if (this.ConsecutionObjects[i].UnitState == ConsecutionObject.UNIT_STATE.Checked && this.ConsecutionObjects[i].transform.localPosition.x <= num)
+					if (this.ConsecutionObjects[i].UnitState == ConsecutionObject.UNIT_STATE.Checked && this.ConsecutionObjects[i].transform.localPosition.x <= tipX)
 					{
 						this.ConsecutionObjects[i].PlayCheckEffect();
 					}
@@ -367,10 +365,10 @@ namespace com.quaretra.superstar.app.popup
 				this.RefreshConsection(true);
 				ProvideControl.Clear();
 				ProvideControl.AddRewards(AttendanceSystemControl.GetConsecutiveRewardList(), string.Empty);
-				string msg = LocaleControl.GetString(31011001);
+				string icon = LocaleControl.GetString(31011001);
 				string title = LocaleControl.GetString(31042001);
-				string str = LocaleControl.GetString(31014001);
-				ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, msg, title, str, null));
+				string btnOkText = LocaleControl.GetString(31014001);
+				ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
 				ProvideControl.Open(delegate
 				{
 					this.BtnOkEnable = true;
@@ -563,12 +561,12 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private Vector3 GetPosOnConsecution(int index, AttendanceConsecutiveControl.Data data)
 		{
-			float num = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
 			if (index == AttendanceConsecutiveControl.DisplayList.Count - 1)
 			{
 				return this.posConsMax;
 			}
-			return new Vector3(this.posConsMin.x + num * (float)data.Consecutive, this.posConsMin.y, this.posConsMin.z);
+			return new Vector3(this.posConsMin.x + dayWidth * (float)data.Consecutive, this.posConsMin.y, this.posConsMin.z);
 		}
 
 		/// <summary>
@@ -578,10 +576,10 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private CalendarObject.MaskState GetMaskStateOnCalendar(int index)
 		{
-			int num = AttendancePopup.CalculateThisDay(index);
-			if (AttendanceSystemControl.DisplayList[num - 1].IsTakeReward)
+			int day = AttendancePopup.CalculateThisDay(index);
+			if (AttendanceSystemControl.DisplayList[day - 1].IsTakeReward)
 			{
-				if (num == TimeControl.CurrentTime.Day)
+				if (day == TimeControl.CurrentTime.Day)
 				{
 					((AttendancePopup.Params)base.ParamBuffer).todayAttendance = true;
 					AttendanceSystemControl.AttendedToday = true;
@@ -597,11 +595,11 @@ namespace com.quaretra.superstar.app.popup
 			}
 			else
 			{
-				if (num == TimeControl.CurrentTime.Day)
+				if (day == TimeControl.CurrentTime.Day)
 				{
 					return CalendarObject.MaskState.FocusToday;
 				}
-				if (num > TimeControl.CurrentTime.Day)
+				if (day > TimeControl.CurrentTime.Day)
 				{
 					return CalendarObject.MaskState.NoneFuture;
 				}
@@ -635,14 +633,14 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private void FillConsecutiveGauge(bool smooth = false)
 		{
-			float num = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
 			if (this.CheckDaysOfMonth() <= AttendanceSystemControl.ConsecutiveCount)
 			{
 				this.destFillAmount = 1f;
 			}
 			else
 			{
-				this.destFillAmount = num * (float)AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
+				this.destFillAmount = dayWidth * (float)AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
 			}
 			// When smooth is true, the current fill is kept so Update can animate toward the new
 			// target. Otherwise the gauge jumps straight to the target.
@@ -672,7 +670,7 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private bool IsVisibleSlot(int index)
 		{
-			return index / 7 < this.CheckNumWeeks();
+			return index / AttendancePopup.daysPerWeek < this.CheckNumWeeks();
 		}
 
 		/// <summary>
@@ -692,20 +690,21 @@ namespace com.quaretra.superstar.app.popup
 		}
 
 		/// <summary>
-		/// Counts the calendar rows for the current month. num2 is 1 + (7 - first weekday), wrapped
-		/// into 1..7. For a 31-day month starting Wednesday: num2 = 5, (31 - 5) / 7 + 2 = 5 rows.
-		/// For a 30-day month starting Sunday: num2 = 1, (30 - 1) / 7 + 1 = 5 rows.
+		/// Counts the calendar rows for the current month. firstSunday is 1 + (7 - first weekday),
+		/// wrapped into 1..7. For a 31-day month starting Wednesday: firstSunday = 5,
+		/// (31 - 5) / 7 + 2 = 5 rows. For a 30-day month starting Sunday: firstSunday = 1,
+		/// (30 - 1) / 7 + 1 = 5 rows.
 		/// </summary>
 		private int CheckNumWeeks()
 		{
 			DateTime currentTime = TimeControl.CurrentTime;
-			int num = this.CheckDaysOfMonth();
-			int num2 = 1 + (7 - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
-			if (num2 > 7)
+			int daysOfMonth = this.CheckDaysOfMonth();
+			int firstSunday = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
+			if (firstSunday > AttendancePopup.daysPerWeek)
 			{
-				num2 -= 7;
+				firstSunday -= AttendancePopup.daysPerWeek;
 			}
-			return (num - num2) / 7 + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
+			return (daysOfMonth - firstSunday) / AttendancePopup.daysPerWeek + ((AttendancePopup.CheckFirstDayOfWeek() != DayOfWeek.Sunday) ? 2 : 1);
 		}
 
 		/// <summary>
@@ -722,7 +721,7 @@ namespace com.quaretra.superstar.app.popup
 		{
 			// Each missing row below 6 shrinks the column lines by one row gap of 97. With 5 rows:
 			// 583.5 - 97 = 486.5.
-			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
+			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
 		}
 
 		private void InitButtonOkPosition()
@@ -730,9 +729,9 @@ namespace com.quaretra.superstar.app.popup
 			// The OK button rises and the background shrinks by the same gap per missing row. With
 			// 5 rows the button y is -767 + 97 = -670 and the background height is 1160 - 97 =
 			// 1063.
-			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
+			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
 			this.BtnOkBase.gameObject.SetActive(true);
-			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (float)(6 - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
+			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
 		}
 	}
 }
