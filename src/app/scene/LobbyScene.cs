@@ -463,12 +463,12 @@ namespace com.quaretra.superstar.app.scene
             ProvideControl.Clear();
             ProvideControl.AddRewards(reward.ProvideList, string.Empty);
 
-            string text0 = LocaleControl.GetString(100501001);
-            string text1 = LocaleControl.GetString(100502001);
-            string text2 = LocaleControl.GetString(100504001);
+            string icon = LocaleControl.GetString(100501001);
+            string title = LocaleControl.GetString(100502001);
+            string btnOkText = LocaleControl.GetString(100504001);
             // Weekly rewards always continue to daily rewards after the popup closes, whether or
             // not a daily reward is pending.
-            ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, text0, text1, text2, null));
+            ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
             ProvideControl.Open(delegate()
                 {
                     SetStateLeagueDailyReward();
@@ -551,11 +551,10 @@ namespace com.quaretra.superstar.app.scene
                 ProvideControl.Clear();
                 ProvideControl.AddRewards(reward.ProvideList, string.Empty);
 
-                string text0 = LocaleControl.GetString(100501001);
-                string text1 = LocaleControl.GetString(100502001);
-                string text2 = LocaleControl.GetString(100504001);
-                string text3 = null;
-                ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, text0, text1, text2, text3));
+                string icon = LocaleControl.GetString(100501001);
+                string title = LocaleControl.GetString(100502001);
+                string btnOkText = LocaleControl.GetString(100504001);
+                ProvideControl.AddParams(new ProvideControl.Params(ProvideControl.TYPE.All, icon, title, btnOkText, null));
                 // After claiming, ranks are refreshed only if a reward flag is still set.
                 // Otherwise the chain ends here and LeagueDone is never reached.
                 ProvideControl.Open(delegate()
