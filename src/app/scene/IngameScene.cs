@@ -390,8 +390,8 @@ namespace com.quaretra.superstar.app.scene
                 }
             }
 
-            int missCount, perfectCount, gradeSSS;
-            view.Score.CalcIngameScore(out missCount, out perfectCount, out gradeSSS);
+            int missCount, ingameScore, gradeSSS;
+            view.Score.CalcIngameScore(out missCount, out ingameScore, out gradeSSS);
 
             var memberScores = new List<double>(view.Score.MemberScores.Count);
             for(int i = 0; i < view.Score.MemberScores.Count; ++i) {
@@ -399,11 +399,8 @@ namespace com.quaretra.superstar.app.scene
             }
             var level = UserControl.LevelData;
 
-            // The in-game score is the perfectCount value written by CalcIngameScore, not the raw
-            // judgement count stored in result.PerfectCount.
-            int ingameScore = perfectCount;
             // The level bonus is rounded up. For example, 1234 * 0.05 = 61.7 becomes 62.
-            int levelBonusScore = Mathf.CeilToInt(perfectCount * level.ScoreBonus);
+            int levelBonusScore = Mathf.CeilToInt(ingameScore * level.ScoreBonus);
             int gemGradeScore = 0;
             if(record != null) {
                 gemGradeScore = IngameView.GemGradeBonus * record.gemStat;

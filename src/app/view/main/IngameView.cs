@@ -52,14 +52,14 @@ namespace com.quaretra.superstar.app.view.main
 			/// The misses, the in-game score (the members' scores together) and 1 when every
 			/// judgement was SPerfect, else 0.
 			/// </summary>
-			public void CalcIngameScore(out int missCount, out int perfectCount, out int gradeSSS)
+			public void CalcIngameScore(out int missCount, out int ingameScore, out int gradeSSS)
 			{
 				missCount = judgementCount[0];
 				double score = 0;
 				foreach (double memberScore in MemberScores) {
 					score += memberScore;
 				}
-				perfectCount = (int)Math.Round(score);
+				ingameScore = (int)Math.Round(score);
 				gradeSSS = (judgementCount[0] + judgementCount[1] + judgementCount[2] == 0) ? 1 : 0;
 			}
 		}
