@@ -561,12 +561,12 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private Vector3 GetPosOnConsecution(int index, AttendanceConsecutiveControl.Data data)
 		{
-			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / this.CheckDaysOfMonth();
 			if (index == AttendanceConsecutiveControl.DisplayList.Count - 1)
 			{
 				return this.posConsMax;
 			}
-			return new Vector3(this.posConsMin.x + dayWidth * (float)data.Consecutive, this.posConsMin.y, this.posConsMin.z);
+			return new Vector3(this.posConsMin.x + dayWidth * data.Consecutive, this.posConsMin.y, this.posConsMin.z);
 		}
 
 		/// <summary>
@@ -633,14 +633,14 @@ namespace com.quaretra.superstar.app.popup
 		/// </summary>
 		private void FillConsecutiveGauge(bool smooth = false)
 		{
-			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / (float)this.CheckDaysOfMonth();
+			float dayWidth = (this.posConsMax.x - this.posConsMin.x) / this.CheckDaysOfMonth();
 			if (this.CheckDaysOfMonth() <= AttendanceSystemControl.ConsecutiveCount)
 			{
 				this.destFillAmount = 1f;
 			}
 			else
 			{
-				this.destFillAmount = dayWidth * (float)AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
+				this.destFillAmount = dayWidth * AttendanceSystemControl.ConsecutiveCount / this.ConsGauge.transform.localScale.x;
 			}
 			// When smooth is true, the current fill is kept so Update can animate toward the new
 			// target. Otherwise the gauge jumps straight to the target.
@@ -699,7 +699,7 @@ namespace com.quaretra.superstar.app.popup
 		{
 			DateTime currentTime = TimeControl.CurrentTime;
 			int daysOfMonth = this.CheckDaysOfMonth();
-			int firstSunday = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek);
+			int firstSunday = 1 + (AttendancePopup.daysPerWeek - (int)currentTime.AddDays(1 - currentTime.Day).DayOfWeek);
 			if (firstSunday > AttendancePopup.daysPerWeek)
 			{
 				firstSunday -= AttendancePopup.daysPerWeek;
@@ -714,14 +714,14 @@ namespace com.quaretra.superstar.app.popup
 		public static DayOfWeek CheckFirstDayOfWeek()
 		{
 			DateTime currentTime = TimeControl.CurrentTime;
-			return currentTime.AddDays((double)(1 - currentTime.Day)).DayOfWeek;
+			return currentTime.AddDays(1 - currentTime.Day).DayOfWeek;
 		}
 
 		private void InitScaleCalendarLine()
 		{
 			// Each missing row below 6 shrinks the column lines by one row gap of 97. With 5 rows:
 			// 583.5 - 97 = 486.5.
-			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
+			this.CalendarColLineContainer.transform.localScale = new Vector3(this.scaleCalendarEdge.x, this.scaleCalendarEdge.y - (AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleCalendarEdge.z);
 		}
 
 		private void InitButtonOkPosition()
@@ -729,9 +729,9 @@ namespace com.quaretra.superstar.app.popup
 			// The OK button rises and the background shrinks by the same gap per missing row. With
 			// 5 rows the button y is -767 + 97 = -670 and the background height is 1160 - 97 =
 			// 1063.
-			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
+			this.BtnOkBase.transform.localPosition = new Vector3(this.posBtnOK.x, this.posBtnOK.y + (AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.posBtnOK.z);
 			this.BtnOkBase.gameObject.SetActive(true);
-			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (float)(AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
+			this.Bg.transform.localScale = new Vector3(this.scaleBgDefault.x, this.scaleBgDefault.y - (AttendancePopup.maxNumRow - this.CheckNumWeeks()) * this.gapDaysCalendar.y, this.scaleBgDefault.z);
 		}
 	}
 }
