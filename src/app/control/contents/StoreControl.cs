@@ -701,7 +701,7 @@ namespace com.quaretra.superstar.app.control.contents
 							// Local balances are lowered only after the server accepts, and
 							// observers are told the amount spent.
 							UserControl.Diamond		-= data.UnlockPrice;
-							ObserverMap.NotifyObservers(503, data.UnlockPrice);
+							ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, data.UnlockPrice);
 							GameControl.SetForceUnlock_Client(data.Code);
 							callback?.Invoke(FORCEUNLOCK_RESULT.Ok);
 						}
@@ -743,13 +743,13 @@ namespace com.quaretra.superstar.app.control.contents
 								 data.PaymentType == 2)
 						{
 							UserControl.Diamond		-= data.Price;
-							ObserverMap.NotifyObservers(503, data.Price);
+							ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, data.Price);
 						}
 						else if (data.PaymentType == 3 ||
 								 data.PaymentType == 4)
 						{
 							UserControl.RhythmPoint	-= data.Price;
-							ObserverMap.NotifyObservers(504, data.Price);
+							ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeRhythmPoint, data.Price);
 						}
 						callback?.Invoke(RECOMMEND_RESULT.Ok, provide);
 					}
@@ -792,14 +792,14 @@ namespace com.quaretra.superstar.app.control.contents
 						{
 							case ItemCategory.CARD_PACK_PREMIUM		:
 																		UserControl.Diamond		-= data.Price;
-																		ObserverMap.NotifyObservers(503, data.Price);
+																		ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, data.Price);
 																		break;
 							case ItemCategory.CARD_PACK_NORMAL		:
 																		UserControl.RhythmPoint	-= data.Price;
-																		ObserverMap.NotifyObservers(504, data.Price);
+																		ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeRhythmPoint, data.Price);
 																		break;
 						}
-						ObserverMap.NotifyObservers(620, null);
+						ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.BuyItem, null);
 						callback?.Invoke(CARDPACK_RESULT.Ok, provide);
 					}
 					else
@@ -835,8 +835,8 @@ namespace com.quaretra.superstar.app.control.contents
 							case ItemCategory.CARD_INVENTORY_EXPAND	:
 							{
 								UserControl.Diamond		-= data.Price;
-								ObserverMap.NotifyObservers(503, data.Price);
-								ObserverMap.NotifyObservers(620, null);
+								ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, data.Price);
+								ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.BuyItem, null);
 								// Bonus slots count toward both the expansion count and the max
 								// count.
 								int		addCardInvenCount			= data.Quantity + data.BonusQuantity;
