@@ -207,7 +207,7 @@ public class AttendanceSystemControl {
 					if (attendanceInfo.replenishmentCount <= 0) {
 						UserControl.Diamond -= ReplenishCost;
 
-						// Observers registered for id 503 are told the amount that was spent.
+						// The observers of EventConsumeDiamond are told the amount that was spent.
 						ObserverMap.NotifyObservers((int)Define.VIEW_EVENT.EventConsumeDiamond, ReplenishCost);
 					}
 				}
